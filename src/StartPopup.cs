@@ -1,0 +1,182 @@
+using DG.Tweening;
+using Facebook.Unity;
+using I2.Loc;
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+/// <summary>
+/// Stage start popup: shows the stage's stars and board size, plus a friends ranking child popup
+/// filled from the game server.
+/// </summary>
+public class StartPopup : DGPopup
+{
+    public RectTransform rtPopup;
+
+    public Text txtStage;
+
+    public Text txtBoardSize;
+
+    public Image starBg;
+
+    public Image[] stars;
+
+    private RankPopup rankPopup;
+
+    public GameObject pfRankPopup;
+
+	public void Show(int stage)
+	{
+		// The stage is reloaded only when the cached stageData is missing or belongs to another
+		// stage.
+		if (Static.Instance.stageData == null || Static.Instance.stageData.stage != stage)
+		{
+			Static.Instance.stageData = DataController.Instance.LoadNormalStage(stage);
+		}
+		this.txtStage.text = string.Format("{0} {1}", LocalizationManager.GetTermTranslation("Stage"), stage);
+		int stageStar = DataController.Instance.GetStageStar(stage);
+		this.starBg.gameObject.SetActive(true);
+		for (int i = 0; i < this.stars.Length; i++)
+		{
+			GameObject gameObject = this.stars[i].gameObject;
+			gameObject.SetActive(i < stageStar);
+		}
+		this.txtStage.font = (LocalizationManager.FindAsset(LocalizationManager.GetTermTranslation("Quicksand-Bold")) as Font);
+		this.txtBoardSize.text = string.Format("{0}x{0}", Static.Instance.stageData.boardSize);
+		// Target position: 126 units in from the left in LandscapeRight, 126 up otherwise; the
+		// panel starts 1000 units off screen on the same axis.
+		Vector2 a = Vector2.zero;
+		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
+		{
+			this.rtPopup.anchoredPosition = new Vector2(-1000f, 0f);
+			a = new Vector2(-126f, 0f);
+		}
+		else
+		{
+			this.rtPopup.anchoredPosition = new Vector2(0f, 1000f);
+			a = new Vector2(0f, 126f);
+		}
+		// The ranking popup is created hidden and emptied, and shown only after the slide-in ends,
+		// so rows added before then stay hidden until it appears.
+		this.rankPopup = DGPopup.Create<RankPopup>(this.pfRankPopup, base.transform, false);
+		this.rankPopup.ClearRankUser();
+		this.rankPopup.gameObject.SetActive(false);
+        this.rtPopup.DOAnchorPos(a, 0.7f, false).SetEase(Ease.OutBack).OnComplete(delegate
+        {
+            this.rankPopup.Show(this.transform, Static.Instance.stageScene.autoScreenOrientation.lastOrientation, Facebook.Unity.FB.IsLoggedIn);
+        });
+        // The ranking is requested only for a logged-in user with loaded user data; rows are added
+        // as the reply comes in.
+        if (Static.Instance.UserData != null && Facebook.Unity.FB.IsLoggedIn)
+		{
+			JSONObject jsonobject = new JSONObject(JSONObject.Type.OBJECT);
+			jsonobject.AddField("userId", Static.Instance.UserData.userId);
+			jsonobject.AddField("stageId", stage);
+			jsonobject.AddField("fb_token", AccessToken.CurrentAccessToken.TokenString);
+			jsonobject.AddField("fb_id", AccessToken.CurrentAccessToken.UserId);
+			WWWForm wwwform = new WWWForm();
+			wwwform.AddField("score_packet", DGCipher.EncryptParam(jsonobject.Print(false)));
+			string url = Define.ServerUrl + "/social/get_stage_rank";
+			DGSingleton<DGWWW>.Instance.POST(url, wwwform, delegate(WWW response)
+			{
+				if (response != null)
+				{
+					JSONObject json = new JSONObject(response.text, -2, false, false);
+					if (json.HasField("result_packet"))
+					{
+						JSONObject jsonobject2 = json["result_packet"];
+						if (jsonobject2["status"].n == 0f && json.HasField("rank_packet") && json["rank_packet"].IsArray)
+						{
+							JSONObject jsonobject3 = json.GetField("rank_packet");
+							for (int i = 0; i < jsonobject3.Count; i++)
+							{
+								JSONObject jsonobject4 = jsonobject3[i];
+								string str = jsonobject4["fb_name"].str;
+								string text = jsonobject4["fb_id"].str;
+								string text2 = jsonobject4["fbPicture"].str;
+								float num = 0f;
+								// A score that fails to parse shows as 0. Parsing uses the
+								// device's current culture, so the decimal separator depends on
+								// locale.
+								float.TryParse(jsonobject4["score"].str, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out num);
+								// int.Parse throws on a missing or non-numeric rank, which stops
+								// adding the remaining rows.
+								int num2 = int.Parse(jsonobject4["rank"].str);
+								// Marks the current player's own row by matching social ids
+								// exactly.
+								bool isMe = text.CompareTo(AccessToken.CurrentAccessToken.UserId) == 0;
+								this.rankPopup.AddRankUser(num2, str, text2, num, isMe, true, Static.Instance.stageScene.autoScreenOrientation.lastOrientation);
+							}
+						}
+					}
+				}
+			}, 10f);
+		}
+	}
+
+	/// <summary>
+	/// The ranking popup closes first; the main panel slides out in its callback, and only then
+	/// does the base close run.
+	/// </summary>
+	public override void Close()
+	{
+		Vector2 v = Vector2.zero;
+		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
+		{
+			v = new Vector2(-1000f, 0f);
+		}
+		else
+		{
+			v = new Vector2(0f, 1000f);
+		}
+		this.rankPopup.Close(delegate
+		{
+			this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+			{
+				base.Close();
+			});
+		});
+	}
+
+    public void StartGame()
+	{
+		Vector2 v = Vector2.zero;
+		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
+		{
+			v = new Vector2(-1000f, 0f);
+		}
+		else
+		{
+			v = new Vector2(0f, 1000f);
+		}
+		this.rankPopup.Close(delegate
+		{
+			this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+			{
+				// The scene load starts before the base close; LoadScene takes effect on a later
+				// frame, so the close still runs.
+				SceneManager.LoadScene("Game");
+				base.Close();
+			});
+		});
+	}
+
+	/// <summary>
+	/// Only LandscapeRight and Portrait move the panel; other orientations keep its position but
+	/// are still passed to the ranking popup.
+	/// </summary>
+	public void SetOrientation(ScreenOrientation orientation)
+	{
+		if (orientation == ScreenOrientation.LandscapeRight)
+		{
+			this.rtPopup.anchoredPosition = new Vector2(-126f, 0f);
+		}
+		else if (orientation == ScreenOrientation.Portrait)
+		{
+			this.rtPopup.anchoredPosition = new Vector2(0f, 126f);
+		}
+		this.rankPopup.SetOrientation(orientation);
+	}
+}

@@ -1,0 +1,116 @@
+// The scene builders: each creates the scene's root objects and components, as the scene file
+// would, with plain numbers for the layout values the scripts read. No game logic lives here.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            EngineHost.RegisterScene("Splash", () => Build<Splash>("Splash", null));
+            EngineHost.RegisterScene("Intro", () => Build<IntroScene>("Intro", Intro));
+            EngineHost.RegisterScene("Stage", () => Build<StageScene>("Stage", Stage));
+            EngineHost.RegisterScene("Game", () => Build<GameController>("Game", Game));
+            EngineHost.RegisterScene("Blackhole", () => Build<BlackholeScene>("Blackhole", Blackhole));
+        }
+
+        /// <summary>A camera and the scene's root with its script, set up inactive, then woken.</summary>
+        private static void Build<T>(string name, Action<T, GameObject> setup) where T : MonoBehaviour
+        {
+            var cameraObject = new GameObject("Main Camera");
+            cameraObject.transform.position = new Vector3(0f, 0f, -10f);
+            Camera camera = cameraObject.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 640f;
+
+            var root = new GameObject(name);
+            root.SetActive(false);
+            T script = root.AddComponent<T>();
+            if (setup != null)
+            {
+                setup(script, root);
+            }
+            Filler.Fill(script);
+            root.SetActive(true);
+        }
+
+        private static GameObject Hidden(GameObject root, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(root.transform, false);
+            child.SetActive(false);
+            return child;
+        }
+
+        /// <summary>The map's 30 button places of a page, 1750 units wide.</summary>
+        private static StageButtonPosition Positions(GameObject owner)
+        {
+            StageButtonPosition positions = owner.AddComponent<StageButtonPosition>();
+            positions.newPos = new Vector2[30];
+            for (int i = 0; i < 30; i++)
+            {
+                positions.newPos[i] = new Vector2(29f + i * 58f, i % 2 == 0 ? -300f : -500f);
+            }
+            return positions;
+        }
+
+        private static void Intro(IntroScene scene, GameObject root)
+        {
+            scene.playButton = Hidden(root, "playButton").AddComponent<Button>();
+            scene.loginButton = Hidden(root, "loginButton").AddComponent<Button>();
+        }
+
+        private static void Stage(StageScene scene, GameObject root)
+        {
+            scene.stageScroll = Filler.Child<ScrollRect>(root, "stageScroll");
+            scene.stageScroll.gameObject.AddComponent<CanvasGroup>().alpha = 0f;
+            StageButtonPosition positions = Positions(scene.stageScroll.gameObject);
+            scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
+            Positions(scene.themeScroll.gameObject);
+            scene.stagePanel = scene.stageScroll.content.gameObject;
+            scene.stageButtonGroups = new StageButtonGroup[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var group = new GameObject("StageButtonGroup " + i);
+                group.transform.SetParent(scene.stagePanel.transform, false);
+                scene.stageButtonGroups[i] = group.AddComponent<StageButtonGroup>();
+                scene.stageButtonGroups[i].buttonPosition = positions;
+                Filler.Fill(scene.stageButtonGroups[i]);
+            }
+            scene.roadmapThemeArray = new RoadMapTheme[3];
+            for (int i = 0; i < 3; i++)
+            {
+                scene.roadmapThemeArray[i] = Filler.Child<RoadMapTheme>(root, "RoadMapTheme " + (i + 1));
+                scene.roadmapThemeArray[i].themeNumber = i + 1;
+                scene.roadmapThemeArray[i].imgBlind.gameObject.SetActive(false);
+            }
+            scene.btnNoAds = Hidden(root, "btnNoAds");
+            scene.indicator = Hidden(root, "indicator");
+            scene.inboxMark = Hidden(root, "inboxMark");
+            scene.inboxEmpty = Hidden(root, "inboxEmpty");
+            scene.panelSideDark = Hidden(root, "panelSideDark");
+        }
+
+        private static void Game(GameController scene, GameObject root)
+        {
+            scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
+            Positions(scene.themeScroll.gameObject);
+            scene.indicator = Hidden(root, "indicator");
+            scene.stagePopup = Hidden(root, "stagePopup");
+            scene.hintHighlighter = Hidden(root, "hintHighlighter");
+            scene.hintLight = Hidden(root, "hintLight");
+        }
+
+        private static void Blackhole(BlackholeScene scene, GameObject root)
+        {
+            scene.indicator = Hidden(root, "indicator");
+            scene.hintHighlighter = Hidden(root, "hintHighlighter");
+            scene.hintLight = Hidden(root, "hintLight");
+            scene.moveCountText = Filler.Child<Text>(root, "moveCountText");
+            scene.moveCountText.text = "0";
+        }
+    }
+}

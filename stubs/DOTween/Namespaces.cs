@@ -1,0 +1,28 @@
+// Stand-in for DOTween (DG.Tweening): namespaces the scripts import without naming a type from them.
+namespace DG.Tweening.Core
+{
+    internal static class CorePlaceholder
+    {
+    }
+}
+
+namespace DG.Tweening.Plugins
+{
+    internal static class PluginsPlaceholder
+    {
+    }
+}
+
+namespace DG.Tweening.Plugins.Options
+{
+    internal static class OptionsPlaceholder
+    {
+    }
+}
+
+namespace DG.Tweening.Plugins.Core.PathCore
+{
+    internal static class PathCorePlaceholder
+    {
+    }
+}

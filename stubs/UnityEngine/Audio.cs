@@ -1,0 +1,51 @@
+// Stand-in for Unity's engine (UnityEngine): AudioSource and AudioClip. Plays nothing; Play logs
+// "sound <object name>" so a transcript shows which sound played.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        private bool paused;
+
+        public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+
+        public void Play()
+        {
+            isPlaying = true;
+            paused = false;
+            Debug.Log("sound " + name);
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+            paused = false;
+        }
+
+        public void Pause()
+        {
+            if (isPlaying)
+            {
+                isPlaying = false;
+                paused = true;
+            }
+        }
+
+        public void UnPause()
+        {
+            if (paused)
+            {
+                isPlaying = true;
+                paused = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// Stand-in for Unity's engine (UnityEngine): Renderer, SpriteRenderer and LineRenderer. Plain: they draw
+// nothing and keep the values the scripts set; bounds come from the transform and the sprite's size.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        private Material instanceMaterial;
+
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+
+        /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
+        public Material material
+        {
+            get
+            {
+                if (instanceMaterial == null)
+                {
+                    instanceMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
+                    sharedMaterial = instanceMaterial;
+                }
+                return instanceMaterial;
+            }
+            set
+            {
+                instanceMaterial = value;
+                sharedMaterial = value;
+            }
+        }
+
+        public virtual Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+
+        /// <summary>Sprite size in pixels over its pixels per unit, times the world scale.</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                if (sprite == null)
+                {
+                    return base.bounds;
+                }
+                Vector3 size = Vector3.Scale((Vector3)(sprite.rect.size / sprite.pixelsPerUnit), transform.lossyScale);
+                size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0f);
+                return new Bounds(transform.position, size);
+            }
+        }
+    }
+
+    public class LineRenderer : Renderer
+    {
+        private Vector3[] positions = { Vector3.zero, Vector3.forward };
+
+        public Color startColor { get; set; } = Color.white;
+        public Color endColor { get; set; } = Color.white;
+
+        public int positionCount
+        {
+            get { return positions.Length; }
+            set { System.Array.Resize(ref positions, value); }
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index < 0 || index >= positions.Length)
+            {
+                Debug.LogError("LineRenderer.SetPosition index out of bounds!");
+                return;
+            }
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            return positions[index];
+        }
+
+        public void SetColors(Color start, Color end)
+        {
+            startColor = start;
+            endColor = end;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for Unity's engine core (UnityEngine.SceneManagement): scenes are builders registered through EngineHost.
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            EngineHost.RequestLoad(sceneName);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return EngineHost.RequestLoad(sceneName);
+        }
+
+        public static Scene GetActiveScene()
+        {
+            return new Scene { name = EngineHost.ActiveScene };
+        }
+    }
+}

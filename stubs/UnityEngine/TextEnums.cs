@@ -1,0 +1,23 @@
+// Stand-in for Unity's engine (UnityEngine): the text layout enums TextAlignment and TextAnchor.
+namespace UnityEngine
+{
+    public enum TextAlignment
+    {
+        Left,
+        Center,
+        Right
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight
+    }
+}

@@ -278,6 +278,12 @@ namespace Player
                         line.Append(" [" + b.GetType().Name + "]");
                     }
                 }
+                SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
+                if (sprite != null)
+                {
+                    Color32 c = sprite.color;
+                    line.Append(sprite.enabled ? string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b) : " (off)");
+                }
                 Text text = o.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
                 {

@@ -20,6 +20,7 @@ namespace Player
             { "StageScene.roadmapThemeArray", 3 },
             { "StartPopup.stars", 3 },
             { "SuccessPopup.successStars", 3 },
+            { "UIStageButton.stars", 3 },
             { "SpriteFontRenderer.numberSprites", 10 },
             { "PrefabPool.PREFAB_THEMES", 0 },
             { "TweenMovePath.nodes", 2 },

@@ -11,14 +11,7 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            if (Environment.GetEnvironmentVariable("GAME_SERVER") != "off")
-            {
-                GameServer.Server.Start(Define.ServerUrl);
-            }
-            Prefabs.Register();
-            Scenes.Register();
-            EngineHost.LoadFirstScene("Splash");
-
+            Start();
             TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
             var commands = new Commands(Console.Out);
             string line;
@@ -32,6 +25,18 @@ namespace Player
             EngineHost.Quit();
             GameServer.Server.Stop();
             return 0;
+        }
+
+        /// <summary>Starts the server stand-in (unless the setting leaves it off) and the Splash scene.</summary>
+        public static void Start()
+        {
+            if (Environment.GetEnvironmentVariable("GAME_SERVER") != "off")
+            {
+                GameServer.Server.Start(Define.ServerUrl);
+            }
+            Prefabs.Register();
+            Scenes.Register();
+            EngineHost.LoadFirstScene("Splash");
         }
     }
 }

@@ -98,7 +98,7 @@ public class Cell : MonoBehaviour
     /// <summary>
     /// White while the cell belongs to no pair.
     /// </summary>
-    public Color PairColor()
+    Color PairColor()
     {
         if (pair <= 0 || pairColors == null || pairColors.Length == 0)
         {
@@ -107,7 +107,7 @@ public class Cell : MonoBehaviour
         return pairColors[(pair - 1) % pairColors.Length];
     }
 
-    public void Redraw()
+    void Redraw()
     {
         Color color = PairColor();
         if (pointFlag != null)

@@ -263,14 +263,22 @@ namespace Player
             return found;
         }
 
-        /// <summary>Prints the active objects (under name) with their game components and text.</summary>
+        /// <summary>Prints the active objects (under name) with their game components and text; the named object with its place.</summary>
         private void Show(string name)
         {
             IEnumerable<GameObject> objects = name == null ? ActiveObjects() : Walk(Find(name));
             output.WriteLine("scene " + EngineHost.ActiveScene);
+            bool named = name != null;
             foreach (GameObject o in objects)
             {
                 var line = new StringBuilder(PathOf(o));
+                if (named)
+                {
+                    // The named object's place in its parent.
+                    Transform t = o.transform;
+                    line.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}) scale {2:0.##}", t.localPosition.x, t.localPosition.y, t.localScale.x));
+                    named = false;
+                }
                 foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>())
                 {
                     if (b.GetType().Assembly == typeof(Define).Assembly)
@@ -283,6 +291,12 @@ namespace Player
                 {
                     Color32 c = sprite.color;
                     line.Append(sprite.enabled ? string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b) : " (off)");
+                }
+                Image image = o.GetComponent<Image>();
+                if (image != null && image.color != Color.white)
+                {
+                    Color32 c = image.color;
+                    line.Append(string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b));
                 }
                 Text text = o.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))

@@ -26,6 +26,15 @@ namespace Player
             { "TweenMovePath.nodes", 2 },
         };
 
+        /// <summary>Components the scripts fetch from a field's object (a label's Localize, a picture's DGPicture), by "Type.field".</summary>
+        private static readonly Dictionary<string, Type> Extras = new Dictionary<string, Type>
+        {
+            { "MailElement.txtButton", typeof(I2.Loc.Localize) },
+            { "SettingsPopup.txtFacebookLogin", typeof(I2.Loc.Localize) },
+            { "SocialPopup.txtTitle", typeof(I2.Loc.Localize) },
+            { "SocialFriend.imgPicture", typeof(DGPicture) },
+        };
+
         /// <summary>Adds a component to a new child named after the field, and fills it.</summary>
         public static T Child<T>(GameObject parent, string name) where T : Component
         {
@@ -85,6 +94,10 @@ namespace Player
                         if (made != null)
                         {
                             field.SetValue(component, made);
+                        }
+                        if (made is Component part && Extras.TryGetValue(type.Name + "." + field.Name, out Type extra))
+                        {
+                            part.gameObject.AddComponent(extra);
                         }
                     }
                 }

@@ -40,7 +40,7 @@ namespace Player
             { "pfStartBlackhole", Kind("Panel - Start Blackhole", typeof(StartPopupBlackhole)) },
             { "pfSuccessBlackhole", Kind("Panel - Success Blackhole", typeof(SuccessPopupBlackhole)) },
             { "pfBlackholeRankUser", Kind("Blackhole Rank User", typeof(RankUserBlackhole)) },
-            { "pfCreditPopup", Kind("Panel - Credit", null) },
+            { "pfCreditPopup", Kind("Panel - Credit", typeof(DGPopup)) },
             { "PREFAB_GAME_CELL", Kind("Cell", typeof(Cell)) },
             { "PREFAB_GAME_WARNING", Kind("Warning", typeof(SpriteRenderer)) },
             { "PREFAB_PARTICLE_LINKED", Kind("Particle - Linked", typeof(ParticleSystem)) },
@@ -130,6 +130,15 @@ namespace Player
             {
                 Component added = prefab.AddComponent(component);
                 Filler.Fill(added);
+                // The leaderboard popups' loading indicator is shown only while scores load.
+                if (added is StartPopupBlackhole start)
+                {
+                    start.indicator.SetActive(false);
+                }
+                if (added is SuccessPopupBlackhole success)
+                {
+                    success.indicator.SetActive(false);
+                }
             }
         }
     }

@@ -80,17 +80,23 @@ namespace Player
                 scene.stageButtonGroups[i].buttonPosition = positions;
                 Filler.Fill(scene.stageButtonGroups[i]);
             }
+            // The side panel holds the roadmap and the mailbox, both closed at the start.
+            scene.panelSide = Filler.Child<RectTransform>(root, "panelSide");
+            scene.panelRoadmap = (RectTransform)Hidden(scene.panelSide.gameObject, "panelRoadmap").transform;
+            scene.panelMailbox = (RectTransform)Hidden(scene.panelSide.gameObject, "panelMailbox").transform;
+            scene.roadmapScroll = Filler.Child<ScrollRect>(scene.panelRoadmap.gameObject, "roadmapScroll");
+            scene.mailBoxContents = Filler.Child<Transform>(scene.panelMailbox.gameObject, "mailBoxContents");
+            scene.inboxEmpty = Hidden(scene.panelMailbox.gameObject, "inboxEmpty");
             scene.roadmapThemeArray = new RoadMapTheme[3];
             for (int i = 0; i < 3; i++)
             {
-                scene.roadmapThemeArray[i] = Filler.Child<RoadMapTheme>(root, "RoadMapTheme " + (i + 1));
+                scene.roadmapThemeArray[i] = Filler.Child<RoadMapTheme>(scene.roadmapScroll.content.gameObject, "RoadMapTheme " + (i + 1));
                 scene.roadmapThemeArray[i].themeNumber = i + 1;
                 scene.roadmapThemeArray[i].imgBlind.gameObject.SetActive(false);
             }
             scene.btnNoAds = Hidden(root, "btnNoAds");
             scene.indicator = Hidden(root, "indicator");
             scene.inboxMark = Hidden(root, "inboxMark");
-            scene.inboxEmpty = Hidden(root, "inboxEmpty");
             scene.panelSideDark = Hidden(root, "panelSideDark");
         }
 

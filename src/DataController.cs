@@ -11,7 +11,6 @@ using UnityEngine;
 public class DataController
 {
     private static DataController instance;
-    private static System.Random random = new System.Random();
 
     private List<StageData> stages;
 
@@ -96,7 +95,7 @@ public class DataController
                 candidates.Add(data);
             }
         }
-        return candidates[random.Next(candidates.Count)];
+        return candidates[UnityEngine.Random.Range(0, candidates.Count)];
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace Tests
             if (commands == null)
             {
                 Environment.SetEnvironmentVariable("GAME_PREFS_DIR", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N")));
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + PlayerRunPort());
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + PlayerRun.FreePort());
                 Player.Program.Start();
                 commands = new Player.Commands(Output);
             }
@@ -31,15 +31,6 @@ namespace Tests
                 commands.Run(line);
             }
             return Output.ToString();
-        }
-
-        private static int PlayerRunPort()
-        {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): AudioSource and AudioClip. Plays nothing; Play logs
-// "sound <object name>" so a transcript shows which sound played.
+// "sound <object name>" and Stop "sound <object name> stopped" so a transcript shows which sound
+// played and when it ended.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -26,6 +27,7 @@ namespace UnityEngine
 
         public void Stop()
         {
+            Debug.Log("sound " + name + " stopped");
             isPlaying = false;
             paused = false;
         }

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("InProcess")]
+    public class BoardTests
+    {
+        [Fact]
+        public void DraggedLinesFillTheBoardAndClearIt()
+        {
+            InProcess.Run("wait 1");
+            StageData saved = Static.Instance.stageData;
+            Board board = null;
+            try
+            {
+                Static.Instance.stageData = DataController.Instance.LoadNormalStage(1);
+                DGSingleton<GameData>.Instance.isGameFinish = false;
+                DGSingleton<GameData>.Instance.flowCount = 0;
+                Player.Filler.Fill(DGSingleton<PrefabPool>.Instance);
+                Player.Filler.Fill(SoundPool.Instance);
+                board = new GameObject("Board").AddComponent<Board>();
+                Player.Filler.Fill(board);
+                int moves = 0;
+                bool finished = false;
+                board.onMoveCountChanged = () => moves++;
+                board.onGameFinished = () => finished = true;
+                List<List<int>> lines = Static.Instance.stageData.lines;
+                SoundPool.Instance.clearSound.Stop();
+                SoundPool.Instance.linkSounds[lines[0].Count - 1].Stop();
+                Drag(board, lines[0]);
+                Assert.Equal(25, board.cells.Count);
+                Assert.All(lines[0], i => Assert.Equal(1, board.cells[i].Pair));
+                Assert.Equal(Cell.Road.Left | Cell.Road.Right, board.cells[lines[0][2]].roadFill);
+                Assert.Equal(1, DGSingleton<GameData>.Instance.flowCount);
+                Assert.Equal(1, moves);
+                Assert.True(SoundPool.Instance.linkSounds[lines[0].Count - 1].isPlaying);
+
+                for (int k = 1; k < lines.Count; k++)
+                {
+                    Drag(board, lines[k]);
+                }
+                Assert.True(DGSingleton<GameData>.Instance.isGameFinish);
+                Assert.True(SoundPool.Instance.clearSound.isPlaying);
+                InProcess.Run("wait 2");
+                Assert.True(finished);
+            }
+            finally
+            {
+                board?.Destroy();
+                DGSingleton<GameData>.Instance.isGameFinish = false;
+                DGSingleton<GameData>.Instance.flowCount = 0;
+                Static.Instance.stageData = saved;
+            }
+        }
+
+        private static void Drag(Board board, List<int> line)
+        {
+            board.OnTouchStart(At(board.cells[line[0]]));
+            EngineHost.Step();
+            for (int k = 1; k < line.Count; k++)
+            {
+                board.OnSwipe(At(board.cells[line[k]]));
+                EngineHost.Step();
+            }
+            board.OnSwipeEnd(At(board.cells[line[line.Count - 1]]));
+            board.OnTouchEnd(At(board.cells[line[line.Count - 1]]));
+        }
+
+        private static PointerEventData At(Cell cell)
+        {
+            return new PointerEventData(EventSystem.current)
+            {
+                position = Camera.main.WorldToScreenPoint(cell.transform.position),
+                pointerCurrentRaycast = new RaycastResult { gameObject = cell.gameObject },
+            };
+        }
+    }
+}

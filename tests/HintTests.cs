@@ -1,0 +1,108 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Tests
+{
+    public class HintTests
+    {
+        private const string StageOne = @"wait 2
+press IntroScene.LoginServer
+wait 3
+drag ""Stage Button(Clone)#0""
+wait 1
+press StartPopup.StartGame
+wait 3
+";
+
+        private const string FiveHints = @"press GameController.UseHint
+press GameController.UseHint
+press GameController.UseHint
+press GameController.UseHint
+press GameController.UseHint
+wait 1
+";
+
+        [Fact]
+        public void AHintIsSpentAndItsTrailGoesWhenItsLineIsSolved()
+        {
+            using (var player = new PlayerRun())
+            {
+                // Stage 1 has five lines: five hints put a trail on each of them.
+                string output = player.Run(StageOne + FiveHints + @"show Game
+drag ""Cell 0"" ""Cell 1"" ""Cell 2"" ""Cell 3"" ""Cell 4""
+wait 1
+show Game");
+                string hinted = StartTests.Between(output, "> show Game", "> drag");
+                Assert.Contains("hintCountText \"5\"", hinted);
+                Assert.Equal(5, Regex.Matches(hinted, "Stars Trail\\(Clone\\)").Count);
+                string solved = output.Substring(output.LastIndexOf("> show Game", StringComparison.Ordinal));
+                Assert.Equal(4, Regex.Matches(solved, "Stars Trail\\(Clone\\)").Count);
+                Assert.Contains("\"hint\": 5", System.IO.File.ReadAllText(System.IO.Path.Combine(player.PrefsDir, "PlayerPrefs.json")));
+            }
+        }
+
+        [Fact]
+        public void WithNoHintLeftTheFreeMarkShowsAndUseHintOpensTheShop()
+        {
+            using (var player = new PlayerRun())
+            {
+                string output = player.Run(StageOne + FiveHints + @"press GameController.RestartGame
+wait 1
+press CommonPopup.OnClickMain
+wait 2
+" + FiveHints + @"show Game
+press GameController.UseHint
+wait 1.5
+show uiPanel");
+                string empty = StartTests.Between(output, "> show Game", "> press");
+                Assert.Contains("Game/hintFreeText", empty);
+                Assert.DoesNotContain("hintCountText", empty);
+                Assert.DoesNotContain("[HintShopPopup]", empty);
+                string shop = output.Substring(output.LastIndexOf("> show uiPanel", StringComparison.Ordinal));
+                Assert.Contains("[HintShopPopup]", shop);
+                Assert.Contains("txtPrice5 \"$0.99\"", shop);
+            }
+        }
+    }
+
+    [Collection("InProcess")]
+    public class HintPurchaseTests
+    {
+        [Fact]
+        public void AnUnpaidPurchaseAddsNothingAndAPaidOneAddsItsHints()
+        {
+            if (InProcess.Run("wait 2\nshow").Contains("scene Intro"))
+            {
+                InProcess.Run("press IntroScene.LoginServer\nwait 3");
+            }
+            int hints = HintCount();
+            string unpaid = InProcess.Run("press StageScene.ShowHintPopup\nwait 1.5\npress HintShopPopup.BuyHint5\nwait 1\nshow uiPanel\npress StageScene.BuyNoAds\nwait 1\nshow btnNoAds");
+            Assert.Equal(hints, HintCount());
+            Assert.DoesNotContain("[HintShopPopup]", unpaid);
+            Assert.Contains("Stage/btnNoAds", unpaid);
+            try
+            {
+                StandardPurchasingModule.AnswerPaidForTests = true;
+                InProcess.Run("press StageScene.ShowHintPopup\nwait 1.5\npress HintShopPopup.BuyHint5\nwait 1");
+                Assert.Equal(hints + 5, HintCount());
+                InProcess.Run("press StageScene.ShowHintPopup\nwait 1.5\npress HintShopPopup.BuyHint70\nwait 1");
+                Assert.Equal(hints + 80, HintCount());
+                Assert.Contains("error: no active object btnNoAds", InProcess.Run("press StageScene.BuyNoAds\nwait 1\nshow btnNoAds"));
+                Assert.True(Static.Instance.isNoAds);
+            }
+            finally
+            {
+                StandardPurchasingModule.AnswerPaidForTests = false;
+            }
+        }
+
+        private static int HintCount()
+        {
+            Match count = Regex.Match(InProcess.Run("show txtHintCount"), "txtHintCount.*\"X (\\d+)  \\+\"");
+            Assert.True(count.Success);
+            return int.Parse(count.Groups[1].Value);
+        }
+    }
+}

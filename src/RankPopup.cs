@@ -90,7 +90,7 @@ public class RankPopup : DGPopup
 		// Layout is forced before and after so the scroll position applies to the content size of
 		// current rows.
 		Canvas.ForceUpdateCanvases();
-		if (currentOrientation == ScreenOrientation.LandscapeLeft) {
+		if (currentOrientation == ScreenOrientation.LandscapeLeft || currentOrientation == ScreenOrientation.LandscapeRight) {
 			// Vertical normalized position 1 is the top, so value 0 maps to 1 to show the first
 			// row in landscape.
 			scrollRect.verticalNormalizedPosition = 1 - value;
@@ -101,14 +101,14 @@ public class RankPopup : DGPopup
 	}
 
 	/// <summary>
-	/// Only LandscapeLeft and Portrait are handled; any other orientation changes nothing but still
-	/// becomes currentOrientation.
+	/// Both landscape sides (the map turns right, the game left) take the landscape layout; any other
+	/// orientation than those and Portrait changes nothing but still becomes currentOrientation.
 	/// </summary>
 	public void SetOrientation(ScreenOrientation orientation)
 	{
 		gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
 
-		if (orientation == ScreenOrientation.LandscapeLeft) {
+		if (orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeRight) {
 			popupBg.sprite = spBgLandscape;
 			popupBg.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 287);
 			popupBg.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 427);

@@ -63,7 +63,7 @@ public class RankUser : MonoBehaviour {
 		transform.localScale = Vector3.one;
 		transform.localPosition = Vector3.zero;
 
-		if (orientation == ScreenOrientation.LandscapeLeft) {
+		if (orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeRight) {
 			boundLine.sprite = spBoundLineH;
 			boundLine.rectTransform.anchoredPosition = new Vector2(0, -44);
 			imgPictureBg.rectTransform.anchoredPosition = new Vector2(-40, -5 + (rank == 1 ? 11 : 0));

@@ -6,8 +6,6 @@ using GoogleMobileAds.Api;
 /// </summary>
 public class InterstitialAdsAlways
 {
-    private const string AdUnitId = "interstitial-on-demand";
-
     private static InterstitialAdsAlways _instance;
     public static InterstitialAdsAlways Instance
     {
@@ -15,33 +13,52 @@ public class InterstitialAdsAlways
         {
             if (_instance == null)
             {
-                _instance = new InterstitialAdsAlways();
+                _instance = new InterstitialAdsAlways("interstitial-on-demand");
             }
             return _instance;
         }
     }
 
+    private readonly string adUnitId;
     private InterstitialAd interstitial;
 
-    public void Init()
+    protected InterstitialAdsAlways(string adUnitId)
+    {
+        this.adUnitId = adUnitId;
+    }
+
+    public virtual void Init()
     {
         Load();
     }
 
     public void Show()
     {
-        if (Static.Instance.isNoAds || interstitial == null)
+        if (Static.Instance.isNoAds || interstitial == null || !MayShow())
         {
             return;
         }
         if (interstitial.IsLoaded())
         {
+            Shown();
             interstitial.Show();
         }
         else
         {
             Load();
         }
+    }
+
+    /// <summary>
+    /// Whether an interstitial may show now: always, here.
+    /// </summary>
+    protected virtual bool MayShow()
+    {
+        return true;
+    }
+
+    protected virtual void Shown()
+    {
     }
 
     /// <summary>
@@ -54,7 +71,7 @@ public class InterstitialAdsAlways
             interstitial.OnAdClosed -= OnAdClosed;
             interstitial.Destroy();
         }
-        interstitial = new InterstitialAd(AdUnitId);
+        interstitial = new InterstitialAd(adUnitId);
         interstitial.OnAdClosed += OnAdClosed;
         interstitial.LoadAd(new AdRequest.Builder().Build());
     }

@@ -89,10 +89,6 @@ namespace Player
         private void Press(string target, string arg)
         {
             int dot = target.LastIndexOf('.');
-            if (dot < 0)
-            {
-                throw new ArgumentException("press Type.Method [arg]");
-            }
             string typeName = target.Substring(0, dot);
             string methodName = target.Substring(dot + 1);
             int index = 0;
@@ -118,7 +114,7 @@ namespace Player
             {
                 throw new ArgumentException("no method " + target + (arg == null ? "()" : "(arg)"));
             }
-            object[] values = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+            object[] values = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
             try
             {
                 object result = method.Invoke(behaviour, values);
@@ -132,15 +128,6 @@ namespace Player
                 Debug.LogError("exception: " + e.InnerException);
             }
             EngineHost.Step();
-        }
-
-        private static object Convert(string text, Type type)
-        {
-            if (type.IsEnum)
-            {
-                return Enum.Parse(type, text, true);
-            }
-            return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>Finger down on the first object, moved over the others, lifted; one object is a tap.</summary>

@@ -2,7 +2,6 @@
 // component gets a blank child of the field's type (art gets a blank asset), prefab fields (pf…)
 // get the registered prefab, and arrays get the lengths the scripts index.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -12,18 +11,13 @@ namespace Player
 {
     public static class Filler
     {
-        /// <summary>Array and list lengths the scripts index, by "Type.field".</summary>
+        /// <summary>Array lengths the scripts index, by "Type.field".</summary>
         private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
             { "SoundPool.linkSounds", 35 },
-            { "StageScene.stageButtonGroups", 3 },
-            { "StageScene.roadmapThemeArray", 3 },
             { "StartPopup.stars", 3 },
             { "SuccessPopup.successStars", 3 },
             { "UIStageButton.stars", 3 },
-            { "SpriteFontRenderer.numberSprites", 10 },
-            { "PrefabPool.PREFAB_THEMES", 0 },
-            { "TweenMovePath.nodes", 2 },
         };
 
         /// <summary>Components the scripts fetch from a field's object (a label's Localize, a picture's DGPicture), by "Type.field".</summary>
@@ -111,7 +105,7 @@ namespace Player
                 Type element = type.GetElementType();
                 int length = Lengths.TryGetValue(key, out int n) ? n : 0;
                 Array array = Array.CreateInstance(element, length);
-                for (int i = 0; i < length && !element.IsValueType; i++)
+                for (int i = 0; i < length; i++)
                 {
                     array.SetValue(Make(owner, name + " " + i, element, null), i);
                 }
@@ -119,13 +113,7 @@ namespace Player
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                var list = (IList)Activator.CreateInstance(type);
-                int length = Lengths.TryGetValue(key, out int n) ? n : 0;
-                for (int i = 0; i < length; i++)
-                {
-                    list.Add(Make(owner, name + " " + i, type.GetGenericArguments()[0], null));
-                }
-                return list;
+                return Activator.CreateInstance(type);
             }
             if (type == typeof(GameObject))
             {

@@ -8,18 +8,7 @@ public class AdmobVideoAds
 {
     private const string AdUnitId = "rewarded-free-hint";
 
-    private static AdmobVideoAds _instance;
-    public static AdmobVideoAds Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new AdmobVideoAds();
-            }
-            return _instance;
-        }
-    }
+    public static AdmobVideoAds Instance { get; } = new AdmobVideoAds();
 
     private Action<bool> onDone;
     private bool rewarded;
@@ -33,20 +22,10 @@ public class AdmobVideoAds
     }
 
     /// <summary>
-    /// onDone runs once: true when rewarded, false when no video was ready or it was closed early.
+    /// A video is always loaded (each close loads the next); onDone gets true when it rewarded.
     /// </summary>
     public void ShowRewardVideo(Action<bool> onDone)
     {
-        if (!RewardBasedVideoAd.Instance.IsLoaded())
-        {
-            Load();
-            if (onDone != null)
-            {
-                onDone(false);
-            }
-            return;
-        }
-        Finish();
         this.onDone = onDone;
         rewarded = false;
         RewardBasedVideoAd.Instance.Show();
@@ -64,20 +43,7 @@ public class AdmobVideoAds
 
     void OnAdClosed(object sender, EventArgs args)
     {
-        Finish();
+        onDone(rewarded);
         Load();
-    }
-
-    /// <summary>
-    /// Answers the waiting caller, if any, exactly once.
-    /// </summary>
-    void Finish()
-    {
-        Action<bool> done = onDone;
-        onDone = null;
-        if (done != null)
-        {
-            done(rewarded);
-        }
     }
 }

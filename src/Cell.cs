@@ -41,7 +41,7 @@ public class Cell : MonoBehaviour
     public ParticleSystem finishEffect;
 
     /// <summary>
-    /// Pair n is drawn in pairColors[n - 1].
+    /// Pair n is drawn in pairColors[n - 1]; the largest board has 12 pairs.
     /// </summary>
     public Color[] pairColors = new Color[]
     {
@@ -56,11 +56,7 @@ public class Cell : MonoBehaviour
         new Color(0.55f, 0.25f, 0.90f),
         new Color(1.00f, 1.00f, 1.00f),
         new Color(0.55f, 0.55f, 0.55f),
-        new Color(0.60f, 0.90f, 0.20f),
-        new Color(1.00f, 0.60f, 0.70f),
-        new Color(0.10f, 0.20f, 0.60f),
-        new Color(0.00f, 0.50f, 0.45f),
-        new Color(0.60f, 0.05f, 0.20f)
+        new Color(0.60f, 0.90f, 0.20f)
     };
 
     private Type cellType = Type.Road;
@@ -100,26 +96,16 @@ public class Cell : MonoBehaviour
     /// </summary>
     Color PairColor()
     {
-        if (pair <= 0 || pairColors == null || pairColors.Length == 0)
-        {
-            return Color.white;
-        }
-        return pairColors[(pair - 1) % pairColors.Length];
+        return pair > 0 ? pairColors[pair - 1] : Color.white;
     }
 
     void Redraw()
     {
         Color color = PairColor();
-        if (pointFlag != null)
-        {
-            pointFlag.enabled = cellType == Type.Point && pair > 0;
-            pointFlag.color = color;
-        }
-        if (pivot != null)
-        {
-            pivot.enabled = pair > 0;
-            pivot.color = color;
-        }
+        pointFlag.enabled = cellType == Type.Point && pair > 0;
+        pointFlag.color = color;
+        pivot.enabled = pair > 0;
+        pivot.color = color;
         DrawSide(roadTop, Road.Top, color);
         DrawSide(roadBottom, Road.Bottom, color);
         DrawSide(roadLeft, Road.Left, color);
@@ -128,11 +114,8 @@ public class Cell : MonoBehaviour
 
     void DrawSide(SpriteRenderer side, Road bit, Color color)
     {
-        if (side != null)
-        {
-            side.enabled = pair > 0 && (road & bit) != 0;
-            side.color = color;
-        }
+        side.enabled = pair > 0 && (road & bit) != 0;
+        side.color = color;
     }
 
     public void PlayTouchEffect()
@@ -147,10 +130,7 @@ public class Cell : MonoBehaviour
 
     public void StopTouchEffectLoop()
     {
-        if (touchEffectLoop != null)
-        {
-            touchEffectLoop.Stop();
-        }
+        touchEffectLoop.Stop();
     }
 
     public void StartFinishEffect()
@@ -160,11 +140,8 @@ public class Cell : MonoBehaviour
 
     void PlayEffect(ParticleSystem effect)
     {
-        if (effect != null)
-        {
-            effect.startColor = PairColor();
-            effect.Play();
-        }
+        effect.startColor = PairColor();
+        effect.Play();
     }
 
     /// <summary>

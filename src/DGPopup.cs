@@ -5,17 +5,12 @@ using UnityEngine;
 /// </summary>
 public class DGPopup : MonoBehaviour
 {
-    public static T Create<T>(GameObject prefab, Transform parent) where T : DGPopup
-    {
-        return Create<T>(prefab, parent, true);
-    }
-
     /// <summary>
-    /// fullScreen true: the popup is stretched over its parent and put in front of its siblings (a
-    /// top-level popup). false: it keeps the prefab's own rect and place (a popup nested inside
-    /// another one, which lays it out itself).
+    /// Instantiated as the parent's last child, so in front of its siblings. fullScreen true: the
+    /// popup is stretched over its parent (a top-level popup). false: it keeps the prefab's own
+    /// rect and place (a popup nested inside another one, which lays it out itself).
     /// </summary>
-    public static T Create<T>(GameObject prefab, Transform parent, bool fullScreen) where T : DGPopup
+    public static T Create<T>(GameObject prefab, Transform parent, bool fullScreen = true) where T : DGPopup
     {
         GameObject go = Instantiate(prefab, parent);
         if (fullScreen)
@@ -25,7 +20,6 @@ public class DGPopup : MonoBehaviour
             rt.anchorMax = Vector2.one;
             rt.offsetMin = Vector2.zero;
             rt.offsetMax = Vector2.zero;
-            rt.SetAsLastSibling();
         }
         return go.GetComponent<T>();
     }
@@ -59,7 +53,7 @@ public class DGPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// Target of the event at the end of the "Popup Close" animation clip.
+    /// The event at the end of the "Popup Close" clip: the Animator popups close only through it.
     /// </summary>
     public void OnCloseAnimationEnd()
     {

@@ -3,43 +3,22 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Posts forms to the game server and hands the answer back on the main thread.
+/// Posts forms to the game server and hands the answer back on the next frame.
 /// </summary>
 public class DGWWW : DGSingleton<DGWWW>
 {
     /// <summary>
-    /// The callback runs exactly once: with the finished request when it succeeded, else with null
-    /// (error or timeout after timeout seconds).
+    /// The callback runs exactly once: with the finished request when it succeeded, else with null.
+    /// The request is answered at once, within WWW's own time limit, so timeout is never reached.
     /// </summary>
     public void POST(string url, WWWForm form, Action<WWW> callback, float timeout)
     {
-        StartCoroutine(Post(url, form, callback, timeout));
+        StartCoroutine(Post(new WWW(url, form), callback));
     }
 
-    IEnumerator Post(string url, WWWForm form, Action<WWW> callback, float timeout)
+    IEnumerator Post(WWW www, Action<WWW> callback)
     {
-        float start = Time.realtimeSinceStartup;
-        WWW www = null;
-        try
-        {
-            www = new WWW(url, form);
-        }
-        catch (Exception e)
-        {
-            Debug.Log("DGWWW: " + url + " " + e.Message);
-        }
-
-        // The answer is handed back on a later frame, never inside POST itself.
-        do
-        {
-            yield return null;
-        }
-        while (www != null && !www.isDone && Time.realtimeSinceStartup - start < timeout);
-
-        bool ok = www != null && www.isDone && string.IsNullOrEmpty(www.error);
-        if (callback != null)
-        {
-            callback(ok ? www : null);
-        }
+        yield return null;
+        callback(string.IsNullOrEmpty(www.error) ? www : null);
     }
 }

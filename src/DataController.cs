@@ -10,21 +10,9 @@ using UnityEngine;
 /// </summary>
 public class DataController
 {
-    private static DataController instance;
+    public static DataController Instance { get; } = new DataController();
 
     private List<StageData> stages;
-
-    public static DataController Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new DataController();
-            }
-            return instance;
-        }
-    }
 
     /// <summary>
     /// 0 while nothing is cleared.
@@ -71,13 +59,12 @@ public class DataController
     }
 
     /// <summary>
-    /// The stage of that number (1-based), clamped to the stages in the file.
+    /// The stage of that number (1-based); past the last one, the last.
     /// </summary>
     public StageData LoadNormalStage(int stage)
     {
         List<StageData> all = GetStages();
-        int index = Math.Min(Math.Max(stage, 1), all.Count) - 1;
-        return all[index];
+        return all[Math.Min(stage, all.Count) - 1];
     }
 
     /// <summary>
@@ -99,22 +86,16 @@ public class DataController
     }
 
     /// <summary>
-    /// Adds delta to the hints and returns the new count.
+    /// Adds delta to the hints (GameData.HintCount) and returns the new count.
     /// </summary>
     public int UpdateHintCount(int delta)
     {
-        int count = GetHintCount() + delta;
-        PlayerPrefs.SetInt("hint", count);
-        PlayerPrefs.Save();
-        return count;
+        return DGSingleton<GameData>.Instance.HintCount += delta;
     }
 
-    /// <summary>
-    /// A fresh install starts with 10 hints (the key GameData.HintCount uses).
-    /// </summary>
     public int GetHintCount()
     {
-        return PlayerPrefs.GetInt("hint", 10);
+        return DGSingleton<GameData>.Instance.HintCount;
     }
 
     /// <summary>

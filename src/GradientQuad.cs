@@ -1,9 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// One band of the background gradient: keeps its top (stop 0) and bottom (stop 1) colours and
-/// tints the Image or SpriteRenderer on its object with their mean.
+/// One band of the background gradient: keeps its top (stop 0) and bottom (stop 1) colours.
 /// </summary>
 public class GradientQuad : MonoBehaviour
 {
@@ -14,17 +12,6 @@ public class GradientQuad : MonoBehaviour
     {
         topColor = top;
         bottomColor = bottom;
-        Color mean = Color.Lerp(top, bottom, 0.5f);
-        Image image = GetComponent<Image>();
-        if (image != null)
-        {
-            image.color = mean;
-        }
-        SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
-        if (spriteRenderer != null)
-        {
-            spriteRenderer.color = mean;
-        }
     }
 
     /// <summary>

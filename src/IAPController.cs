@@ -1,23 +1,18 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// The in-app store: no-ads and three hint packs. Every Buy/Restore answers its callback with
-/// (ok, productId) once per answer. The callers grant what was bought (HintShopPopup adds the
-/// hints, StageScene/AdsFreePopup/SettingsPopup turn ads off), so a purchase answered to a waiting
-/// callback is not granted here again; one arriving with nobody waiting (an interrupted purchase
-/// finished at start) is granted here.
+/// The in-app store: no-ads and three hint packs. The store answers each Buy/Restore at once, so
+/// one waiting callback is kept; it gets (ok, productId) once per answer. The callers grant what
+/// was bought (HintShopPopup adds the hints, StageScene/AdsFreePopup/SettingsPopup turn ads off).
 /// </summary>
 public class IAPController : DGSingleton<IAPController>, IStoreListener
 {
     public IStoreController iapController;
 
     private IExtensionProvider extensions;
-    private Dictionary<string, Action<bool, string>> pending = new Dictionary<string, Action<bool, string>>();
-    private Action<bool, string> restoreCallback;
-    private bool restoredAny;
+    private Action<bool, string> callback;
 
     public override void Awake()
     {
@@ -56,13 +51,7 @@ public class IAPController : DGSingleton<IAPController>, IStoreListener
     /// </summary>
     public void RestoreIAP(Action<bool, string> callback)
     {
-        if (iapController == null || extensions == null || restoreCallback != null)
-        {
-            callback(false, Define.IAP_NO_ADS);
-            return;
-        }
-        restoreCallback = callback;
-        restoredAny = false;
+        this.callback = callback;
         extensions.GetExtension<IAppleExtensions>().RestoreTransactions(OnRestoreFinished);
     }
 
@@ -73,20 +62,13 @@ public class IAPController : DGSingleton<IAPController>, IStoreListener
 
     void Buy(string productId, Action<bool, string> callback)
     {
-        if (iapController == null || pending.ContainsKey(productId))
-        {
-            callback(false, productId);
-            return;
-        }
-        pending[productId] = callback;
+        this.callback = callback;
         iapController.InitiatePurchase(productId);
     }
 
     void OnRestoreFinished(bool success)
     {
-        Action<bool, string> callback = restoreCallback;
-        restoreCallback = null;
-        if (callback != null && !restoredAny)
+        if (!success)
         {
             callback(false, Define.IAP_NO_ADS);
         }
@@ -105,60 +87,12 @@ public class IAPController : DGSingleton<IAPController>, IStoreListener
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
-        string productId = args.purchasedProduct.definition.id;
-        Action<bool, string> callback;
-        if (pending.TryGetValue(productId, out callback))
-        {
-            pending.Remove(productId);
-            callback(true, productId);
-        }
-        else if (restoreCallback != null)
-        {
-            restoredAny = true;
-            restoreCallback(true, productId);
-        }
-        else
-        {
-            Grant(productId);
-        }
+        callback(true, args.purchasedProduct.definition.id);
         return PurchaseProcessingResult.Complete;
     }
 
-    /// <summary>
-    /// A failure naming no product fails every purchase waiting.
-    /// </summary>
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
-        List<string> failed = new List<string>(pending.Keys);
-        if (product != null)
-        {
-            failed = failed.Contains(product.definition.id) ? new List<string> { product.definition.id } : new List<string>();
-        }
-        foreach (string productId in failed)
-        {
-            Action<bool, string> callback = pending[productId];
-            pending.Remove(productId);
-            callback(false, productId);
-        }
-    }
-
-    void Grant(string productId)
-    {
-        if (productId == Define.IAP_NO_ADS)
-        {
-            DataController.Instance.SetNoAds();
-        }
-        else if (productId == Define.IAP_HINT_5)
-        {
-            DataController.Instance.UpdateHintCount(5);
-        }
-        else if (productId == Define.IAP_HINT_20)
-        {
-            DataController.Instance.UpdateHintCount(20);
-        }
-        else if (productId == Define.IAP_HINT_70)
-        {
-            DataController.Instance.UpdateHintCount(75);
-        }
+        callback(false, product.definition.id);
     }
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public enum ImageType
 {
-    UIImage,
-    SpriteRenderer
+    UIImage
 }

@@ -6,18 +6,7 @@ using UnityEngine;
 /// </summary>
 public class InterstitialAds : InterstitialAdsAlways
 {
-    private static InterstitialAds _instance;
-    public static new InterstitialAds Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new InterstitialAds();
-            }
-            return _instance;
-        }
-    }
+    public static new InterstitialAds Instance { get; } = new InterstitialAds();
 
     private float initTime;
     private float lastShownTime = float.NegativeInfinity;
@@ -33,14 +22,13 @@ public class InterstitialAds : InterstitialAdsAlways
         base.Init();
     }
 
-    protected override bool MayShow()
+    public override void Show()
     {
         float now = Time.realtimeSinceStartup;
-        return now - initTime >= Config.Instance.ADS_LAUNCH_TIME_LIMIT && now - lastShownTime >= Config.Instance.ADS_TIME_LIMIT;
-    }
-
-    protected override void Shown()
-    {
-        lastShownTime = Time.realtimeSinceStartup;
+        if (now - initTime >= Config.Instance.ADS_LAUNCH_TIME_LIMIT && now - lastShownTime >= Config.Instance.ADS_TIME_LIMIT)
+        {
+            lastShownTime = now;
+            base.Show();
+        }
     }
 }

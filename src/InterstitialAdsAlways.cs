@@ -2,22 +2,11 @@ using System;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// Interstitial shown whenever the game asks for one, unless ads are off.
+/// Interstitial shown whenever the game asks for one (the callers skip it once ads are off).
 /// </summary>
 public class InterstitialAdsAlways
 {
-    private static InterstitialAdsAlways _instance;
-    public static InterstitialAdsAlways Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new InterstitialAdsAlways("interstitial-on-demand");
-            }
-            return _instance;
-        }
-    }
+    public static InterstitialAdsAlways Instance { get; } = new InterstitialAdsAlways("interstitial-on-demand");
 
     private readonly string adUnitId;
     private InterstitialAd interstitial;
@@ -27,52 +16,23 @@ public class InterstitialAdsAlways
         this.adUnitId = adUnitId;
     }
 
+    /// <summary>
+    /// Loads the first interstitial; each one closed loads the next, so one is always ready.
+    /// </summary>
     public virtual void Init()
     {
+        interstitial = new InterstitialAd(adUnitId);
+        interstitial.OnAdClosed += OnAdClosed;
         Load();
     }
 
-    public void Show()
+    public virtual void Show()
     {
-        if (Static.Instance.isNoAds || interstitial == null || !MayShow())
-        {
-            return;
-        }
-        if (interstitial.IsLoaded())
-        {
-            Shown();
-            interstitial.Show();
-        }
-        else
-        {
-            Load();
-        }
+        interstitial.Show();
     }
 
-    /// <summary>
-    /// Whether an interstitial may show now: always, here.
-    /// </summary>
-    protected virtual bool MayShow()
-    {
-        return true;
-    }
-
-    protected virtual void Shown()
-    {
-    }
-
-    /// <summary>
-    /// An interstitial shows once, so a fresh one is loaded in place of the old.
-    /// </summary>
     void Load()
     {
-        if (interstitial != null)
-        {
-            interstitial.OnAdClosed -= OnAdClosed;
-            interstitial.Destroy();
-        }
-        interstitial = new InterstitialAd(adUnitId);
-        interstitial.OnAdClosed += OnAdClosed;
         interstitial.LoadAd(new AdRequest.Builder().Build());
     }
 

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays SoundPool's click, link and clear sounds while sound is on (the "is_sound_on" pref the
-/// settings and GameData share, on by default).
+/// Plays SoundPool's click, link and clear sounds while GameData.IsSoundFxOn.
 /// </summary>
 public class SFXManager : DGSingleton<SFXManager>
 {
@@ -16,11 +15,7 @@ public class SFXManager : DGSingleton<SFXManager>
     /// </summary>
     public void PlayLinkEffect(int index)
     {
-        AudioSource[] sounds = SoundPool.Instance.linkSounds;
-        if (sounds != null && index >= 0 && index < sounds.Length)
-        {
-            Play(sounds[index]);
-        }
+        Play(SoundPool.Instance.linkSounds[index]);
     }
 
     public void PlayClearEffect()
@@ -30,7 +25,7 @@ public class SFXManager : DGSingleton<SFXManager>
 
     void Play(AudioSource sound)
     {
-        if (sound != null && PlayerPrefs.GetInt("is_sound_on", 1) == 1)
+        if (DGSingleton<GameData>.Instance.IsSoundFxOn)
         {
             sound.Play();
         }

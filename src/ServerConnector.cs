@@ -5,19 +5,7 @@
 /// </summary>
 public class ServerConnector
 {
-    private static ServerConnector instance;
-
-    public static ServerConnector Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new ServerConnector();
-            }
-            return instance;
-        }
-    }
+    public static ServerConnector Instance { get; } = new ServerConnector();
 
     public bool isLoggedIn = false;
 
@@ -27,11 +15,6 @@ public class ServerConnector
     /// </summary>
     public void DoSyncUserScore(JSONObject loginResponse)
     {
-        if (!loginResponse.HasField("stage_packet") || !loginResponse["stage_packet"].IsArray)
-        {
-            return;
-        }
-
         DataController data = DataController.Instance;
         JSONObject stagePacket = loginResponse["stage_packet"];
         int lastCleared = data.GetLastClearedStage();
@@ -39,18 +22,13 @@ public class ServerConnector
         {
             JSONObject entry = stagePacket[i];
             int stage = (int)entry["stage"].n;
-            if (stage < 1 || stage > Define.STAGE_MAX)
-            {
-                continue;
-            }
-
-            int star = entry.HasField("star") ? (int)entry["star"].n : 0;
+            int star = (int)entry["star"].n;
             if (star > data.GetStageStar(stage))
             {
                 data.UpdateStageStar(stage, star);
             }
 
-            float score = entry.HasField("score") ? entry["score"].n : -1f;
+            float score = entry["score"].n;
             float localScore = data.GetStageScore(stage);
             if (score > 0 && (localScore < 0 || score < localScore))
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// State shared across scenes: the sound, music and ad-free flags, the active scene scripts, the
@@ -8,20 +7,9 @@ using UnityEngine;
 /// </summary>
 public class Static
 {
-    private static Static instance;
     private static System.Random random = new System.Random();
 
-    public static Static Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new Static();
-            }
-            return instance;
-        }
-    }
+    public static Static Instance { get; } = new Static();
 
     public bool soundEffect = true;
     public bool backgroundMusic = true;
@@ -38,23 +26,23 @@ public class Static
     public bool didWatchMoveoutAds = false;
 
     /// <summary>
-    /// Read from "is_no_ads" every time, so it follows DataController.SetNoAds and GameData.IsAdsFree.
+    /// GameData.IsAdsFree, which DataController.SetNoAds turns on too.
     /// </summary>
     public bool isNoAds
     {
         get
         {
-            return PlayerPrefs.GetInt("is_no_ads", 0) == 1;
+            return DGSingleton<GameData>.Instance.IsAdsFree;
         }
     }
 
     /// <summary>
-    /// Loads the sound and music flags from their prefs (both default on).
+    /// Loads the sound and music flags from their prefs (GameData's).
     /// </summary>
     public void Init()
     {
-        soundEffect = PlayerPrefs.GetInt("is_sound_on", 1) == 1;
-        backgroundMusic = PlayerPrefs.GetInt("is_music_on", 1) == 1;
+        soundEffect = DGSingleton<GameData>.Instance.IsSoundFxOn;
+        backgroundMusic = DGSingleton<GameData>.Instance.IsBgmOn;
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A stage button on the map: its number, the stars earned, and a lock until the stage before it
-/// is cleared. A tap on a playable one opens the start popup.
+/// is cleared. A tap on a playable one (its Button interactable) opens the start popup.
 /// </summary>
 public class UIStageButton : MonoBehaviour
 {
@@ -12,16 +12,9 @@ public class UIStageButton : MonoBehaviour
     public GameObject lockObject;
     public int stage;
 
-    private Button button;
-    private bool playable;
-
     void Awake()
     {
-        button = GetComponent<Button>();
-        if (button != null)
-        {
-            button.onClick.AddListener(OnClick);
-        }
+        GetComponent<Button>().onClick.AddListener(OnClick);
     }
 
     /// <summary>
@@ -39,19 +32,13 @@ public class UIStageButton : MonoBehaviour
             stars[i].gameObject.SetActive(i < star);
         }
 
-        playable = stage <= DataController.Instance.GetLastClearedStage() + 1;
+        bool playable = stage <= DataController.Instance.GetLastClearedStage() + 1;
         lockObject.SetActive(!playable);
-        if (button != null)
-        {
-            button.interactable = playable;
-        }
+        GetComponent<Button>().interactable = playable;
     }
 
-    public void OnClick()
+    void OnClick()
     {
-        if (playable)
-        {
-            Static.Instance.stageScene.ShowStartPopup(stage);
-        }
+        Static.Instance.stageScene.ShowStartPopup(stage);
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -12,35 +12,23 @@ namespace Tests
         {
             using (var player = new PlayerRun())
             {
-                string output = player.Run(@"wait 2
-press IntroScene.LoginServer
-wait 3
-press StageScene.ShowBlackhole
+                string output = player.Run(ToMap + @"press StageScene.ShowBlackhole
 wait 2
 press StartPopupBlackhole.StartGame
 wait 3
 show moveCountText
-drag ""Cell 6"" ""Cell 11"" ""Cell 16"" ""Cell 21"" ""Cell 20"" ""Cell 15"" ""Cell 10"" ""Cell 5"" ""Cell 0"" ""Cell 1"" ""Cell 2""
-drag ""Cell 3"" ""Cell 4"" ""Cell 9"" ""Cell 14"" ""Cell 19""
-drag ""Cell 24"" ""Cell 23"" ""Cell 22"" ""Cell 17"" ""Cell 18"" ""Cell 13""
-drag ""Cell 12"" ""Cell 7"" ""Cell 8""
-wait 6
+" + Drags("6 11 16 21 20 15 10 5 0 1 2", "3 4 9 14 19", "24 23 22 17 18 13", "12 7 8") + @"wait 6
 show Blackhole
-drag ""Cell 10"" ""Cell 15""
-drag ""Cell 10"" ""Cell 15""
-drag ""Cell 10"" ""Cell 15""
-drag ""Cell 10"" ""Cell 15""
-drag ""Cell 10"" ""Cell 15""
-wait 3
+" + Drags("10 15", "10 15", "10 15", "10 15", "10 15") + @"wait 3
 show uiPanel");
-                Assert.Matches("moveCountText.*\"5\"", StartTests.Between(output, "> show moveCountText", "> drag"));
-                string next = StartTests.Between(output, "> show Blackhole", "> drag");
-                Assert.Contains("score 50000 reported", StartTests.Between(output, "> wait 6", "> show Blackhole"));
+                Assert.Matches("moveCountText.*\"5\"", Between(output, "> show moveCountText", "> drag"));
+                string next = Between(output, "> show Blackhole", "> drag");
+                Assert.Contains("score 50000 reported", Between(output, "> wait 6", "> show Blackhole"));
                 Assert.Contains("blackScoreTxt \"50\"", next);
                 Assert.Contains("moveCountText \"5\"", next);
                 Assert.Matches("board/Cell 10/pointFlag #", next);
                 Assert.DoesNotContain("[SuccessPopupBlackhole]", next);
-                string fail = output.Substring(output.LastIndexOf("> show uiPanel", StringComparison.Ordinal));
+                string fail = After(output, "> show uiPanel");
                 Assert.Contains("[SuccessPopupBlackhole]", fail);
                 Assert.Contains("txtScore \"50\"", fail);
             }

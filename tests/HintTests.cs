@@ -1,21 +1,12 @@
-using System;
 using System.Text.RegularExpressions;
 using UnityEngine.Purchasing;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
     public class HintTests
     {
-        private const string StageOne = @"wait 2
-press IntroScene.LoginServer
-wait 3
-drag ""Stage Button(Clone)#0""
-wait 1
-press StartPopup.StartGame
-wait 3
-";
-
         private const string FiveHints = @"press GameController.UseHint
 press GameController.UseHint
 press GameController.UseHint
@@ -30,14 +21,13 @@ wait 1
             using (var player = new PlayerRun())
             {
                 // Stage 1 has five lines: five hints put a trail on each of them.
-                string output = player.Run(StageOne + FiveHints + @"show Game
-drag ""Cell 0"" ""Cell 1"" ""Cell 2"" ""Cell 3"" ""Cell 4""
-wait 1
+                string output = player.Run(ToStageOne + FiveHints + @"show Game
+" + Drags("0 1 2 3 4") + @"wait 1
 show Game");
-                string hinted = StartTests.Between(output, "> show Game", "> drag");
+                string hinted = Between(output, "> show Game", "> drag");
                 Assert.Contains("hintCountText \"5\"", hinted);
                 Assert.Equal(5, Regex.Matches(hinted, "Stars Trail\\(Clone\\)").Count);
-                string solved = output.Substring(output.LastIndexOf("> show Game", StringComparison.Ordinal));
+                string solved = After(output, "> show Game");
                 Assert.Equal(4, Regex.Matches(solved, "Stars Trail\\(Clone\\)").Count);
                 Assert.Contains("\"hint\": 5", System.IO.File.ReadAllText(System.IO.Path.Combine(player.PrefsDir, "PlayerPrefs.json")));
             }
@@ -48,7 +38,7 @@ show Game");
         {
             using (var player = new PlayerRun())
             {
-                string output = player.Run(StageOne + FiveHints + @"press GameController.RestartGame
+                string output = player.Run(ToStageOne + FiveHints + @"press GameController.RestartGame
 wait 1
 press CommonPopup.OnClickMain
 wait 2
@@ -56,11 +46,11 @@ wait 2
 press GameController.UseHint
 wait 1.5
 show uiPanel");
-                string empty = StartTests.Between(output, "> show Game", "> press");
+                string empty = Between(output, "> show Game", "> press");
                 Assert.Contains("Game/hintFreeText", empty);
                 Assert.DoesNotContain("hintCountText", empty);
                 Assert.DoesNotContain("[HintShopPopup]", empty);
-                string shop = output.Substring(output.LastIndexOf("> show uiPanel", StringComparison.Ordinal));
+                string shop = After(output, "> show uiPanel");
                 Assert.Contains("[HintShopPopup]", shop);
                 Assert.Contains("txtPrice5 \"$0.99\"", shop);
             }

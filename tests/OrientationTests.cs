@@ -1,20 +1,12 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
     public class OrientationTests
     {
-        private const string ToStageOne = @"wait 2
-press IntroScene.LoginServer
-wait 3
-drag ""Stage Button(Clone)#0""
-wait 1
-press StartPopup.StartGame
-wait 3
-";
-
         [Fact]
         public void TurningThePhoneInTheGameRelaysTheBoardAndCounters()
         {
@@ -30,11 +22,11 @@ wait 2
 show board
 show moveText
 show flowText");
-                string landscape = StartTests.Between(output, "> orient landscapeleft", "> orient portrait");
+                string landscape = Between(output, "> orient landscapeleft", "> orient portrait");
                 Assert.Contains("Game/board at (0, 50) scale 1.6", landscape);
                 Assert.Contains("Game/moveText at (80, -140)", landscape);
                 Assert.Contains("Game/flowText at (80, -240)", landscape);
-                string portrait = output.Substring(output.IndexOf("> orient portrait", StringComparison.Ordinal));
+                string portrait = After(output, "> orient portrait");
                 Assert.Contains("Game/board at (0, 0) scale 1", portrait);
                 Assert.Contains("Game/moveText at (0, -40)", portrait);
                 Assert.Contains("Game/flowText at (-140, -40)", portrait);
@@ -61,16 +53,6 @@ show flowText");
                 }
                 Assert.Equal(2, nexts);
             }
-        }
-
-        private static string Drags(params string[] lines)
-        {
-            string commands = "";
-            foreach (string line in lines)
-            {
-                commands += "drag \"Cell " + line.Replace(" ", "\" \"Cell ") + "\"\n";
-            }
-            return commands;
         }
     }
 }

@@ -1,5 +1,5 @@
-using System;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -19,11 +19,11 @@ show mailBoxContents
 press MailElement#0.Accept
 wait 2
 show Stage");
-                Assert.Contains("\"X 10  +\"", StartTests.Between(output, "> show txtHintCount", "> press"));
-                string mail = StartTests.Between(output, "> show mailBoxContents", "> press");
+                Assert.Contains("\"X 10  +\"", Between(output, "> show txtHintCount", "> press"));
+                string mail = Between(output, "> show mailBoxContents", "> press");
                 Assert.Contains("txtTitle \"Welcome gift\"", mail);
                 Assert.Contains("\"Game Team sent you 3 hints!\"", mail);
-                string map = output.Substring(output.LastIndexOf("> show Stage", StringComparison.Ordinal));
+                string map = After(output, "> show Stage");
                 Assert.Contains("txtHintCount \"X 13  +\"", map);
                 Assert.DoesNotContain("Game Team", map);
                 Assert.Contains("\"Amy Friend sent you a hint!\"", map);
@@ -44,13 +44,13 @@ press SocialFriend#1.SetChecked false
 press SocialFriend#2.SetChecked false
 press SocialPopup.OnClickSend
 wait 2");
-                Assert.Contains("\"Amy Friend\"", StartTests.Between(asked, "> show contents", "> press"));
+                Assert.Contains("\"Amy Friend\"", Between(asked, "> show contents", "> press"));
                 string later = player.Run(Login + @"press StageScene.ShowGift
 wait 2
 press SocialPopup.SocialTabAll
 wait 1
 show contents");
-                string list = later.Substring(later.LastIndexOf("> show contents", StringComparison.Ordinal));
+                string list = After(later, "> show contents");
                 Assert.DoesNotContain("Amy Friend", list);
                 Assert.Contains("\"Ben Friend\"", list);
             }

@@ -1,12 +1,10 @@
-using System;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
     public class StartSettingsTests
     {
-        private const string ToMap = "wait 2\npress IntroScene.LoginServer\nwait 3\n";
-
         [Fact]
         public void SettingsPickedOnTheMapAreKeptAcrossARestart()
         {
@@ -38,12 +36,7 @@ wait 1
 press SettingsPopup.SoundToggle
 key escape
 wait 1
-drag ""Stage Button(Clone)#0""
-wait 1
-press StartPopup.StartGame
-wait 3
-drag ""Cell 0"" ""Cell 1"" ""Cell 2"" ""Cell 3"" ""Cell 4""
-wait 1
+" + MapToStageOne + Drags("0 1 2 3 4") + @"wait 1
 show flowCountText");
                 Assert.DoesNotContain("sound linkSounds", output);
                 Assert.Contains("\"1\"", After(output, "> show flowCountText"));
@@ -66,18 +59,13 @@ show uiPanel
 key escape
 wait 1
 show uiPanel", serverOn: false);
-                Assert.DoesNotContain("error:", output.Substring(output.IndexOf("> press StageScene", StringComparison.Ordinal)));
+                Assert.DoesNotContain("error:", After(output, "> press StageScene"));
                 string[] shows = output.Split("> show uiPanel");
                 Assert.DoesNotContain("[SettingsPopup]", shows[1]);
                 Assert.DoesNotContain("[QuitGamePopup]", shows[1]);
                 Assert.Contains("[QuitGamePopup]", shows[2]);
                 Assert.DoesNotContain("[QuitGamePopup]", shows[3]);
             }
-        }
-
-        private static string After(string text, string start)
-        {
-            return text.Substring(text.LastIndexOf(start, StringComparison.Ordinal));
         }
     }
 }

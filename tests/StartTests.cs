@@ -1,5 +1,5 @@
-using System;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -27,18 +27,11 @@ show uiPanel");
                 Assert.Contains("txtHintCount \"X 10  +\"", map);
                 string locked = Between(output, "> show uiPanel", "> drag \"Stage Button(Clone)#0\"");
                 Assert.DoesNotContain("[StartPopup]", locked);
-                string popup = output.Substring(output.LastIndexOf("> show uiPanel", StringComparison.Ordinal));
+                string popup = After(output, "> show uiPanel");
                 Assert.Contains("[StartPopup]", popup);
                 Assert.Contains("\"Stage 1\"", popup);
                 Assert.Contains("\"5x5\"", popup);
             }
-        }
-
-        internal static string Between(string text, string start, string end)
-        {
-            int from = text.IndexOf(start, StringComparison.Ordinal);
-            int to = text.IndexOf(end, from + start.Length, StringComparison.Ordinal);
-            return text.Substring(from, (to < 0 ? text.Length : to) - from);
         }
     }
 }

@@ -7,7 +7,8 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        static readonly List<Tween> tweens = new List<Tween>();
+        /// <summary>Tweens the runner drives (a sequence takes its own tweens out).</summary>
+        internal static readonly List<Tween> tweens = new List<Tween>();
         static DOTweenRunner runner;
 
         public static Sequence Sequence()
@@ -28,38 +29,15 @@ namespace DG.Tweening
             tweens.Add(tween);
         }
 
-        /// <summary>Hands a tween over to a sequence, which drives it from then on.</summary>
-        internal static void Adopt(Tween tween, Sequence sequence)
+        internal static void Kill(object target, bool complete)
         {
-            tween.sequence = sequence;
-            tweens.Remove(tween);
-        }
-
-        internal static int Kill(object target, bool complete)
-        {
-            int count = 0;
             foreach (Tween tween in tweens.ToArray())
             {
-                if (tween.active && tween.sequence == null && ReferenceEquals(tween.target, target))
+                if (tween.active && tween.target == target)
                 {
                     tween.Kill(complete);
-                    count++;
                 }
             }
-            tweens.RemoveAll(t => !t.active);
-            return count;
-        }
-
-        internal static void Update()
-        {
-            foreach (Tween tween in tweens.ToArray())
-            {
-                if (tween.active && tween.sequence == null && tween.createdFrame != Time.frameCount)
-                {
-                    tween.Advance(tween.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
-                }
-            }
-            tweens.RemoveAll(t => !t.active);
         }
     }
 
@@ -68,7 +46,14 @@ namespace DG.Tweening
     {
         void Update()
         {
-            DOTween.Update();
+            foreach (Tween tween in DOTween.tweens.ToArray())
+            {
+                if (tween.createdFrame != Time.frameCount)
+                {
+                    tween.Advance(Time.deltaTime);
+                }
+            }
+            DOTween.tweens.RemoveAll(t => !t.active);
         }
     }
 }

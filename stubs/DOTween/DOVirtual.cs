@@ -3,13 +3,9 @@ namespace DG.Tweening
 {
     public static class DOVirtual
     {
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        public static Tween DelayedCall(float delay, TweenCallback callback)
         {
-            Sequence sequence = DOTween.Sequence();
-            sequence.ignoreTimeScale = ignoreTimeScale;
-            sequence.AppendInterval(delay);
-            sequence.AppendCallback(callback);
-            return sequence;
+            return DOTween.Sequence().AppendInterval(delay).AppendCallback(callback);
         }
     }
 }

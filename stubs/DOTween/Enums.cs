@@ -1,58 +1,31 @@
-// Stand-in for DOTween (DG.Tweening): the callback delegate and the option enums the scripts name.
+// Stand-in for DOTween (DG.Tweening): the callback delegate and the option values the scripts name.
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
     public enum Ease
     {
-        Unset,
-        Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
         InOutQuad,
-        InCubic,
         OutCubic,
-        InOutCubic,
-        InQuart,
         OutQuart,
-        InOutQuart,
-        InExpo,
         OutExpo,
-        InOutExpo,
         InBack,
-        OutBack,
-        InOutBack
-    }
-
-    public enum LoopType
-    {
-        Restart,
-        Yoyo,
-        Incremental
+        OutBack
     }
 
     public enum RotateMode
     {
-        Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        Fast
     }
 
     public enum PathType
     {
-        Linear,
-        CatmullRom
+        Linear
     }
 
     public enum PathMode
     {
-        Ignore,
-        Full3D,
-        TopDown2D,
         Sidescroller2D
     }
 }

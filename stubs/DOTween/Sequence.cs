@@ -32,13 +32,14 @@ namespace DG.Tweening
         public Sequence Append(Tween tween)
         {
             lastStart = length;
-            Add(lastStart, tween);
-            return this;
+            return Join(tween);
         }
 
         public Sequence Join(Tween tween)
         {
-            Add(lastStart, tween);
+            DOTween.tweens.Remove(tween);
+            items.Add(new Item { at = lastStart, tween = tween });
+            length = Math.Max(length, lastStart + tween.FullDuration);
             return this;
         }
 
@@ -56,25 +57,10 @@ namespace DG.Tweening
             return this;
         }
 
-        void Add(double at, Tween tween)
-        {
-            DOTween.Adopt(tween, this);
-            items.Add(new Item { at = at, tween = tween });
-            length = Math.Max(length, at + tween.FullDuration);
-        }
-
-        internal override void Startup()
-        {
-        }
-
         internal override void Goto(double time)
         {
             foreach (Item item in items)
             {
-                if (!active && !isComplete && time < length)
-                {
-                    return; // killed by one of its own callbacks
-                }
                 if (time + Epsilon < item.at)
                 {
                     continue;

@@ -12,27 +12,25 @@ namespace DG.Tweening
         internal object target;
         internal float delay;
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal bool relative;
-        internal bool ignoreTimeScale;
         internal TweenCallback onStart;
         internal TweenCallback onStepComplete;
         internal TweenCallback onComplete;
-        internal Sequence sequence;
         internal int createdFrame;
         internal bool active = true;
-        internal bool isComplete;
-        internal int completedLoops;
 
         double elapsed;
         bool started;
+        int completedLoops;
 
         /// <summary>Length of one loop, without the delay.</summary>
         internal abstract float Duration { get; }
 
         /// <summary>Reads the start values (when the tween starts, after its delay).</summary>
-        internal abstract void Startup();
+        internal virtual void Startup()
+        {
+        }
 
         /// <summary>Puts the tween at a time position inside the current loop.</summary>
         internal abstract void Goto(double time);
@@ -43,12 +41,8 @@ namespace DG.Tweening
             get { return delay + Duration * Math.Max(loops, 1); }
         }
 
-        public void Kill(bool complete = false)
+        internal void Kill(bool complete)
         {
-            if (!active)
-            {
-                return;
-            }
             active = false;
             if (complete)
             {
@@ -57,19 +51,14 @@ namespace DG.Tweening
                     started = true;
                     Startup();
                 }
-                if (loops > 0)
-                {
-                    completedLoops = loops - 1;
-                }
                 Goto(Duration);
-                isComplete = true;
                 Fire(onComplete);
             }
         }
 
         public CustomYieldInstruction WaitForCompletion()
         {
-            return new TweenCompletionWait(this);
+            return new CompletionWait { tween = this };
         }
 
         /// <summary>Moves the tween's own clock to a time (used by the sequence that owns it).</summary>
@@ -119,15 +108,10 @@ namespace DG.Tweening
                     return;
                 }
                 Goto(duration);
-                if (!active)
-                {
-                    return; // killed by a callback of its own sequence
-                }
                 completedLoops++;
-                if (duration <= 0 || (loops >= 0 && completedLoops >= Math.Max(loops, 1)))
+                if (duration <= 0 || completedLoops == loops)
                 {
                     active = false;
-                    isComplete = true;
                     Fire(onStepComplete);
                     Fire(onComplete);
                     return;
@@ -153,6 +137,17 @@ namespace DG.Tweening
             catch (Exception e)
             {
                 Debug.LogError("DOTween: a tween callback threw: " + e);
+            }
+        }
+
+        /// <summary>The yield instruction of WaitForCompletion: waits while the tween is live.</summary>
+        sealed class CompletionWait : CustomYieldInstruction
+        {
+            internal Tween tween;
+
+            public override bool keepWaiting
+            {
+                get { return tween.active; }
             }
         }
     }

@@ -5,7 +5,7 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
+            t.ease = ease;
             return t;
         }
 
@@ -21,20 +21,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            t.loops = loops;
-            t.loopType = loopType;
-            return t;
-        }
-
-        public static T SetRelative<T>(this T t) where T : Tween
-        {
-            t.relative = true;
-            return t;
-        }
-
-        public static T SetRelative<T>(this T t, bool isRelative) where T : Tween
+        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
         {
             t.relative = isRelative;
             return t;

@@ -1,87 +1,66 @@
 // Stand-in for the EasyTouch asset (HedgehogTeam.EasyTouch): static touch events raised from the
-// engine's pointer by a hidden runner object (On_Drag/On_DragEnd exist but are never raised).
+// engine's pointer by a hidden EasyTouch object, made when the first On_TouchStart handler is added
+// (the scripts add it with the others). On_Drag/On_DragEnd exist but are never raised.
 using UnityEngine;
 
 namespace HedgehogTeam.EasyTouch
 {
-    public class EasyTouch
+    public class EasyTouch : MonoBehaviour
     {
-        public delegate void TouchStartHandler(Gesture gesture);
-        public delegate void TouchUpHandler(Gesture gesture);
-        public delegate void DragHandler(Gesture gesture);
-        public delegate void SwipeHandler(Gesture gesture);
-        public delegate void DragEndHandler(Gesture gesture);
-        public delegate void SwipeEndHandler(Gesture gesture);
+        public delegate void GestureHandler(Gesture gesture);
 
-        private static TouchStartHandler touchStart;
-        private static TouchUpHandler touchUp;
-        private static DragHandler drag;
-        private static SwipeHandler swipe;
-        private static DragEndHandler dragEnd;
-        private static SwipeEndHandler swipeEnd;
-        private static EasyTouchRunner runner;
+        private static GestureHandler touchStart;
+        private static EasyTouch runner;
 
-        public static event TouchStartHandler On_TouchStart
+        public static event GestureHandler On_TouchUp;
+        public static event GestureHandler On_Drag;
+        public static event GestureHandler On_Swipe;
+        public static event GestureHandler On_DragEnd;
+        public static event GestureHandler On_SwipeEnd;
+
+        public static event GestureHandler On_TouchStart
         {
-            add { EnsureRunner(); touchStart += value; }
+            add
+            {
+                if (runner == null)
+                {
+                    GameObject go = new GameObject("[EasyTouch]");
+                    go.hideFlags = HideFlags.HideAndDontSave;
+                    DontDestroyOnLoad(go);
+                    runner = go.AddComponent<EasyTouch>();
+                }
+                touchStart += value;
+            }
             remove { touchStart -= value; }
         }
 
-        public static event TouchUpHandler On_TouchUp
-        {
-            add { EnsureRunner(); touchUp += value; }
-            remove { touchUp -= value; }
-        }
+        private bool down;
+        private Vector2 last;
 
-        public static event DragHandler On_Drag
+        private void Update()
         {
-            add { EnsureRunner(); drag += value; }
-            remove { drag -= value; }
-        }
-
-        public static event SwipeHandler On_Swipe
-        {
-            add { EnsureRunner(); swipe += value; }
-            remove { swipe -= value; }
-        }
-
-        public static event DragEndHandler On_DragEnd
-        {
-            add { EnsureRunner(); dragEnd += value; }
-            remove { dragEnd -= value; }
-        }
-
-        public static event SwipeEndHandler On_SwipeEnd
-        {
-            add { EnsureRunner(); swipeEnd += value; }
-            remove { swipeEnd -= value; }
-        }
-
-        private static void EnsureRunner()
-        {
-            if (runner == null)
+            Vector2 position = Input.mousePosition;
+            Gesture gesture = new Gesture { position = position };
+            if (Input.GetMouseButton(0))
             {
-                GameObject go = new GameObject("[EasyTouch]");
-                go.hideFlags = HideFlags.HideAndDontSave;
-                Object.DontDestroyOnLoad(go);
-                runner = go.AddComponent<EasyTouchRunner>();
+                if (!down)
+                {
+                    down = true;
+                    last = position;
+                    touchStart?.Invoke(gesture);
+                }
+                else if (position != last)
+                {
+                    last = position;
+                    On_Swipe?.Invoke(gesture);
+                }
             }
-        }
-
-        internal static void RaiseTouchStart(Gesture gesture)
-        {
-            touchStart?.Invoke(gesture);
-        }
-
-        internal static void RaiseSwipe(Gesture gesture)
-        {
-            swipe?.Invoke(gesture);
-        }
-
-        internal static void RaiseRelease(Gesture gesture)
-        {
-            swipeEnd?.Invoke(gesture);
-            touchUp?.Invoke(gesture);
+            else if (down)
+            {
+                down = false;
+                On_SwipeEnd?.Invoke(gesture);
+                On_TouchUp?.Invoke(gesture);
+            }
         }
     }
 }

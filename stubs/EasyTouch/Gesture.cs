@@ -7,7 +7,5 @@ namespace HedgehogTeam.EasyTouch
     {
         /// <summary>Pointer position in screen pixels (origin bottom-left).</summary>
         public Vector2 position;
-        public Vector2 startPosition;
-        public Vector2 deltaPosition;
     }
 }

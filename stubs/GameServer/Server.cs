@@ -1,5 +1,6 @@
 // Stand-in for the game's server: a plain HTTP server on 127.0.0.1 answering the endpoints the scripts post to.
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -12,53 +13,37 @@ namespace GameServer
 {
     /// <summary>
     /// Listens on the URL the game posts to (Define.ServerUrl), decodes the packet with the game's own
-    /// encoding and lets the Store answer it.
+    /// encoding and lets the Store answer it, one request at a time on its own thread.
     /// </summary>
     public static class Server
     {
-        private static readonly object gate = new object();
         private static HttpListener listener;
         private static Store store;
 
         public static void Start(string url)
         {
-            lock (gate)
-            {
-                if (listener != null)
-                {
-                    return;
-                }
-                store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
-                listener = new HttpListener();
-                listener.Prefixes.Add(url.TrimEnd('/') + "/");
-                listener.Start();
-                HttpListener running = listener;
-                Thread thread = new Thread(() => Serve(running));
-                thread.IsBackground = true;
-                thread.Start();
-            }
+            store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+            listener = new HttpListener();
+            listener.Prefixes.Add(url.TrimEnd('/') + "/");
+            listener.Start();
+            Thread thread = new Thread(Serve);
+            thread.IsBackground = true;
+            thread.Start();
         }
 
         public static void Stop()
         {
-            lock (gate)
-            {
-                if (listener != null)
-                {
-                    listener.Close();
-                    listener = null;
-                }
-            }
+            listener?.Close();
         }
 
-        private static void Serve(HttpListener running)
+        private static void Serve()
         {
             while (true)
             {
                 HttpListenerContext context;
                 try
                 {
-                    context = running.GetContext();
+                    context = listener.GetContext();
                 }
                 catch (Exception)
                 {
@@ -71,77 +56,47 @@ namespace GameServer
         private static void Handle(HttpListenerContext context)
         {
             string path = context.Request.Url.AbsolutePath;
-            string body;
-            using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-            {
-                body = reader.ReadToEnd();
-            }
-            var form = HttpUtility.ParseQueryString(body);
-
+            NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
             JsonObject answer;
             try
             {
-                lock (gate)
-                {
-                    answer = Answer(path, form["params"], form["social_packet"], form["score_packet"]);
-                }
+                answer = Answer(path, form);
             }
             catch (Exception e)
             {
                 Console.WriteLine("GameServer: " + path + " failed: " + e.Message);
                 answer = Store.Status(1);
             }
-
-            if (answer == null)
-            {
-                context.Response.StatusCode = 404;
-                context.Response.Close();
-                return;
-            }
-            byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            context.Response.Close(Encoding.UTF8.GetBytes(answer.ToJsonString()), false);
         }
 
-        private static JsonObject Answer(string path, string param, string socialPacket, string scorePacket)
+        private static JsonObject Answer(string path, NameValueCollection form)
         {
             switch (path)
             {
                 case "/user/login":
-                    return store.Login(Decode(param));
+                    return store.Login(Decode(form["params"]));
                 case "/user/register_remote_notification_token":
-                    // This one packet is plain base64 (DGMisc.EncodeBase64), not DGCipher.
-                    Read(Encoding.UTF8.GetString(Convert.FromBase64String(param)));
                     return Store.Status(0);
                 case "/social/accept_gm_gift":
                 case "/social/accept_gift":
-                    return store.Accept(Decode(socialPacket));
+                    return store.Accept(Decode(form["social_packet"]));
                 case "/social/send_app_request":
-                    return store.SendAppRequest(Decode(socialPacket));
+                    return store.SendAppRequest(Decode(form["social_packet"]));
                 case "/social/get_inbox":
-                    return store.GetInbox(Decode(socialPacket));
+                    return store.GetInbox(Decode(form["social_packet"]));
                 case "/social/get_stage_rank":
-                    return store.GetStageRank(Decode(scorePacket));
+                    return store.GetStageRank(Decode(form["score_packet"]));
                 case "/social/set_user_score":
-                    return store.SetUserScore(Decode(scorePacket));
+                    return store.SetUserScore(Decode(form["score_packet"]));
                 default:
-                    return null;
+                    throw new ArgumentException("unknown path");
             }
         }
 
         private static JsonElement Decode(string packet)
         {
-            return Read(DGCipher.DecryptParam(packet));
-        }
-
-        private static JsonElement Read(string json)
-        {
-            using (JsonDocument document = JsonDocument.Parse(json))
-            {
-                return document.RootElement.Clone();
-            }
+            return JsonDocument.Parse(DGCipher.DecryptParam(packet)).RootElement;
         }
     }
 }

@@ -24,13 +24,11 @@ namespace GameServer
         public class UserRecord
         {
             public int userId;
-            public string supportId = "";
-            public string deviceId = "";
+            public string supportId;
+            public string deviceId;
             public string fbId = "";
             public string fbName = "";
             public string fbPicture = "";
-            public int isNoAds;
-            public int lastStage;
             public List<StageScore> stages = new List<StageScore>();
             public List<string> friends = new List<string>();
             public List<JsonObject> inbox = new List<JsonObject>();
@@ -50,58 +48,41 @@ namespace GameServer
             return new JsonObject { ["result_packet"] = new JsonObject { ["status"] = status } };
         }
 
+        /// <summary>A Facebook login (a non-empty facebook_id) also answers the friends playing and the inbox size.</summary>
         public JsonObject Login(JsonElement packet)
         {
             string deviceId = packet.GetProperty("device_id").GetString();
-            bool isFacebook = packet.GetProperty("is_facebook").GetBoolean();
-            string fbId = isFacebook ? packet.GetProperty("facebook_id").GetString() : "";
+            string fbId = packet.GetProperty("facebook_id").GetString();
 
-            UserRecord user = null;
-            if (fbId != "")
-            {
-                user = users.Find(u => u.fbId == fbId);
-            }
+            UserRecord user = users.Find(u => fbId != "" && u.fbId == fbId) ?? users.Find(u => u.deviceId == deviceId && u.fbId == "");
             if (user == null)
             {
-                user = users.Find(u => u.deviceId == deviceId && u.fbId == "");
-            }
-            if (user == null)
-            {
-                int id = users.Count == 0 ? 1 : users.Max(u => u.userId) + 1;
+                int id = users.Max(u => u.userId) + 1;
                 user = new UserRecord { userId = id, supportId = "S" + (100000 + id) };
                 users.Add(user);
             }
             user.deviceId = deviceId;
-            if (fbId != "")
-            {
-                user.fbId = fbId;
-            }
 
             JsonObject answer = Status(0);
             answer["user_packet"] = new JsonObject
             {
                 ["userId"] = user.userId,
                 ["supportId"] = user.supportId,
-                ["isNoAds"] = user.isNoAds,
+                ["isNoAds"] = 0,
                 ["fb_name"] = user.fbName,
                 ["fbPicture"] = user.fbPicture,
             };
             answer["stage_packet"] = JsonSerializer.SerializeToNode(user.stages, options);
 
-            if (isFacebook)
+            if (fbId != "")
             {
-                string friendIds = packet.TryGetProperty("fb_friends", out JsonElement list) ? list.GetString() : "";
-                user.friends = friendIds.Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
-                JsonArray gameFriends = new JsonArray();
-                foreach (UserRecord friend in Friends(user))
+                user.fbId = fbId;
+                user.friends = packet.GetProperty("fb_friends").GetString().Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
+                answer["game_friends_packet"] = new JsonArray(Friends(user).Select(friend => new JsonObject
                 {
-                    gameFriends.Add(new JsonObject
-                    {
-                        ["fb_id"] = friend.fbId,
-                        ["last_stage"] = friend.lastStage.ToString(CultureInfo.InvariantCulture),
-                    });
-                }
-                answer["game_friends_packet"] = gameFriends;
+                    ["fb_id"] = friend.fbId,
+                    ["last_stage"] = friend.stages.Select(s => s.stage).DefaultIfEmpty(0).Max().ToString(CultureInfo.InvariantCulture),
+                }).ToArray());
                 answer["inbox_count"] = user.inbox.Count;
             }
             return answer;
@@ -109,17 +90,15 @@ namespace GameServer
 
         public JsonObject GetInbox(JsonElement packet)
         {
-            UserRecord user = User(packet);
             JsonObject answer = Status(0);
-            answer["inbox_packet"] = new JsonArray(user.inbox.Select(e => e.DeepClone()).ToArray());
+            answer["inbox_packet"] = new JsonArray(User(packet).inbox.Select(e => e.DeepClone()).ToArray());
             return answer;
         }
 
         public JsonObject Accept(JsonElement packet)
         {
-            UserRecord user = User(packet);
             int inboxId = Int(packet, "inbox_id");
-            int removed = user.inbox.RemoveAll(e => (int)e["inbox_id"] == inboxId);
+            int removed = User(packet).inbox.RemoveAll(e => (int)e["inbox_id"] == inboxId);
             return Status(removed > 0 ? 0 : 1);
         }
 
@@ -129,13 +108,9 @@ namespace GameServer
             // "Ask Life" asks the targets for hints; "Send Life" gives them one.
             bool isAsk = packet.GetProperty("type").GetString() == "Ask Life";
             int nextId = users.SelectMany(u => u.inbox).Select(e => (int)e["inbox_id"]).DefaultIfEmpty(0).Max() + 1;
-            foreach (string target in packet.GetProperty("target_id").GetString().Split(',', StringSplitOptions.RemoveEmptyEntries))
+            string[] targets = packet.GetProperty("target_id").GetString().Split(',', StringSplitOptions.RemoveEmptyEntries);
+            foreach (UserRecord receiver in users.Where(u => targets.Contains(u.fbId)))
             {
-                UserRecord receiver = users.Find(u => u.fbId == target);
-                if (receiver == null)
-                {
-                    continue;
-                }
                 receiver.inbox.Add(new JsonObject
                 {
                     ["inbox_id"] = nextId++,
@@ -152,8 +127,7 @@ namespace GameServer
 
         public JsonObject GetStageRank(JsonElement packet)
         {
-            UserRecord user = User(packet);
-            return Rank(user, Int(packet, "stageId"));
+            return Rank(User(packet), Int(packet, "stageId"));
         }
 
         public JsonObject SetUserScore(JsonElement packet)
@@ -176,11 +150,9 @@ namespace GameServer
                     kept.score = score;
                 }
             }
-            user.lastStage = Math.Max(user.lastStage, stage);
 
             // The rank list is a Facebook friends' list: a guest gets an empty one.
-            bool isFacebook = packet.TryGetProperty("is_facebook", out JsonElement flag) && flag.GetBoolean();
-            if (!isFacebook)
+            if (!packet.GetProperty("is_facebook").GetBoolean())
             {
                 JsonObject answer = Status(0);
                 answer["rank_packet"] = new JsonArray();
@@ -194,18 +166,17 @@ namespace GameServer
             var rows = new[] { user }.Concat(Friends(user))
                 .Select(u => new { user = u, kept = u.stages.Find(s => s.stage == stage) })
                 .Where(r => r.kept != null && r.kept.score > 0)
-                .OrderBy(r => r.kept.score)
-                .ToList();
+                .OrderBy(r => r.kept.score);
             JsonArray list = new JsonArray();
-            for (int i = 0; i < rows.Count; i++)
+            foreach (var row in rows)
             {
                 list.Add(new JsonObject
                 {
-                    ["fb_id"] = rows[i].user.fbId,
-                    ["fb_name"] = rows[i].user.fbName,
-                    ["fbPicture"] = rows[i].user.fbPicture,
-                    ["score"] = rows[i].kept.score.ToString("F2", CultureInfo.InvariantCulture),
-                    ["rank"] = (i + 1).ToString(CultureInfo.InvariantCulture),
+                    ["fb_id"] = row.user.fbId,
+                    ["fb_name"] = row.user.fbName,
+                    ["fbPicture"] = row.user.fbPicture,
+                    ["score"] = row.kept.score.ToString("F2", CultureInfo.InvariantCulture),
+                    ["rank"] = (list.Count + 1).ToString(CultureInfo.InvariantCulture),
                 });
             }
             JsonObject answer = Status(0);
@@ -215,7 +186,7 @@ namespace GameServer
 
         private IEnumerable<UserRecord> Friends(UserRecord user)
         {
-            return users.Where(u => u != user && u.fbId != "" && user.friends.Contains(u.fbId));
+            return users.Where(u => user.friends.Contains(u.fbId));
         }
 
         // The game's JSON may print a whole number as 3 or 3.0.
@@ -227,12 +198,7 @@ namespace GameServer
         private UserRecord User(JsonElement packet)
         {
             int userId = Int(packet, "userId");
-            UserRecord user = users.Find(u => u.userId == userId);
-            if (user == null)
-            {
-                throw new InvalidOperationException("unknown user " + userId);
-            }
-            return user;
+            return users.Find(u => u.userId == userId);
         }
     }
 }

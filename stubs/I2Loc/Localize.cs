@@ -7,24 +7,19 @@ namespace I2.Loc
 {
     public class Localize : MonoBehaviour
     {
-        public string Term;
+        private string term;
 
         public void SetTerm(string primary, string secondary)
         {
-            Term = primary;
+            term = primary;
             OnLocalize();
         }
 
         internal void OnLocalize()
         {
-            if (string.IsNullOrEmpty(Term))
+            if (term != null)
             {
-                return;
-            }
-            Text text = GetComponent<Text>();
-            if (text != null)
-            {
-                text.text = LocalizationManager.GetTermTranslation(Term);
+                GetComponent<Text>().text = LocalizationManager.GetTermTranslation(term);
             }
         }
 

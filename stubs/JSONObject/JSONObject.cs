@@ -2,7 +2,8 @@
 // Parsing is handed to System.Text.Json; bad text gives a NULL object instead of an exception.
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
+using System.Linq;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 public class JSONObject
@@ -14,17 +15,16 @@ public class JSONObject
         NUMBER,
         OBJECT,
         ARRAY,
-        BOOL,
-        BAKED
+        BOOL
     }
+
+    private static readonly JsonSerializerOptions StringOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     public Type type = Type.NULL;
     public List<JSONObject> list = new List<JSONObject>();
     public List<string> keys = new List<string>();
     public string str;
     public float n;
-    public long i;
-    public bool useInt;
     public bool b;
 
     public JSONObject()
@@ -55,9 +55,6 @@ public class JSONObject
         }
         catch (JsonException)
         {
-            type = Type.NULL;
-            list.Clear();
-            keys.Clear();
         }
     }
 
@@ -69,20 +66,13 @@ public class JSONObject
                 type = Type.OBJECT;
                 foreach (JsonProperty p in e.EnumerateObject())
                 {
-                    JSONObject child = new JSONObject();
-                    child.Fill(p.Value);
                     keys.Add(p.Name);
-                    list.Add(child);
+                    list.Add(Child(p.Value));
                 }
                 break;
             case JsonValueKind.Array:
                 type = Type.ARRAY;
-                foreach (JsonElement item in e.EnumerateArray())
-                {
-                    JSONObject child = new JSONObject();
-                    child.Fill(item);
-                    list.Add(child);
-                }
+                list.AddRange(e.EnumerateArray().Select(Child));
                 break;
             case JsonValueKind.String:
                 type = Type.STRING;
@@ -90,76 +80,43 @@ public class JSONObject
                 break;
             case JsonValueKind.Number:
                 type = Type.NUMBER;
-                if (e.TryGetInt64(out long whole))
-                {
-                    useInt = true;
-                    i = whole;
-                    n = whole;
-                }
-                else
-                {
-                    n = (float)e.GetDouble();
-                    i = (long)n;
-                }
+                n = (float)e.GetDouble();
                 break;
             case JsonValueKind.True:
             case JsonValueKind.False:
                 type = Type.BOOL;
-                b = e.ValueKind == JsonValueKind.True;
-                break;
-            default:
-                type = Type.NULL;
+                b = e.GetBoolean();
                 break;
         }
     }
 
-    public bool IsNull { get { return type == Type.NULL; } }
+    private static JSONObject Child(JsonElement e)
+    {
+        JSONObject child = new JSONObject();
+        child.Fill(e);
+        return child;
+    }
+
     public bool IsString { get { return type == Type.STRING; } }
     public bool IsNumber { get { return type == Type.NUMBER; } }
-    public bool IsObject { get { return type == Type.OBJECT; } }
     public bool IsArray { get { return type == Type.ARRAY; } }
-    public bool IsBool { get { return type == Type.BOOL; } }
     public int Count { get { return list.Count; } }
 
-    public void Add(JSONObject value)
+    private void AddField(string name, JSONObject value)
     {
-        if (type != Type.OBJECT)
-        {
-            type = Type.ARRAY;
-        }
-        list.Add(value ?? new JSONObject());
-    }
-
-    public void AddField(string name, JSONObject value)
-    {
-        if (type != Type.OBJECT)
-        {
-            type = Type.OBJECT;
-            list.Clear();
-            keys.Clear();
-        }
         keys.Add(name);
-        list.Add(value ?? new JSONObject());
+        list.Add(value);
     }
 
+    /// <summary>A null string adds a null value.</summary>
     public void AddField(string name, string value)
     {
-        AddField(name, value == null ? new JSONObject() : new JSONObject(Type.STRING) { str = value });
-    }
-
-    public void AddField(string name, long value)
-    {
-        AddField(name, new JSONObject(Type.NUMBER) { n = value, i = value, useInt = true });
-    }
-
-    public void AddField(string name, int value)
-    {
-        AddField(name, (long)value);
+        AddField(name, new JSONObject(value == null ? Type.NULL : Type.STRING) { str = value });
     }
 
     public void AddField(string name, float value)
     {
-        AddField(name, new JSONObject(Type.NUMBER) { n = value, i = (long)value });
+        AddField(name, new JSONObject(Type.NUMBER) { n = value });
     }
 
     public void AddField(string name, bool value)
@@ -169,15 +126,11 @@ public class JSONObject
 
     public bool HasField(string name)
     {
-        return type == Type.OBJECT && keys.Contains(name);
+        return keys.Contains(name);
     }
 
     public JSONObject GetField(string name)
     {
-        if (type != Type.OBJECT)
-        {
-            return null;
-        }
         int index = keys.IndexOf(name);
         return index < 0 ? null : list[index];
     }
@@ -189,105 +142,25 @@ public class JSONObject
 
     public JSONObject this[int index]
     {
-        get { return index >= 0 && index < list.Count ? list[index] : null; }
+        get { return list[index]; }
     }
 
     public string Print(bool pretty = false)
     {
-        StringBuilder sb = new StringBuilder();
-        Write(sb, pretty, 0);
-        return sb.ToString();
-    }
-
-    public override string ToString()
-    {
-        return Print();
-    }
-
-    private void Write(StringBuilder sb, bool pretty, int depth)
-    {
         switch (type)
         {
             case Type.STRING:
-                WriteString(sb, str ?? string.Empty);
-                break;
-            case Type.BAKED:
-                sb.Append(str);
-                break;
+                return JsonSerializer.Serialize(str, StringOptions);
             case Type.NUMBER:
-                if (useInt)
-                {
-                    sb.Append(i.ToString(CultureInfo.InvariantCulture));
-                }
-                else if (float.IsNaN(n) || float.IsInfinity(n))
-                {
-                    sb.Append("null");
-                }
-                else
-                {
-                    sb.Append(n.ToString("R", CultureInfo.InvariantCulture));
-                }
-                break;
+                return n.ToString("R", CultureInfo.InvariantCulture);
             case Type.BOOL:
-                sb.Append(b ? "true" : "false");
-                break;
+                return b ? "true" : "false";
             case Type.OBJECT:
+                return "{" + string.Join(",", keys.Select((key, k) => JsonSerializer.Serialize(key, StringOptions) + ":" + list[k].Print())) + "}";
             case Type.ARRAY:
-                bool isObject = type == Type.OBJECT;
-                sb.Append(isObject ? '{' : '[');
-                for (int k = 0; k < list.Count; k++)
-                {
-                    if (k > 0)
-                    {
-                        sb.Append(',');
-                    }
-                    if (pretty)
-                    {
-                        sb.Append('\n').Append(' ', (depth + 1) * 2);
-                    }
-                    if (isObject)
-                    {
-                        WriteString(sb, keys[k]);
-                        sb.Append(pretty ? ": " : ":");
-                    }
-                    list[k].Write(sb, pretty, depth + 1);
-                }
-                if (pretty && list.Count > 0)
-                {
-                    sb.Append('\n').Append(' ', depth * 2);
-                }
-                sb.Append(isObject ? '}' : ']');
-                break;
+                return "[" + string.Join(",", list.Select(item => item.Print())) + "]";
             default:
-                sb.Append("null");
-                break;
+                return "null";
         }
-    }
-
-    private static void WriteString(StringBuilder sb, string text)
-    {
-        sb.Append('"');
-        foreach (char c in text)
-        {
-            switch (c)
-            {
-                case '"': sb.Append("\\\""); break;
-                case '\\': sb.Append("\\\\"); break;
-                case '\n': sb.Append("\\n"); break;
-                case '\r': sb.Append("\\r"); break;
-                case '\t': sb.Append("\\t"); break;
-                default:
-                    if (c < ' ')
-                    {
-                        sb.Append("\\u").Append(((int)c).ToString("x4"));
-                    }
-                    else
-                    {
-                        sb.Append(c);
-                    }
-                    break;
-            }
-        }
-        sb.Append('"');
     }
 }

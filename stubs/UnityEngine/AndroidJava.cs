@@ -11,10 +11,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void Call(string methodName, params object[] args)
-        {
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject))

@@ -10,14 +10,6 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
-        }
     }
 
     public class Texture : Object
@@ -39,7 +31,6 @@ namespace UnityEngine
     {
         /// <summary>Size in pixels; 100x100 unless set.</summary>
         public Rect rect { get; set; } = new Rect(0f, 0f, 100f, 100f);
-        public Texture2D texture { get; set; }
         public float pixelsPerUnit { get; set; } = 100f;
     }
 
@@ -54,13 +45,6 @@ namespace UnityEngine
         public Material(Shader shader)
         {
             this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            keywords.AddRange(source.keywords);
         }
 
         public Shader shader { get; set; }

@@ -12,12 +12,4 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute
     {
     }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent)
-        {
-        }
-    }
 }

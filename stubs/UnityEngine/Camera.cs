@@ -7,13 +7,6 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 5f;
 
-        public Color backgroundColor { get; set; }
-
-        public float aspect
-        {
-            get { return Screen.width / (float)Screen.height; }
-        }
-
         // The last created enabled camera on an active scene object.
         public static Camera main
         {

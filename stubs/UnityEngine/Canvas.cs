@@ -1,19 +1,10 @@
-// Stand-in for Unity's engine (UnityEngine): Canvas (+RenderMode) and CanvasGroup. They lay out and draw
+// Stand-in for Unity's engine (UnityEngine): Canvas and CanvasGroup. They lay out and draw
 // nothing; they keep the values the scripts set.
 namespace UnityEngine
 {
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
-    }
-
     public class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
 
         /// <summary>Layout is never deferred here, so there is nothing to bring up to date.</summary>
         public static void ForceUpdateCanvases()
@@ -24,7 +15,5 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }

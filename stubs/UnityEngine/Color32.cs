@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): the Color32 value type (bytes 0..255), convertible to and from Color.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Color32
@@ -31,11 +29,6 @@ namespace UnityEngine
         private static byte ToByte(float f)
         {
             return (byte)Mathf.RoundToInt(Mathf.Clamp01(f) * 255f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

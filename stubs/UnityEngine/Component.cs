@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine core (UnityEngine): Component and Behaviour (enabled). Plain: draws nothing.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -38,19 +36,9 @@ namespace UnityEngine
             return gameObjectField.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T GetComponentInChildren<T>()
         {
-            return gameObjectField.GetComponent(type);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObjectField.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObjectField.GetComponentsInChildren<T>(includeInactive);
+            return gameObjectField.GetComponentInChildren<T>();
         }
     }
 

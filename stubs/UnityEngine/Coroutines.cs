@@ -47,14 +47,11 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
 
         public float progress { get; internal set; }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         internal bool done;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private object waitingOn;
@@ -65,7 +62,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): Debug. Prints to standard output as "log: ...", "warning: ...", "error: ...".
+// Stand-in for Unity's engine (UnityEngine): Debug. Prints to standard output as "log: ..." and "error: ...".
 using System;
 
 namespace UnityEngine
@@ -8,11 +8,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine("log: " + Text(message));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("warning: " + Text(message));
         }
 
         public static void LogError(object message)

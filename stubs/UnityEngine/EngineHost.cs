@@ -148,7 +148,7 @@ namespace UnityEngine
                     DestroyNow(d.Key);
                 }
             }
-            if (pendingScene != null && pendingLoad.allowSceneActivation)
+            if (pendingScene != null)
             {
                 LoadNow();
             }

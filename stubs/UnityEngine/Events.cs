@@ -6,14 +6,7 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
-    public delegate void UnityAction<T0>(T0 arg0);
-
-    public abstract class UnityEventBase
-    {
-        public abstract void RemoveAllListeners();
-    }
-
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
@@ -22,12 +15,7 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        public override void RemoveAllListeners()
+        public void RemoveAllListeners()
         {
             listeners.Clear();
         }
@@ -37,34 +25,6 @@ namespace UnityEngine.Events
             foreach (UnityAction call in listeners.ToArray())
             {
                 call();
-            }
-        }
-    }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners.Remove(call);
-        }
-
-        public override void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in listeners.ToArray())
-            {
-                call(arg0);
             }
         }
     }

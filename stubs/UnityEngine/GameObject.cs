@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool keptOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -25,20 +21,7 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
-        }
-
         public Transform transform { get; private set; }
-
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
 
         public int layer { get; set; }
 
@@ -160,18 +143,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var result = new List<T>();
@@ -185,9 +156,9 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return default(T);
             }
@@ -198,39 +169,13 @@ namespace UnityEngine
             }
             foreach (Transform child in transform.children)
             {
-                found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null)
                 {
                     return found;
                 }
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var result = new List<T>();
-            Collect(this, includeInactive, result);
-            return result.ToArray();
-        }
-
-        private static void Collect<T>(GameObject go, bool includeInactive, List<T> result)
-        {
-            if (!includeInactive && !go.activeInHierarchy)
-            {
-                return;
-            }
-            foreach (Component c in go.components)
-            {
-                if (c is T found && !c.destroyed)
-                {
-                    result.Add(found);
-                }
-            }
-            foreach (Transform child in go.transform.children)
-            {
-                Collect(child.gameObject, includeInactive, result);
-            }
         }
     }
 }

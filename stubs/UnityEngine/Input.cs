@@ -5,19 +5,13 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Mouse0 = 323
+        Escape
     }
 
     public static class Input
     {
         private static Vector2 pointer;
         private static bool pressed;
-        private static bool wasPressed;
         private static Vector2 nextPointer;
         private static bool nextPressed;
         private static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
@@ -37,7 +31,6 @@ namespace UnityEngine
         // Called at the start of a frame: what the host set becomes this frame's state.
         internal static void NextFrame()
         {
-            wasPressed = pressed;
             pressed = nextPressed;
             pointer = nextPointer;
             keysUp.Clear();
@@ -50,39 +43,14 @@ namespace UnityEngine
             get { return new Vector3(pointer.x, pointer.y, 0f); }
         }
 
-        public static int touchCount
-        {
-            get { return pressed ? 1 : 0; }
-        }
-
         public static bool GetMouseButton(int button)
         {
             return button == 0 && pressed;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && pressed && !wasPressed;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && !pressed && wasPressed;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return key == KeyCode.Mouse0 && GetMouseButton(0);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return key == KeyCode.Mouse0 && GetMouseButtonDown(0);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
-            return keysUp.Contains(key) || (key == KeyCode.Mouse0 && GetMouseButtonUp(0));
+            return keysUp.Contains(key);
         }
     }
 }

@@ -11,10 +11,5 @@ namespace UnityEngine
         {
             return JsonSerializer.Deserialize<T>(json, Options);
         }
-
-        public static string ToJson(object obj)
-        {
-            return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), Options);
-        }
     }
 }

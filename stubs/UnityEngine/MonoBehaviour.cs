@@ -86,25 +86,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, this))
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineHost.coroutines)
-            {
-                if (ReferenceEquals(c.owner, this) && c.root == routine)
-                {
-                    c.done = true;
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in EngineHost.coroutines)

@@ -9,14 +9,8 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
         NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
         HideAndDontSave = 61
     }
 
@@ -92,11 +86,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go)
-            {
-                go.keptOnLoad = true;
-            }
+            ((GameObject)target).keptOnLoad = true;
         }
 
         public static Object FindObjectOfType(Type type)
@@ -122,58 +112,26 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static Object Instantiate(Object original)
+        // The scripts instantiate only GameObjects.
+        public static T Instantiate<T>(T original) where T : Object
         {
             return Clone(original, null, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return Clone(original, parent, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Clone(original, null, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Clone(original, parent, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
         // Copies the hierarchy with no messages, remaps references into it, places it, then wakes it.
-        private static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        private static T Clone<T>(T original, Transform parent, bool placed, Vector3 position, Quaternion rotation) where T : Object
         {
-            if (!original)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                return (Object)original.MemberwiseClone();
-            }
+            var source = (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject copy = CloneTree(source, map, pairs);
@@ -196,7 +154,7 @@ namespace UnityEngine
             {
                 GameObject.ChangeTree(copy, true);
             }
-            return original is GameObject ? copy : map[original];
+            return (T)(Object)copy;
         }
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -281,7 +239,7 @@ namespace UnityEngine
                 Object mapped;
                 return map.TryGetValue(o, out mapped) ? mapped : o;
             }
-            if (value is UnityEngine.Events.UnityEventBase)
+            if (value is UnityEngine.Events.UnityEvent)
             {
                 return Activator.CreateInstance(value.GetType(), true);
             }

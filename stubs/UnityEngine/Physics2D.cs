@@ -26,7 +26,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
 
         public Transform transform
         {
@@ -36,8 +35,7 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force = 0,
-        Impulse = 1
+        Impulse
     }
 
     // Keeps what the scripts set; nothing moves it.
@@ -45,31 +43,14 @@ namespace UnityEngine
     {
         public float gravityScale { get; set; } = 1f;
 
-        public Vector2 velocity { get; set; }
-
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode)
         {
-            velocity = velocity + (mode == ForceMode2D.Impulse ? force : force * Time.deltaTime);
         }
     }
 
-    public class Collider : Component
-    {
-    }
-
+    // No collisions happen; the type is only named by a message's parameter.
     public class Collision
     {
-        public Collider collider;
-
-        public GameObject gameObject
-        {
-            get { return collider != null ? collider.gameObject : null; }
-        }
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
     }
 
     public static class Physics2D
@@ -102,7 +83,6 @@ namespace UnityEngine
                     {
                         nearest = position.z;
                         hit.collider = box;
-                        hit.point = new Vector2(ray.origin.x, ray.origin.y);
                     }
                 }
             }

@@ -3,14 +3,9 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random generator = new System.Random(1);
+        private static readonly System.Random generator = new System.Random(1);
 
         public static float value { get { return (float)generator.NextDouble(); } }
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
 
         /// <summary>A float between min and max, both included.</summary>
         public static float Range(float min, float max)

@@ -16,17 +16,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Vector2 position { get { return new Vector2(x, y); } }
         public Vector2 size { get { return new Vector2(width, height); } }
-        public Vector2 center { get { return new Vector2(x + width * 0.5f, y + height * 0.5f); } }
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
-        public float yMax { get { return y + height; } }
-
-        public override string ToString()
-        {
-            return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")";
-        }
     }
 }

@@ -7,32 +7,12 @@ namespace UnityEngine
         private Material instanceMaterial;
 
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
-        /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
+        /// <summary>This renderer's own material, made on first use.</summary>
         public Material material
         {
-            get
-            {
-                if (instanceMaterial == null)
-                {
-                    instanceMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
-                    sharedMaterial = instanceMaterial;
-                }
-                return instanceMaterial;
-            }
-            set
-            {
-                instanceMaterial = value;
-                sharedMaterial = value;
-            }
-        }
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
+            get { return instanceMaterial ?? (instanceMaterial = new Material()); }
         }
     }
 
@@ -42,13 +22,13 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
 
         /// <summary>Sprite size in pixels over its pixels per unit, times the world scale.</summary>
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
                 if (sprite == null)
                 {
-                    return base.bounds;
+                    return new Bounds(transform.position, Vector3.zero);
                 }
                 Vector3 size = Vector3.Scale((Vector3)(sprite.rect.size / sprite.pixelsPerUnit), transform.lossyScale);
                 size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0f);
@@ -64,25 +44,9 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
 
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { System.Array.Resize(ref positions, value); }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
-            if (index < 0 || index >= positions.Length)
-            {
-                Debug.LogError("LineRenderer.SetPosition index out of bounds!");
-                return;
-            }
             positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
         }
 
         public void SetColors(Color start, Color end)

@@ -10,11 +10,6 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             data = bytes;
@@ -24,17 +19,11 @@ namespace UnityEngine
         {
             get { return new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd(); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        private static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".bytes" };
 
         public static T Load<T>(string path) where T : Object
         {
@@ -48,18 +37,15 @@ namespace UnityEngine
             {
                 return asset;
             }
-            foreach (string extension in textExtensions)
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (!File.Exists(file))
             {
-                string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + extension);
-                if (File.Exists(file))
-                {
-                    var text = new TextAsset(File.ReadAllBytes(file));
-                    text.name = Path.GetFileName(path);
-                    assets[path] = text;
-                    return text;
-                }
+                return null;
             }
-            return null;
+            var text = new TextAsset(File.ReadAllBytes(file));
+            text.name = Path.GetFileName(path);
+            assets[path] = text;
+            return text;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

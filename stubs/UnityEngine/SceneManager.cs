@@ -1,11 +1,6 @@
 // Stand-in for Unity's engine core (UnityEngine.SceneManagement): scenes are builders registered through EngineHost.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName)
@@ -16,11 +11,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return EngineHost.RequestLoad(sceneName);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = EngineHost.ActiveScene };
         }
     }
 }

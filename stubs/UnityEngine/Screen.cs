@@ -3,13 +3,11 @@ namespace UnityEngine
 {
     public enum ScreenOrientation
     {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        Landscape = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
+        Unknown,
+        Portrait,
+        LandscapeLeft,
+        LandscapeRight,
+        AutoRotation
     }
 
     public static class Screen

@@ -23,11 +23,6 @@ namespace UnityEngine
             get { return Step; }
         }
 
-        public static float time
-        {
-            get { return (float)now; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)now; }

@@ -22,7 +22,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentField; }
-            set { SetParent(value, true); }
         }
 
         internal Transform root
@@ -147,59 +146,27 @@ namespace UnityEngine
             return children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentField == null ? 0 : parentField.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentField == null)
-            {
-                return;
-            }
-            List<Transform> siblings = parentField.children;
-            siblings.Remove(this);
-            siblings.Insert(index < 0 ? 0 : (index > siblings.Count ? siblings.Count : index), this);
-        }
-
         public void SetAsFirstSibling()
         {
-            SetSiblingIndex(0);
+            if (parentField != null)
+            {
+                parentField.children.Remove(this);
+                parentField.children.Insert(0, this);
+            }
         }
 
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(int.MaxValue);
+            if (parentField != null)
+            {
+                parentField.children.Remove(this);
+                parentField.children.Add(this);
+            }
         }
 
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
-        }
-
-        // A child by name, or a path of names separated by '/'.
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (string part in path.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
         }
 
         public void LookAt(Vector3 worldPosition)
@@ -214,11 +181,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle)
         {
             localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotation * Quaternion.Euler(eulers);
         }
     }
 }

@@ -23,12 +23,6 @@ namespace UnityEngine
             AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
         }
 
-        /// <summary>The fields, url-encoded.</summary>
-        public byte[] data
-        {
-            get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().GetAwaiter().GetResult(); }
-        }
-
         internal HttpContent ToContent()
         {
             return new FormUrlEncodedContent(fields);
@@ -49,7 +43,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             try
             {
                 HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
@@ -75,13 +68,11 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public int size { get { return bytes.Length; } }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
 
         public void Dispose()

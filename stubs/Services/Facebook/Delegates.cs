@@ -1,11 +1,6 @@
-// Stand-in for the Facebook SDK's callback types (Facebook.Unity): init, hide-app and result
-// delegates, and the HTTP method of a Graph call.
+// Stand-in for the Facebook SDK's callback type and the HTTP method of a Graph call (Facebook.Unity).
 namespace Facebook.Unity
 {
-    public delegate void InitDelegate();
-
-    public delegate void HideUnityDelegate(bool isUnityShown);
-
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public enum HttpMethod

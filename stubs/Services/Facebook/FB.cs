@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK entry point (Facebook.Unity.FB): init succeeds; login signs the
 // one local account in; Graph calls "me/friends" and "me/invitable_friends" answer from the local
-// friend list in Graph JSON; app requests answer sent. Plain: logs each call, answers at once.
+// friend lists in Graph JSON; app requests answer sent. Plain: logs each call, answers at once.
+// The game server stand-in uses the same ids (account fb1000, playing friend fb1001).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -10,17 +12,29 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        private static int requestCount;
+        private static readonly string[][] Friends =
+        {
+            new[] { "fb1001", "Amy Friend" },
+            new[] { "fb1002", "Ben Friend" },
+            new[] { "fb1003", "Cat Friend" }
+        };
+
+        private static readonly string[][] InvitableFriends =
+        {
+            new[] { "fb2001", "Dan Friend" },
+            new[] { "fb2002", "Eve Friend" },
+            new[] { "fb2003", "Fay Friend" }
+        };
 
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(Action onInitComplete)
         {
             IsInitialized = true;
             Debug.Log("Facebook: initialized");
-            onInitComplete?.Invoke();
+            onInitComplete();
         }
 
         public static void ActivateApp()
@@ -28,14 +42,11 @@ namespace Facebook.Unity
             Debug.Log("Facebook: app activated");
         }
 
-        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            AccessToken.CurrentAccessToken = new AccessToken(FacebookSeed.Account[0], "local-token-" + FacebookSeed.Account[0]);
-            Debug.Log("Facebook: logged in as " + FacebookSeed.Account[1] + " (" + FacebookSeed.Account[0] + ")");
-            LocalResult result = new LocalResult();
-            result.AccessToken = AccessToken.CurrentAccessToken;
-            result.RawResult = JsonSerializer.Serialize(new { user_id = FacebookSeed.Account[0], access_token = AccessToken.CurrentAccessToken.TokenString });
-            callback?.Invoke(result);
+            AccessToken.CurrentAccessToken = new AccessToken("fb1000", "local-token-fb1000");
+            Debug.Log("Facebook: logged in as Local Player (fb1000)");
+            callback(new LocalResult());
         }
 
         public static void LogOut()
@@ -44,56 +55,27 @@ namespace Facebook.Unity
             Debug.Log("Facebook: logged out");
         }
 
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
-        {
-            string path = query.Split('?')[0].Trim('/');
-            Debug.Log("Facebook: API " + method + " " + path);
-            LocalResult result = new LocalResult();
-            if (!IsLoggedIn)
-            {
-                result.Error = "not logged in";
-                result.RawResult = JsonSerializer.Serialize(new { error = new { message = result.Error } });
-            }
-            else if (path == "me/friends")
-            {
-                result.RawResult = FriendList(FacebookSeed.Friends);
-            }
-            else if (path == "me/invitable_friends")
-            {
-                result.RawResult = FriendList(FacebookSeed.InvitableFriends);
-            }
-            else
-            {
-                result.Error = "unknown path " + path;
-                result.RawResult = JsonSerializer.Serialize(new { error = new { message = result.Error } });
-            }
-            callback?.Invoke(result);
-        }
-
-        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
-        {
-            string[] recipients = to == null ? new string[0] : to.ToArray();
-            requestCount++;
-            string requestId = "req" + requestCount;
-            Debug.Log("Facebook: app request " + requestId + " \"" + message + "\" to " + string.Join(",", recipients));
-            LocalResult result = new LocalResult();
-            result.RawResult = JsonSerializer.Serialize(new { request = requestId, to = recipients });
-            callback?.Invoke(result);
-        }
-
         /// <summary>
         /// Graph JSON of a friend list: data[] of id, name, picture.data (url, is_silhouette).
         /// There are no real pictures, so each is a silhouette with a placeholder url.
         /// </summary>
-        private static string FriendList(string[][] friends)
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {
-            var data = friends.Select(f => new
+            string path = query.Split('?')[0].Trim('/');
+            Debug.Log("Facebook: API " + method + " " + path);
+            var data = (path == "me/friends" ? Friends : InvitableFriends).Select(f => new
             {
                 id = f[0],
                 name = f[1],
                 picture = new { data = new { is_silhouette = true, url = "pic://" + f[0] } }
             });
-            return JsonSerializer.Serialize(new { data = data });
+            callback(new LocalResult { RawResult = JsonSerializer.Serialize(new { data = data }) });
+        }
+
+        public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, FacebookDelegate<IAppRequestResult> callback)
+        {
+            Debug.Log("Facebook: app request \"" + message + "\" to " + string.Join(",", to));
+            callback(new LocalResult());
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK's result types (Facebook.Unity): what a login, a Graph call or an
-// app request answers. Plain: one class carries every field.
+// app request answers. Plain: one class carries every field; nothing fails or is cancelled.
 namespace Facebook.Unity
 {
     public interface IResult
@@ -11,7 +11,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -24,9 +23,8 @@ namespace Facebook.Unity
 
     internal class LocalResult : ILoginResult, IGraphResult, IAppRequestResult
     {
-        public string Error { get; set; }
+        public string Error { get; }
         public string RawResult { get; set; }
-        public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get; set; }
+        public bool Cancelled { get; }
     }
 }

@@ -1,17 +1,14 @@
-// Stand-in for the mobile ads event arguments (GoogleMobileAds.Api): a failed load's message and a
-// rewarded video's reward.
+// Stand-in for the mobile ads event arguments (GoogleMobileAds.Api) of a failed load and of a
+// rewarded video's reward. Plain: they carry nothing.
 using System;
 
 namespace GoogleMobileAds.Api
 {
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 }

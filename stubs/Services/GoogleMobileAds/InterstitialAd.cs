@@ -1,5 +1,5 @@
-// Stand-in for the mobile ads interstitial (GoogleMobileAds.Api.InterstitialAd): loads at once
-// and raises OnAdLoaded; Show shows it once and raises OnAdClosed. Plain: draws nothing.
+// Stand-in for the mobile ads interstitial (GoogleMobileAds.Api.InterstitialAd): loads at once;
+// Show shows it once and raises OnAdClosed. Plain: draws nothing.
 using System;
 using UnityEngine;
 
@@ -10,8 +10,6 @@ namespace GoogleMobileAds.Api
         private readonly string adUnitId;
         private bool loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
@@ -23,7 +21,6 @@ namespace GoogleMobileAds.Api
         {
             loaded = true;
             Debug.Log("Ads: interstitial " + adUnitId + " loaded");
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
@@ -33,11 +30,6 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!loaded)
-            {
-                Debug.Log("Ads: interstitial " + adUnitId + " not loaded, not shown");
-                return;
-            }
             loaded = false;
             Debug.Log("Ads: interstitial " + adUnitId + " shown and closed");
             OnAdClosed?.Invoke(this, EventArgs.Empty);
@@ -45,7 +37,6 @@ namespace GoogleMobileAds.Api
 
         public void Destroy()
         {
-            loaded = false;
             Debug.Log("Ads: interstitial " + adUnitId + " destroyed");
         }
     }

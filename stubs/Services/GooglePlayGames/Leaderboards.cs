@@ -6,27 +6,21 @@ namespace GooglePlayGames.BasicApi
 {
     public enum LeaderboardStart
     {
-        TopScores = 1,
-        PlayerCentered = 2
+        TopScores
     }
 
     public enum LeaderboardCollection
     {
-        Public = 1,
-        Social = 2
+        Public
     }
 
     public enum LeaderboardTimeSpan
     {
-        Daily = 1,
-        Weekly = 2,
-        AllTime = 3
+        AllTime
     }
 
     public class LeaderboardScoreData
     {
-        public string Id;
-        public bool Valid;
         /// <summary>Rows, highest first, ranked from 1.</summary>
         public IScore[] Scores;
         /// <summary>The local user's row, or null when the user has no score on the board.</summary>

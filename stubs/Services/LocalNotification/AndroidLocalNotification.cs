@@ -1,29 +1,21 @@
 // Stand-in for the Android local notification plugin (global class AndroidLocalNotification):
-// scheduling and cancelling are recorded and logged; nothing is shown.
-using System.Collections.Generic;
+// scheduling and cancelling are logged; nothing is shown.
 using UnityEngine;
 
 public static class AndroidLocalNotification
 {
     public enum NotificationExecuteMode
     {
-        Inexact,
-        Exact,
-        ExactAndAllowWhileIdle
+        Inexact
     }
 
-    /// <summary>Ids of the notifications scheduled and not cancelled.</summary>
-    public static readonly List<int> Scheduled = new List<int>();
-
-    public static void SendNotification(int id, long delay, string title, string message, Color bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "", NotificationExecuteMode executeMode = NotificationExecuteMode.Inexact)
+    public static void SendNotification(int id, long delay, string title, string message, Color bgColor, bool sound, bool vibrate, bool lights, string bigIcon, NotificationExecuteMode executeMode)
     {
-        Scheduled.Add(id);
         Debug.Log("LocalNotification: #" + id + " in " + delay + " s: " + title + " - " + message);
     }
 
     public static void CancelAllNotifications()
     {
-        Scheduled.Clear();
         Debug.Log("LocalNotification: all cancelled");
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the OneSignal push SDK (global class OneSignal): init, registration and tags are
-// recorded and logged; IdsAvailable calls back with a made-up player id and push token.
+// logged; IdsAvailable calls back with a made-up player id and push token.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,9 +13,6 @@ public class OneSignal
         InAppAlert,
         Notification
     }
-
-    /// <summary>Every tag sent so far (the last value per key).</summary>
-    public static readonly Dictionary<string, string> Tags = new Dictionary<string, string>();
 
     public class UnityBuilder
     {
@@ -64,7 +61,7 @@ public class OneSignal
     public static void IdsAvailable(IdsAvailableCallback callback)
     {
         Debug.Log("OneSignal: ids available");
-        callback?.Invoke("os-player-1", "os-token-1");
+        callback("os-player-1", "os-token-1");
     }
 
     public static void RegisterForPushNotifications()
@@ -76,7 +73,6 @@ public class OneSignal
     {
         foreach (KeyValuePair<string, string> pair in tags)
         {
-            Tags[pair.Key] = pair.Value;
             Debug.Log("OneSignal: tag " + pair.Key + " = " + pair.Value);
         }
     }

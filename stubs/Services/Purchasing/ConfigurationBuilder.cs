@@ -6,17 +6,15 @@ namespace UnityEngine.Purchasing
 {
     public class StandardPurchasingModule
     {
-        private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
-
         /// <summary>
-        /// False (the default): every purchase and restore answers unpaid. Only test code sets it
-        /// true, to make purchases and restores answer paid.
+        /// False (the default): every purchase answers unpaid. Only test code sets it true, to
+        /// make purchases answer paid.
         /// </summary>
         public static bool AnswerPaidForTests { get; set; }
 
         public static StandardPurchasingModule Instance()
         {
-            return instance;
+            return new StandardPurchasingModule();
         }
     }
 
@@ -31,7 +29,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            definitions.Add(new ProductDefinition(id, type));
+            definitions.Add(new ProductDefinition { id = id, type = type });
             return this;
         }
     }

@@ -1,47 +1,27 @@
-// Stand-in for Unity IAP's product description (UnityEngine.Purchasing): a product's id and type,
-// its store price text, and the transaction id of a paid purchase.
+// Stand-in for Unity IAP's product description (UnityEngine.Purchasing): a product's id and type
+// and its store price text.
 namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
-        {
-            this.id = id;
-            this.type = type;
-        }
-
-        public string id { get; }
-        public ProductType type { get; }
+        public string id;
+        public ProductType type;
     }
 
     public class ProductMetadata
     {
-        public ProductMetadata(string localizedPriceString)
-        {
-            this.localizedPriceString = localizedPriceString;
-        }
-
-        public string localizedPriceString { get; }
+        public string localizedPriceString;
     }
 
     public class Product
     {
-        public Product(ProductDefinition definition, ProductMetadata metadata)
-        {
-            this.definition = definition;
-            this.metadata = metadata;
-        }
-
-        public ProductDefinition definition { get; }
-        public ProductMetadata metadata { get; }
-        /// <summary>Set by a paid purchase; null otherwise.</summary>
-        public string transactionID { get; internal set; }
+        public ProductDefinition definition;
+        public ProductMetadata metadata;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's plain social data classes (UnityEngine.SocialPlatforms.Impl): a user
-// profile, the local user and a score. Plain: values only; signing in answers as the platform says.
+// profile, the local user (who signs in when asked) and a score. Plain: values only.
 using System;
 
 namespace UnityEngine.SocialPlatforms.Impl
@@ -18,42 +18,31 @@ namespace UnityEngine.SocialPlatforms.Impl
 
     public class LocalUser : UserProfile, ILocalUser
     {
-        private readonly string service;
-        private readonly bool canSignIn;
-
-        /// <summary>canSignIn: whether Authenticate signs this user in.</summary>
-        public LocalUser(string service, string id, string userName, bool canSignIn) : base(id, userName)
+        public LocalUser(string id, string userName) : base(id, userName)
         {
-            this.service = service;
-            this.canSignIn = canSignIn;
         }
 
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = canSignIn;
-            Debug.Log(service + ": sign-in of " + userName + (authenticated ? " succeeded" : " not possible"));
-            callback?.Invoke(authenticated);
+            authenticated = true;
+            Debug.Log("PlayGames: " + userName + " signed in");
+            callback(true);
         }
     }
 
     public class Score : IScore
     {
-        public Score(string leaderboardID, long value, string userID, DateTime date, int rank)
+        public Score(long value, string userID, int rank)
         {
-            this.leaderboardID = leaderboardID;
             this.value = value;
             this.userID = userID;
-            this.date = date;
             this.rank = rank;
         }
 
         public long value { get; }
         public int rank { get; }
         public string userID { get; }
-        public string leaderboardID { get; }
-        public string formattedValue => value.ToString();
-        public DateTime date { get; }
     }
 }

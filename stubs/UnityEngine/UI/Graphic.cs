@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI (UnityEngine.UI): Graphic and MaskableGraphic, the base of Image and Text. Draws nothing.
+// Stand-in for Unity's UI (UnityEngine.UI): Graphic, the base of Image and Text. Draws nothing.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -6,7 +6,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
 
         public RectTransform rectTransform
         {
@@ -16,9 +15,5 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize()
         {
         }
-    }
-
-    public class MaskableGraphic : Graphic
-    {
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI (UnityEngine.UI): Image. Keeps its sprite and fill; SetNativeSize sizes the rect to the sprite.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float fill = 1f;
 

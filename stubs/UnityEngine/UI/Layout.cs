@@ -14,14 +14,13 @@ namespace UnityEngine.UI
         }
 
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-        public Vector2 spacing { get; set; }
         public TextAnchor childAlignment { get; set; }
         public Constraint constraint { get; set; }
         public int constraintCount { get; set; } = 2;
 
         public float preferredWidth
         {
-            get { return Span(Columns(), cellSize.x, spacing.x); }
+            get { return Columns() * cellSize.x; }
         }
 
         public float preferredHeight
@@ -34,7 +33,7 @@ namespace UnityEngine.UI
                 {
                     rows = constraintCount;
                 }
-                return Span(rows, cellSize.y, spacing.y);
+                return rows * cellSize.y;
             }
         }
 
@@ -50,11 +49,6 @@ namespace UnityEngine.UI
                 default:
                     return Mathf.CeilToInt(Mathf.Sqrt(n));
             }
-        }
-
-        private static float Span(int count, float cell, float space)
-        {
-            return (cell + space) * count - space;
         }
 
         private int ActiveChildren()
@@ -86,8 +80,6 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour
     {
-        public float minWidth { get; set; } = -1f;
-        public float minHeight { get; set; } = -1f;
         public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
     }

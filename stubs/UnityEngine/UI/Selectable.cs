@@ -8,13 +8,10 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-
-        /// <summary>The target graphic as an Image, else the Image on the same object.</summary>
+        /// <summary>The Image on the same object.</summary>
         public Image image
         {
-            get { return (targetGraphic as Image) ?? GetComponent<Image>(); }
-            set { targetGraphic = value; }
+            get { return GetComponent<Image>(); }
         }
     }
 

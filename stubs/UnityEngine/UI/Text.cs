@@ -1,11 +1,10 @@
 // Stand-in for Unity's UI (UnityEngine.UI): Text. Keeps the string and font; draws nothing.
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
         public TextAnchor alignment { get; set; }
     }
 }

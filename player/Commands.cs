@@ -276,14 +276,12 @@ namespace Player
                 SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
                 if (sprite != null)
                 {
-                    Color32 c = sprite.color;
-                    line.Append(sprite.enabled ? string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b) : " (off)");
+                    line.Append(sprite.enabled ? Hex(sprite.color) : " (off)");
                 }
                 Image image = o.GetComponent<Image>();
                 if (image != null && image.color != Color.white)
                 {
-                    Color32 c = image.color;
-                    line.Append(string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b));
+                    line.Append(Hex(image.color));
                 }
                 Text text = o.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))
@@ -292,6 +290,11 @@ namespace Player
                 }
                 output.WriteLine(line.ToString());
             }
+        }
+
+        private static string Hex(Color32 c)
+        {
+            return string.Format(" #{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
         }
     }
 }

@@ -57,10 +57,6 @@ namespace Player
                 scroll.content.gameObject.AddComponent<ContentSizeFitter>();
                 scroll.content.gameObject.AddComponent<LayoutElement>();
             }
-            if (component is Canvas || component is Camera)
-            {
-                return component;
-            }
             Fill(component);
             return component;
         }

@@ -168,6 +168,7 @@ public class Tween : MonoBehaviour
     public void TweenStart()
     {
         isUpdate = true;
+        lastRealTime = Time.realtimeSinceStartup;
     }
 
     public void TweenPause()
@@ -187,6 +188,7 @@ public class Tween : MonoBehaviour
 
             percentage = 0;
             runningTime = 0;
+            lastRealTime = Time.realtimeSinceStartup;
             Apply(percentage);
             isUpdate = true;
             isComplete = false;

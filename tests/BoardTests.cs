@@ -56,6 +56,19 @@ namespace Tests
             }
         }
 
+        // A real-time tween counts from its start, not from the game's start.
+        [Fact]
+        public void RealTimeTweenRunsItsOwnTime()
+        {
+            InProcess.Run("wait 1");
+            var tween = new GameObject("Real Time Tween").AddComponent<TweenMoveTo>();
+            tween.isRealTime = true;
+            tween.endPosition = new Vector3(1f, 0f, 0f);
+            InProcess.Run("wait 0.5");
+            Assert.InRange(tween.transform.position.x, 0.4f, 0.6f);
+            Object.Destroy(tween.gameObject);
+        }
+
         private static void Drag(Board board, List<int> line)
         {
             board.OnTouchStart(At(board.cells[line[0]]));

@@ -34,6 +34,21 @@ show flowText");
         }
 
         [Fact]
+        public void TurningThePhoneOnTheMapMovesTheMenuAndSidePanelOverTheBanner()
+        {
+            using (var player = new PlayerRun())
+            {
+                string output = player.Run(ToMap + "show btnMenu\nshow panelSide\norient landscaperight\nwait 2\nshow btnMenu\nshow panelSide");
+                string portrait = Between(output, "> show btnMenu", "> orient");
+                Assert.Contains("Stage/btnMenu at (50, 190)", portrait);
+                Assert.Contains("Stage/panelSide at (0, 75)", portrait);
+                string landscape = After(output, "> orient landscaperight");
+                Assert.Contains("Stage/btnMenu at (50, 168.52)", landscape);
+                Assert.Contains("Stage/panelSide at (0, 84.26)", landscape);
+            }
+        }
+
+        [Fact]
         public void StageInterstitialWaitsForTheLaunchAndBetweenLimits()
         {
             string clear1 = Drags("0 1 2 3 4", "5 6 7 8 9", "10 15 20 21", "11 12 13 14", "16 17 18 19 24 23 22");

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): AndroidJavaObject and AndroidJavaClass. There is no Java side:
-// static fields answer blank objects and calls answer the type's default (0 for a banner height).
+// static fields answer blank objects; the smart banner's height answers 100 px (50 dp at the screen's dpi 320),
+// other calls the type's default.
 using System;
 
 namespace UnityEngine
@@ -8,7 +9,7 @@ namespace UnityEngine
     {
         public T Call<T>(string methodName, params object[] args)
         {
-            return default(T);
+            return methodName == "getHeightInPixels" ? (T)(object)100 : default(T);
         }
 
         public T GetStatic<T>(string fieldName)

@@ -210,7 +210,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
                     {
                         fields.Add(f);
                     }

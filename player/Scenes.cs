@@ -70,6 +70,7 @@ namespace Player
             StageButtonPosition positions = Positions(scene.stageScroll.gameObject);
             scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
             Positions(scene.themeScroll.gameObject);
+            scene.themeContainer = (RectTransform)Filler.Child<ThemeContainer>(scene.themeScroll.content.gameObject, "themeContainer").transform;
             scene.stagePanel = scene.stageScroll.content.gameObject;
             scene.stageButtonGroups = new StageButtonGroup[3];
             for (int i = 0; i < 3; i++)
@@ -104,6 +105,7 @@ namespace Player
         {
             scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
             Positions(scene.themeScroll.gameObject);
+            scene.themeContainer = (RectTransform)Filler.Child<ThemeContainer>(scene.themeScroll.content.gameObject, "themeContainer").transform;
             scene.indicator = Hidden(root, "indicator");
             scene.stagePopup = Hidden(root, "stagePopup");
             scene.hintHighlighter = Hidden(root, "hintHighlighter");

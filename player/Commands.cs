@@ -250,7 +250,7 @@ namespace Player
             return found;
         }
 
-        /// <summary>Prints the active objects (under name) with their game components and text; the named object with its place.</summary>
+        /// <summary>Prints the active objects (under name) with their game components, colours and text; the named object with its place.</summary>
         private void Show(string name)
         {
             IEnumerable<GameObject> objects = name == null ? ActiveObjects() : Walk(Find(name));
@@ -282,6 +282,11 @@ namespace Player
                 if (image != null && image.color != Color.white)
                 {
                     line.Append(Hex(image.color));
+                }
+                GradientQuad quad = o.GetComponent<GradientQuad>();
+                if (quad != null)
+                {
+                    line.Append(Hex(quad.topColor));
                 }
                 Text text = o.GetComponent<Text>();
                 if (text != null && !string.IsNullOrEmpty(text.text))

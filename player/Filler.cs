@@ -121,7 +121,7 @@ namespace Player
                 child.transform.SetParent(owner.transform, false);
                 return child;
             }
-            if (type == typeof(Sprite) || type == typeof(Font) || type == typeof(Material) || type == typeof(AudioClip))
+            if (type == typeof(Sprite) || type == typeof(Font) || type == typeof(Material))
             {
                 var asset = (UnityEngine.Object)Activator.CreateInstance(type);
                 asset.name = name;

@@ -45,6 +45,24 @@ namespace Player
             return child;
         }
 
+        /// <summary>A horizontal scroll as wide as the screen over content of the given width.</summary>
+        private static ScrollRect Strip(GameObject root, string name, float contentWidth)
+        {
+            ScrollRect scroll = Filler.Child<ScrollRect>(root, name);
+            RectTransform rect = (RectTransform)scroll.transform;
+            rect.sizeDelta = new Vector2(Screen.width, rect.sizeDelta.y);
+            scroll.content.sizeDelta = new Vector2(contentWidth, scroll.content.sizeDelta.y);
+            return scroll;
+        }
+
+        /// <summary>The theme strip's content is its ThemeContainer.</summary>
+        private static RectTransform Themes(ScrollRect themeScroll)
+        {
+            themeScroll.content.name = "themeContainer";
+            themeScroll.content.gameObject.AddComponent<ThemeContainer>();
+            return themeScroll.content;
+        }
+
         /// <summary>The map's 30 button places of a page, 1750 units wide.</summary>
         private static StageButtonPosition Positions(GameObject owner)
         {
@@ -65,13 +83,15 @@ namespace Player
 
         private static void Stage(StageScene scene, GameObject root)
         {
-            scene.stageScroll = Filler.Child<ScrollRect>(root, "stageScroll");
+            // 30 pages of 1750 on the map; the grey back travels 20 bands of 1536.
+            scene.stageScroll = Strip(root, "stageScroll", 52500f);
             scene.stageScroll.gameObject.AddComponent<CanvasGroup>().alpha = 0f;
             StageButtonPosition positions = Positions(scene.stageScroll.gameObject);
-            scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
+            scene.themeScroll = Strip(root, "themeScroll", 30720f + Screen.width);
             Positions(scene.themeScroll.gameObject);
-            scene.themeContainer = (RectTransform)Filler.Child<ThemeContainer>(scene.themeScroll.content.gameObject, "themeContainer").transform;
+            scene.themeContainer = Themes(scene.themeScroll);
             scene.stagePanel = scene.stageScroll.content.gameObject;
+            scene.stageScroll.onValueChanged.AddListener(scene.OnScroll);
             scene.stageButtonGroups = new StageButtonGroup[3];
             for (int i = 0; i < 3; i++)
             {
@@ -96,6 +116,7 @@ namespace Player
                 scene.roadmapThemeArray[i].imgBlind.gameObject.SetActive(false);
             }
             scene.btnNoAds = Hidden(root, "btnNoAds");
+            scene.btnFbLike = Hidden(root, "btnFbLike");
             scene.indicator = Hidden(root, "indicator");
             scene.inboxMark = Hidden(root, "inboxMark");
             scene.panelSideDark = Hidden(root, "panelSideDark");
@@ -103,9 +124,9 @@ namespace Player
 
         private static void Game(GameController scene, GameObject root)
         {
-            scene.themeScroll = Filler.Child<ScrollRect>(root, "themeScroll");
+            scene.themeScroll = Strip(root, "themeScroll", 36.5f * 24f * 4f);
             Positions(scene.themeScroll.gameObject);
-            scene.themeContainer = (RectTransform)Filler.Child<ThemeContainer>(scene.themeScroll.content.gameObject, "themeContainer").transform;
+            scene.themeContainer = Themes(scene.themeScroll);
             scene.indicator = Hidden(root, "indicator");
             scene.stagePopup = Hidden(root, "stagePopup");
             scene.hintHighlighter = Hidden(root, "hintHighlighter");

@@ -79,13 +79,13 @@ public class CommonPopup : DGPopup {
     }
     
 	public void OnClickMain() {
-		// The main action runs after the popup is hidden, and base.Close is never called on this
-		// path.
+		// The main action runs after the popup is hidden; then the popup closes.
 		popup.transform.DOLocalMoveY(1000, 0.7f).SetEase(Ease.OutBack).OnComplete(() => {
 		    gameObject.SetActive(false);
 	        if (_mainAction != null) {
 	            _mainAction();
             }
+			base.Close();
 		});
 	}
 }

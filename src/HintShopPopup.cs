@@ -81,12 +81,10 @@ public class HintShopPopup : ShopPopup {
 	}
 
 	public void BuyHint5() {
-		// The activity indicator is stopped only on success; on failure the popup closes with it
-		// still running.
 		Handheld.StartActivityIndicator();
 		IAPController.Instance.BuyHint5((bool isOk, string productId) => {
+			Handheld.StopActivityIndicator();
 			if (isOk) {
-				Handheld.StopActivityIndicator();
 				int hintCount = DataController.Instance.UpdateHintCount(5);
 				if (Static.Instance.gameScene != null) {
 					Static.Instance.gameScene.SetHintCountText(hintCount);
@@ -103,8 +101,8 @@ public class HintShopPopup : ShopPopup {
 	public void BuyHint20() {
 		Handheld.StartActivityIndicator();
 		IAPController.Instance.BuyHint20((bool isOk, string productId) => {
+			Handheld.StopActivityIndicator();
 			if (isOk) {
-				Handheld.StopActivityIndicator();
 				int hintCount = DataController.Instance.UpdateHintCount(20);
 				if (Static.Instance.gameScene != null) {
 					Static.Instance.gameScene.SetHintCountText(hintCount);
@@ -121,8 +119,8 @@ public class HintShopPopup : ShopPopup {
 	public void BuyHint70() {
 		Handheld.StartActivityIndicator();
 		IAPController.Instance.BuyHint70((bool isOk, string productId) => {
+			Handheld.StopActivityIndicator();
 			if (isOk) {
-				Handheld.StopActivityIndicator();
 				// The 70 pack grants 75 hints.
 				int hintCount = DataController.Instance.UpdateHintCount(75);
 				if (Static.Instance.gameScene != null) {

@@ -57,11 +57,10 @@ public class StartPopupBlackhole : DGPopup
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.transform.localPosition = Vector3.zero;
 			RankUserBlackhole component = gameObject.GetComponent<RankUserBlackhole>();
-			string text = scoreData.value.ToString();
+			string text = scoreData.value.ToString("0000");
 			// Each leaderboard value packs a score and a three-digit flag: the last three digits
 			// are the flag and the rest is the score, e.g. 123045 gives score 123 and flag 45.
-			// Values under three digits throw, and values of exactly three digits leave an empty
-			// score, which also throws.
+			// Values under four digits are read as four, e.g. 7 gives score 0 and flag 7.
 			int score = int.Parse(text.Substring(0, text.Length - 3));
 			int flag = int.Parse(text.Substring(text.Length - 3, 3));
 			component.SetFlag(flag);
@@ -87,7 +86,7 @@ public class StartPopupBlackhole : DGPopup
 				gameObject.transform.localScale = Vector3.one;
 				gameObject.transform.localPosition = Vector3.zero;
 				RankUserBlackhole rankRow = gameObject.GetComponent<RankUserBlackhole>();
-				string text = score.value.ToString();
+				string text = score.value.ToString("0000");
 				int score2 = int.Parse(text.Substring(0, text.Length - 3));
 				int flag = int.Parse(text.Substring(text.Length - 3, 3));
 				rankRow.SetFlag(flag);

@@ -67,9 +67,9 @@ public class SuccessPopupBlackhole : DGPopup
 			var rankRow = rankRowObject.GetComponent<RankUserBlackhole>();
 
 			// The score's last three digits hold the flag and the digits before them the meters;
-			// 1234056 gives meter 1234 and flag 56. Values shorter than four digits make the parse
-			// fail.
-			string strMeterWithFlag = scoreData.value.ToString();
+			// 1234056 gives meter 1234 and flag 56. Shorter values are read as four digits, so 7 is
+			// meter 0 and flag 7.
+			string strMeterWithFlag = scoreData.value.ToString("0000");
 
 			int meter = int.Parse(strMeterWithFlag.Substring(0, strMeterWithFlag.Length - 3));
 			int flag = int.Parse(strMeterWithFlag.Substring(strMeterWithFlag.Length - 3, 3));
@@ -102,7 +102,7 @@ public class SuccessPopupBlackhole : DGPopup
 				rankRowObject.transform.localPosition = Vector3.zero;
 				var rankRow = rankRowObject.GetComponent<RankUserBlackhole>();
 
-				string strMeterWithFlag = scoreData.value.ToString();
+				string strMeterWithFlag = scoreData.value.ToString("0000");
 
 				int meter = int.Parse(strMeterWithFlag.Substring(0, strMeterWithFlag.Length - 3));
 				int flag = int.Parse(strMeterWithFlag.Substring(strMeterWithFlag.Length - 3, 3));

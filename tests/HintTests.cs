@@ -42,10 +42,17 @@ show Game");
 wait 1
 press CommonPopup.OnClickMain
 wait 2
+key escape
+wait 1
+show uiPanel
+key escape
+wait 1
 " + FiveHints + @"show Game
 press GameController.UseHint
 wait 1.5
 show uiPanel");
+                // The confirmed restart popup is gone, so the back key asks to go back to the map.
+                Assert.Contains("txtTitle \"Go back to the map?\"", Between(output, "> show uiPanel", "> key"));
                 string empty = Between(output, "> show Game", "> press");
                 Assert.Contains("Game/hintFreeText", empty);
                 Assert.DoesNotContain("hintCountText", empty);

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        public float speed { get; set; } = 1f;
-
         public void Play(string stateName)
         {
             Debug.Log("animator " + name + " " + stateName);

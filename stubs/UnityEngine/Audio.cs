@@ -1,17 +1,12 @@
-// Stand-in for Unity's engine (UnityEngine): AudioSource and AudioClip. Plays nothing; Play logs
+// Stand-in for Unity's engine (UnityEngine): AudioSource. Plays nothing; Play logs
 // "sound <object name>" and Stop "sound <object name> stopped" so a transcript shows which sound
 // played and when it ended.
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-    }
-
     public class AudioSource : Behaviour
     {
         private bool paused;
 
-        public AudioClip clip { get; set; }
         public bool isPlaying { get; private set; }
         public float volume { get; set; } = 1f;
 

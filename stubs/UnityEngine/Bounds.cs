@@ -1,14 +1,12 @@
-// Stand-in for Unity's engine (UnityEngine): the Bounds value type (an axis-aligned box).
+// Stand-in for Unity's engine (UnityEngine): the Bounds value type (an axis-aligned box); only its size is kept.
 namespace UnityEngine
 {
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
 
-        public Bounds(Vector3 center, Vector3 size)
+        public Bounds(Vector3 size)
         {
-            this.center = center;
             this.size = size;
         }
     }

@@ -1,10 +1,12 @@
-// Stand-in for Unity's engine events (UnityEngine.Events): UnityAction and UnityEvent. Listeners added in
-// code only; Invoke calls them in the order added.
+// Stand-in for Unity's engine events (UnityEngine.Events): UnityAction and UnityEvent, plain and with one
+// argument. Listeners added in code only; Invoke calls them in the order added.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
@@ -25,6 +27,24 @@ namespace UnityEngine.Events
             foreach (UnityAction call in listeners.ToArray())
             {
                 call();
+            }
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            listeners.Add(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in listeners.ToArray())
+            {
+                call(arg0);
             }
         }
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
@@ -50,12 +49,6 @@ namespace UnityEngine
             return Data.ints.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float value;
-            return Data.floats.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string value;
@@ -68,12 +61,6 @@ namespace UnityEngine
             Data.ints[key] = value;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            DeleteKey(key);
-            Data.floats[key] = value;
-        }
-
         public static void SetString(string key, string value)
         {
             DeleteKey(key);
@@ -82,13 +69,12 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
+            return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
         {
             Data.ints.Remove(key);
-            Data.floats.Remove(key);
             Data.strings.Remove(key);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): Renderer, SpriteRenderer and LineRenderer. Plain: they draw
-// nothing and keep the values the scripts set; bounds come from the transform and the sprite's size.
+// nothing and keep the values the scripts set; bounds come from the sprite's size and the transform's scale.
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -28,11 +28,11 @@ namespace UnityEngine
             {
                 if (sprite == null)
                 {
-                    return new Bounds(transform.position, Vector3.zero);
+                    return new Bounds(Vector3.zero);
                 }
                 Vector3 size = Vector3.Scale((Vector3)(sprite.rect.size / sprite.pixelsPerUnit), transform.lossyScale);
                 size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0f);
-                return new Bounds(transform.position, size);
+                return new Bounds(size);
             }
         }
     }

@@ -18,11 +18,6 @@ namespace UnityEngine
             get { return Step; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Step; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)now; }

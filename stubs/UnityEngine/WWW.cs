@@ -2,7 +2,6 @@
 // synchronously, with a short timeout, so the answer is ready when the constructor returns.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -18,18 +17,13 @@ namespace UnityEngine
             fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
-        }
-
         internal HttpContent ToContent()
         {
             return new FormUrlEncodedContent(fields);
         }
     }
 
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW
     {
         private static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseProxy = false })
         {
@@ -72,11 +66,5 @@ namespace UnityEngine
         public string error { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public int size { get { return bytes.Length; } }
-        public bool isDone { get { return true; } }
-        public override bool keepWaiting { get { return false; } }
-
-        public void Dispose()
-        {
-        }
     }
 }

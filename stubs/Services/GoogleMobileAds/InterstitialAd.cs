@@ -8,7 +8,6 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string adUnitId;
-        private bool loaded;
 
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -19,25 +18,13 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            loaded = true;
             Debug.Log("Ads: interstitial " + adUnitId + " loaded");
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
         }
 
         public void Show()
         {
-            loaded = false;
             Debug.Log("Ads: interstitial " + adUnitId + " shown and closed");
             OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void Destroy()
-        {
-            Debug.Log("Ads: interstitial " + adUnitId + " destroyed");
         }
     }
 }

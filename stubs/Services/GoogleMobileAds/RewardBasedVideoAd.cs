@@ -7,8 +7,6 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        private bool loaded;
-
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public event EventHandler<Reward> OnAdRewarded;
@@ -16,18 +14,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            loaded = true;
             Debug.Log("Ads: rewarded video " + adUnitId + " loaded");
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
         }
 
         public void Show()
         {
-            loaded = false;
             Debug.Log("Ads: rewarded video watched to the end");
             OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);

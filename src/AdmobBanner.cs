@@ -52,11 +52,10 @@ public class AdmobBanner : MonoBehaviour {
 	public int GetBannerHeight() {
         // This calls Android classes, so it only works on an Android device.
         using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaClass c = new AndroidJavaClass("com.google.android.gms.ads.AdSize"))
+        using (AndroidJavaObject smartBanner = c.GetStatic<AndroidJavaObject>("SMART_BANNER"))
         {
-            AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-
-            AndroidJavaClass c = new AndroidJavaClass("com.google.android.gms.ads.AdSize");
-            AndroidJavaObject smartBanner = c.GetStatic<AndroidJavaObject>("SMART_BANNER");
             int height = smartBanner.Call<int>("getHeightInPixels", obj_Activity);
             return height;
         }

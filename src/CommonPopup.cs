@@ -20,6 +20,9 @@ public class CommonPopup : DGPopup {
 	private Action _closeAction;
 
     public void Show(Action mainAction, Action closeAction = null) {
+        // Stops a running slide-out, so its callback cannot close the popup shown now.
+        popup.transform.DOKill();
+
         gameObject.SetActive(true);
 		_mainAction = mainAction;
 		_closeAction = closeAction;

@@ -1,3 +1,4 @@
+using Firebase.Extensions;
 using Firebase.RemoteConfig;
 using System;
 using System.Collections.Generic;
@@ -34,7 +35,7 @@ public class Config : DGSingleton<Config>
         this.onComplete = onComplete;
 
         // Fetched values are cached for 600 seconds, so calls within that window reuse the cache.
-        Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.FromSeconds(600)).ContinueWith(OnFetchComplete);
+        Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.FromSeconds(600)).ContinueWithOnMainThread(OnFetchComplete);
     }
 
     void OnFetchComplete(Task fetchTask)

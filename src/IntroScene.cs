@@ -491,10 +491,8 @@ public class IntroScene : MonoBehaviour
                                 )
                                 {
                                     DataController.Instance.CleanStageDatas();
-                                    // last_user_id is written only inside this branch, so a stored
-                                    // id of 0 stays 0.
-                                    PlayerPrefs.SetInt("last_user_id", Static.Instance.UserData.userId);
                                 }
+                                PlayerPrefs.SetInt("last_user_id", Static.Instance.UserData.userId);
 
                                 // Unity Analyticsへユーザーを紐付る
                                 UnityEngine.Analytics.Analytics.SetUserId(Static.Instance.UserData.userId.ToString());

@@ -72,8 +72,8 @@ public class QuitGamePopup : DGPopup
 			}
 		} else {
 			if (lastOrientation != ScreenOrientation.Portrait) {
-				// Reshows the quit banner only when the main banner was showing at open.
-				if (lastOrientation == ScreenOrientation.LandscapeLeft && !Static.Instance.isNoAds && bannerWasShowing) {
+				// Reshows the quit banner back in portrait, as Show does.
+				if (lastOrientation == ScreenOrientation.LandscapeLeft && !Static.Instance.isNoAds) {
 					AdmobBannerQuit.Instance.Show();
 				}
 				rtPopup.anchoredPosition = new Vector2(0, 150);

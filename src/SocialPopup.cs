@@ -66,6 +66,8 @@ public class SocialPopup : DGPopup
 		{
 			return;
 		}
+		// Ends a running slide-in first, so its callback builds no rows for the tab left behind.
+		this.rtPopup.DOKill(true);
 		// Destroy is deferred to the end of the frame, so the old rows stay under contents until
 		// then; friends is cleared right away so it holds only the new tab's rows.
 		for (int i = this.contents.childCount - 1; i >= 0; i--)
@@ -227,8 +229,8 @@ public class SocialPopup : DGPopup
 				}
 				if (json[i].HasField("picture") && json[i]["picture"].HasField("data") && json[i]["picture"]["data"].HasField("url"))
 				{
-					// isInvitable takes the picture's is_silhouette flag.
-					invitable = json[i]["picture"]["data"]["is_silhouette"].b;
+					// Every friend of the invitable list with picture data is invitable, photo or not.
+					invitable = true;
 					pictureUrl = json[i]["picture"]["data"]["url"].str;
 				}
 				if (json[i].HasField("name") && json[i]["name"].IsString)
@@ -294,11 +296,13 @@ public class SocialPopup : DGPopup
 						this.indicator.SetActive(false);
 						JSONObject json2 = new JSONObject(result.RawResult, -2, false, false);
 						this.ParseInvitableFriends(json2);
-						// The response is cached unchecked, so an error body is also kept for a
-						// day and parses to an empty list.
-						PlayerPrefs.SetString(string.Format("InvitableFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId), result.RawResult);
-						PlayerPrefs.SetString(string.Format("InvitableFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), DateTime.UtcNow.Ticks.ToString());
-						PlayerPrefs.Save();
+						// Only a response without error is cached, so a failed load is fetched again.
+						if (string.IsNullOrEmpty(result.Error))
+						{
+							PlayerPrefs.SetString(string.Format("InvitableFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId), result.RawResult);
+							PlayerPrefs.SetString(string.Format("InvitableFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), DateTime.UtcNow.Ticks.ToString());
+							PlayerPrefs.Save();
+						}
 					}
 				}, null);
 			}
@@ -406,12 +410,15 @@ public class SocialPopup : DGPopup
 		else
 		{
 			List<string> fbId = new List<string>();
+			List<SocialFriend> sentFriends = new List<SocialFriend>();
+			SocialPopup.Tab sentTab = this._tab;
 			for (int j = 0; j < this.friends.Count; j++)
 			{
 				SocialFriend socialFriend2 = this.friends[j];
 				if (socialFriend2.IsChecked())
 				{
 					fbId.Add(socialFriend2.fbId);
+					sentFriends.Add(socialFriend2);
 				}
 			}
 			string message;
@@ -451,26 +458,22 @@ public class SocialPopup : DGPopup
 										JSONObject jsonobject2 = json["result_packet"];
 										if (jsonobject2["status"].n == 0f)
 										{
-											// Reads the checked rows again when the reply arrives,
-											// so boxes changed while the request was pending
-											// change which friends get marked.
-											for (int j = 0; j < this.friends.Count; j++)
+											// Marks the rows that were checked when the request
+											// was sent, for the tab it was sent from.
+											for (int j = 0; j < sentFriends.Count; j++)
 											{
-												SocialFriend socialFriend = this.friends[j];
-												if (socialFriend.IsChecked())
+												SocialFriend socialFriend = sentFriends[j];
+												if (sentTab == SocialPopup.Tab.Ask)
 												{
-													if (this._tab == SocialPopup.Tab.Ask)
-													{
-														Static.Instance.friends[socialFriend.index].isAskable = false;
-														// Records when each friend was last asked or sent a
-														// life, keyed by the friend's id.
-														PlayerPrefs.SetString(string.Format("ask_time_{0}", socialFriend.fbId), DateTime.Now.Ticks.ToString());
-													}
-													else if (this._tab == SocialPopup.Tab.Send)
-													{
-														Static.Instance.friends[socialFriend.index].isSendable = false;
-														PlayerPrefs.SetString(string.Format("send_time_{0}", socialFriend.fbId), DateTime.Now.Ticks.ToString());
-													}
+													Static.Instance.friends[socialFriend.index].isAskable = false;
+													// Records when each friend was last asked or sent a
+													// life, keyed by the friend's id.
+													PlayerPrefs.SetString(string.Format("ask_time_{0}", socialFriend.fbId), DateTime.Now.Ticks.ToString());
+												}
+												else if (sentTab == SocialPopup.Tab.Send)
+												{
+													Static.Instance.friends[socialFriend.index].isSendable = false;
+													PlayerPrefs.SetString(string.Format("send_time_{0}", socialFriend.fbId), DateTime.Now.Ticks.ToString());
 												}
 											}
 											this.Close();

@@ -97,10 +97,9 @@ public class StartPopup : DGPopup
 								string text = jsonobject4["fb_id"].str;
 								string text2 = jsonobject4["fbPicture"].str;
 								float num = 0f;
-								// A score that fails to parse shows as 0. Parsing uses the
-								// device's current culture, so the decimal separator depends on
-								// locale.
-								float.TryParse(jsonobject4["score"].str, NumberStyles.Float, NumberFormatInfo.CurrentInfo, out num);
+								// A score that fails to parse shows as 0. The server sends a dot
+								// as decimal separator, whatever the device's locale.
+								float.TryParse(jsonobject4["score"].str, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out num);
 								// int.Parse throws on a missing or non-numeric rank, which stops
 								// adding the remaining rows.
 								int num2 = int.Parse(jsonobject4["rank"].str);

@@ -159,7 +159,7 @@ public class SuccessPopup : DGPopup {
 						    string fbId = rankData["fb_id"].str;
 						    string fb_picture = rankData["fbPicture"].str;
 						    float score = 0f;
-						    float.TryParse(rankData["score"].str, NumberStyles.AllowDecimalPoint, NumberFormatInfo.CurrentInfo, out score);
+						    float.TryParse(rankData["score"].str, NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out score);
 						    int rank = int.Parse(rankData["rank"].str);
 						    // The player's own row is matched by Facebook id, which needs a
 						    // current access token even when the request was sent without

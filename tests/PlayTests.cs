@@ -28,6 +28,25 @@ show ""StageButtonGroup 0""");
             }
         }
 
+        // Another account logging in on the same phone starts from its own progress.
+        [Fact]
+        public void AnotherAccountAfterTheGuestStartsFromItsOwnProgress()
+        {
+            using (var player = new PlayerRun())
+            {
+                string output = player.Run(ToStageOne + FirstFourPairs + Drags("16 17 18 19 24 23 22") + @"wait 6
+press SuccessPopup.ExitToMap
+wait 3
+press StageScene.FacebookLogin
+wait 5
+show ""StageButtonGroup 0""");
+                Assert.Contains("Analytics: user 1", output);
+                string map = After(output, "> show");
+                Assert.DoesNotContain("stars", Between(map, "txtStage \"1\"", "txtStage \"2\""));
+                Assert.Contains("lockObject", Between(map, "txtStage \"2\"", "txtStage \"3\""));
+            }
+        }
+
         [Fact]
         public void CrossingCutsAndBackingOffRestoresSkippedCellsIgnored()
         {

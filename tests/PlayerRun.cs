@@ -23,6 +23,9 @@ namespace Tests
         public readonly string PrefsDir = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
         private readonly string serverUrl = "http://127.0.0.1:" + FreePort();
 
+        /// <summary>The phone's locale (LC_ALL of the player process), or null for the machine's own.</summary>
+        public string Locale;
+
         /// <summary>Runs the commands in a new player process and returns what it printed.</summary>
         public string Run(string commands, bool serverOn = true)
         {
@@ -35,6 +38,10 @@ namespace Tests
             info.Environment["GAME_PREFS_DIR"] = PrefsDir;
             info.Environment["GAME_SERVER_URL"] = serverUrl;
             info.Environment["GAME_SERVER"] = serverOn ? "on" : "off";
+            if (Locale != null)
+            {
+                info.Environment["LC_ALL"] = Locale;
+            }
             using (Process process = Process.Start(info))
             {
                 process.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");

@@ -55,5 +55,46 @@ show contents");
                 Assert.Contains("\"Ben Friend\"", list);
             }
         }
+
+        // The server sends scores with a dot; a phone set to German shows them all the same.
+        [Fact]
+        public void FriendsRankRowsReadTheServersScoresUnderACommaLocale()
+        {
+            using (var player = new PlayerRun { Locale = "de_DE.UTF-8" })
+            {
+                string output = player.Run(Login + @"drag ""Stage Button(Clone)#0""
+wait 2
+show uiPanel
+press StartPopup.StartGame
+wait 3
+" + Drags("0 1 2 3 4", "5 6 7 8 9", "10 15 20 21", "11 12 13 14", "16 17 18 19 24 23 22") + @"wait 6
+show uiPanel");
+                Assert.Contains("Start(Clone)/Panel - Rank(Clone)/scrollRect/Content/Rank User(Clone)/txtScore \"8,50\"", output);
+                Assert.Contains("Success(Clone)/Panel - Rank(Clone)/scrollRect/Content/Rank User(Clone)/txtScore \"8,50\"", output);
+            }
+        }
+
+        // Every invitable friend is listed, with a photo or not; one invited leaves the list.
+        [Fact]
+        public void TheInviteTabListsInvitableFriendsAndDropsOneInvited()
+        {
+            using (var player = new PlayerRun())
+            {
+                string output = player.Run(Login + @"press StageScene.ShowInvite
+wait 2
+show contents
+press SocialFriend#0.SetChecked true
+press SocialPopup.OnClickSend
+wait 1
+show contents");
+                string listed = Between(output, "> show contents", "> press");
+                Assert.Contains("\"Dan Friend\"", listed);
+                Assert.Contains("\"Fay Friend\"", listed);
+                Assert.Contains("app request \"Come to play Stars Link with me!\" to fb2001\n", output);
+                string later = After(output, "> show contents");
+                Assert.DoesNotContain("Dan Friend", later);
+                Assert.Contains("\"Eve Friend\"", later);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the engine's player loop (not a Unity name; for the player only): scenes, prefabs, frames, pointer and keys.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,6 +23,8 @@ namespace UnityEngine
 
         private static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        // Work handed to the main thread from any thread, run after the frame's Update.
+        private static readonly ConcurrentQueue<Action> mainThreadWork = new ConcurrentQueue<Action>();
         private static string pendingScene;
         private static AsyncOperation pendingLoad;
 
@@ -116,6 +119,11 @@ namespace UnityEngine
                 }
             }
             Send(all, "Update");
+            Action work;
+            while (mainThreadWork.TryDequeue(out work))
+            {
+                Run(work);
+            }
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.done && !c.atEndOfFrame && c.Ready)
@@ -188,6 +196,11 @@ namespace UnityEngine
             {
                 Debug.LogError("exception: " + e);
             }
+        }
+
+        internal static void RunOnMainThread(Action work)
+        {
+            mainThreadWork.Enqueue(work);
         }
 
         internal static AsyncOperation RequestLoad(string name)

@@ -57,7 +57,7 @@ namespace Facebook.Unity
 
         /// <summary>
         /// Graph JSON of a friend list: data[] of id, name, picture.data (url, is_silhouette).
-        /// There are no real pictures, so each is a silhouette with a placeholder url.
+        /// Each friend has a profile photo (not a silhouette) at a placeholder url.
         /// </summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData = null)
         {
@@ -67,7 +67,7 @@ namespace Facebook.Unity
             {
                 id = f[0],
                 name = f[1],
-                picture = new { data = new { is_silhouette = true, url = "pic://" + f[0] } }
+                picture = new { data = new { is_silhouette = false, url = "pic://" + f[0] } }
             });
             callback(new LocalResult { RawResult = JsonSerializer.Serialize(new { data = data }) });
         }

@@ -1,6 +1,5 @@
 // Stand-in for Firebase remote config (Firebase.RemoteConfig): the fetch ends at once with no
-// remote values, so GetValue answers the defaults. Note: a continuation attached to the returned
-// Task with ContinueWith runs on a pool thread, as with the real SDK.
+// remote values, so GetValue answers the defaults.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -303,11 +303,15 @@ public class IntroScene : MonoBehaviour
                     {
                         JSONObject json = new JSONObject(result.RawResult);
                         ParseGameFriends(json);
-                        PlayerPrefs.SetString(string.Format("GameFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId), result.RawResult);
-                        // The timestamp is written with ToString and read back with
-                        // DateTime.TryParse, so both must use the same culture format.
-                        PlayerPrefs.SetString(string.Format("GameFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), DateTime.UtcNow.ToString());
-                        PlayerPrefs.Save();
+                        // Only a response without error is cached, so a failed load is fetched again.
+                        if (string.IsNullOrEmpty(result.Error))
+                        {
+                            PlayerPrefs.SetString(string.Format("GameFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId), result.RawResult);
+                            // The timestamp is written with ToString and read back with
+                            // DateTime.TryParse, so both must use the same culture format.
+                            PlayerPrefs.SetString(string.Format("GameFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), DateTime.UtcNow.ToString());
+                            PlayerPrefs.Save();
+                        }
                     }
                 });
             }

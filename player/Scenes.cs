@@ -106,6 +106,8 @@ namespace Player
             scene.panelRoadmap = (RectTransform)Hidden(scene.panelSide.gameObject, "panelRoadmap").transform;
             scene.panelMailbox = (RectTransform)Hidden(scene.panelSide.gameObject, "panelMailbox").transform;
             scene.roadmapScroll = Filler.Child<ScrollRect>(scene.panelRoadmap.gameObject, "roadmapScroll");
+            // The roadmap stacks its three themes, 1000 high each.
+            scene.roadmapScroll.content.sizeDelta = new Vector2(scene.roadmapScroll.content.sizeDelta.x, 3000f);
             scene.mailBoxContents = Filler.Child<Transform>(scene.panelMailbox.gameObject, "mailBoxContents");
             scene.inboxEmpty = Hidden(scene.panelMailbox.gameObject, "inboxEmpty");
             scene.roadmapThemeArray = new RoadMapTheme[3];

@@ -185,7 +185,7 @@ public class BlackholeScene : MonoBehaviour {
 				AdmobBanner.Instance.ResetAd();
 				this.bannerHeight = AdmobBanner.Instance.GetBannerHeight();
 				float screenHeight = 0;
-				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft) {
+				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft || autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight) {
 					screenHeight = Mathf.Min(Screen.height, Screen.width);
 				}
 				else {
@@ -197,7 +197,7 @@ public class BlackholeScene : MonoBehaviour {
 				this.bannerHeight = Camera.main.ScreenToWorldPoint(new Vector3(0, screenHeight * .5f + this.bannerHeight, 0)).y;
 				this.adsBg.gameObject.SetActive(true);
 				this.adsBg.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, this.bannerHeight);
-				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft) {
+				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft || autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight) {
 					btnMenu.anchoredPosition = new Vector2(50f, 50f + this.bannerHeight * (2f / 3f));
 					btnHint.anchoredPosition = new Vector2(-50f, 50f + this.bannerHeight * (2f / 3f));
 				}

@@ -87,7 +87,7 @@ public class SpriteFontRenderer : MonoBehaviour
             float width = 0;
             for(int i = 0; i < charArray.Length; i++)
             {
-                width += numberSprites[int.Parse(charArray[i].ToString())].rect.width + (i == 0 ? 0:charSpace);
+                width += numberSprites[int.Parse(charArray[i].ToString())].rect.width / (mode == FontRenderMode.Sprite ? numberSprites[int.Parse(charArray[i].ToString())].pixelsPerUnit : 1) + (i == 0 ? 0:charSpace);
             }
             if(align == TextAlignment.Center)
             {

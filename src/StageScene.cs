@@ -190,7 +190,7 @@ public class StageScene : MonoBehaviour {
 			yield return new WaitForEndOfFrame ();
 		}
 
-		roadmapScroll.verticalNormalizedPosition = (DataController.Instance.GetLastClearedStage()+1) / Define.STAGE_MAX;
+		roadmapScroll.verticalNormalizedPosition = (DataController.Instance.GetLastClearedStage()+1) / (float)Define.STAGE_MAX;
 
 		stageScroll.GetComponent<CanvasGroup> ().DOFade (1f, 0.5f);
 

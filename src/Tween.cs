@@ -42,11 +42,12 @@ public class Tween : MonoBehaviour
     #region Unity Calls
 
     /// <summary>
-    /// Does nothing until the tween has run once, so the first enable never touches the target
+    /// Resets nothing until the tween has run once, so the first enable never touches the target
     /// before Start captures its origin.
     /// </summary>
     void OnEnable()
     {
+        lastRealTime = Time.realtimeSinceStartup;
         if(isAutoReset)
             TweenReset();
     }
@@ -200,6 +201,7 @@ public class Tween : MonoBehaviour
     {
         isReverse = true;
         runningTime = 0;
+        lastRealTime = Time.realtimeSinceStartup;
         Apply(percentage);
         isComplete = false;
         if(!isUpdate)

@@ -35,15 +35,15 @@ public class TweenRotateTo : Tween
             rot = (endRotate - startRotate) * rotationCurve.Evaluate(Mathf.Clamp(t, 0, 1));
             if(IsLocal)
             {
-                transform.localRotation = Quaternion.Euler(originRotation + rot);
+                transform.localRotation = Quaternion.Euler(startRotate + rot);
             }
             else
             {
-                transform.rotation = Quaternion.Euler(originRotation + rot);
+                transform.rotation = Quaternion.Euler(startRotate + rot);
             }
         }
         // Lerps raw Euler values, so going from 0 to 350 on y turns through 350 degrees, not -10.
-        if(IsLocal)
+        else if(IsLocal)
             transform.localRotation = Quaternion.Euler(Vector3.Lerp(startRotate, endRotate, t));
         else
             transform.rotation = Quaternion.Euler(Vector3.Lerp(startRotate, endRotate, t));

@@ -56,17 +56,57 @@ namespace Tests
             }
         }
 
-        // A real-time tween counts from its start, not from the game's start.
+        // A real-time tween counts from its start, not from the game's start, and goes on from
+        // where it was when shown again or reversed. A rotation with a curve follows the curve
+        // from its start rotation.
         [Fact]
-        public void RealTimeTweenRunsItsOwnTime()
+        public void RealTimeTweenRunsItsOwnTimeAndRotationFollowsItsCurve()
         {
-            InProcess.Run("wait 1");
+            // Past the start's scene change, which would destroy the tweens.
+            InProcess.Run("wait 3");
             var tween = new GameObject("Real Time Tween").AddComponent<TweenMoveTo>();
             tween.isRealTime = true;
+            tween.isAutoReset = false;
             tween.endPosition = new Vector3(1f, 0f, 0f);
+            var rotate = new GameObject("Rotate To").AddComponent<TweenRotateTo>();
+            rotate.startRotate = new Vector3(0f, 0f, 30f);
+            rotate.endRotate = new Vector3(0f, 0f, 90f);
+            rotate.rotationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 1f));
+            InProcess.Run("wait 0.5");
+            Assert.InRange(tween.transform.position.x, 0.4f, 0.6f);
+            Assert.InRange(rotate.transform.eulerAngles.z, 80f, 91f);
+            tween.gameObject.SetActive(false);
+            InProcess.Run("wait 2");
+            tween.gameObject.SetActive(true);
+            InProcess.Run("wait 0.25");
+            Assert.InRange(tween.transform.position.x, 0.65f, 0.85f);
+            InProcess.Run("wait 2");
+            tween.Reverse();
             InProcess.Run("wait 0.5");
             Assert.InRange(tween.transform.position.x, 0.4f, 0.6f);
             Object.Destroy(tween.gameObject);
+            Object.Destroy(rotate.gameObject);
+        }
+
+        // Sprite digits are laid out in world units, so a right-aligned number ends at its place:
+        // 100-pixel sprites at 100 pixels a unit are one unit wide.
+        [Fact]
+        public void RightAlignedSpriteNumberEndsAtItsPlace()
+        {
+            InProcess.Run("wait 1");
+            var parent = new GameObject("Score");
+            var number = new GameObject("Number").AddComponent<SpriteFontRenderer>();
+            number.transform.SetParent(parent.transform);
+            number.numberSprites = new List<Sprite>();
+            for (int i = 0; i < 10; i++)
+            {
+                number.numberSprites.Add(new Sprite());
+            }
+            number.align = TextAlignment.Right;
+            number.SetNumber(12, 0, 1f);
+            Assert.InRange(number.transform.GetChild(0).localPosition.x, -1.51f, -1.49f);
+            Assert.InRange(number.transform.GetChild(1).localPosition.x, -0.51f, -0.49f);
+            Object.Destroy(parent);
         }
 
         private static void Drag(Board board, List<int> line)

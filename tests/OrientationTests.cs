@@ -34,17 +34,19 @@ show flowText");
         }
 
         [Fact]
-        public void TurningThePhoneOnTheMapMovesTheMenuAndSidePanelOverTheBanner()
+        public void TurningThePhoneMovesTheMenuOverTheBannerOnTheMapAndInTheBlackhole()
         {
             using (var player = new PlayerRun())
             {
-                string output = player.Run(ToMap + "show btnMenu\nshow panelSide\norient landscaperight\nwait 2\nshow btnMenu\nshow panelSide");
+                string output = player.Run(ToMap + "show btnMenu\nshow panelSide\norient landscaperight\nwait 2\nshow btnMenu\nshow panelSide\n"
+                    + "press StageScene.ShowBlackhole\nwait 2\npress StartPopupBlackhole.StartGame\nwait 3\nshow btnMenu");
                 string portrait = Between(output, "> show btnMenu", "> orient");
                 Assert.Contains("Stage/btnMenu at (50, 190)", portrait);
                 Assert.Contains("Stage/panelSide at (0, 75)", portrait);
                 string landscape = After(output, "> orient landscaperight");
                 Assert.Contains("Stage/btnMenu at (50, 168.52)", landscape);
                 Assert.Contains("Stage/panelSide at (0, 84.26)", landscape);
+                Assert.Contains("Blackhole/btnMenu at (50, 168.52)", After(output, "> show btnMenu"));
             }
         }
 

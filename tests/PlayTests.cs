@@ -16,15 +16,19 @@ namespace Tests
 show uiPanel
 press SuccessPopup.ExitToMap
 wait 3
-show ""StageButtonGroup 0""");
+show ""StageButtonGroup 0""
+press StageScene.ShowRoadMap
+show roadmapScroll/Content");
                 string popup = Between(output, "> show uiPanel", "> press");
                 Assert.Contains("[SuccessPopup]", popup);
                 Assert.Contains("txtSuccessStage \"Stage 1\"", popup);
                 Assert.Contains("successStars 2", popup);
-                string map = After(output, "> show");
+                string map = Between(output, "> show \"StageButtonGroup 0\"", "> press StageScene.ShowRoadMap");
                 Assert.Contains("stars 2", Between(map, "txtStage \"1\"", "txtStage \"2\""));
                 Assert.DoesNotContain("lockObject", Between(map, "txtStage \"2\"", "txtStage \"3\""));
                 Assert.Contains("lockObject", Between(map, "txtStage \"3\"", "txtStage \"4\""));
+                // The roadmap opens at stage 2 of 90: 2/90 of the way up its 2900 of overhang.
+                Assert.Contains("roadmapScroll/Content at (0, 2835.56)", After(output, "> show roadmapScroll"));
             }
         }
 

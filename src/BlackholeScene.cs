@@ -705,6 +705,7 @@ public class BlackholeScene : MonoBehaviour {
 			}
 			else if (moveCount <= 0) {
 				Debug.LogError("Die");
+				isGameFinish = true;
 				for (int i = 0; i < cells.Count; i++) {
 					Cell _cell = cells[i];
 					Rigidbody2D rigidbody2D = _cell.gameObject.AddComponent<Rigidbody2D>();
@@ -801,6 +802,7 @@ public class BlackholeScene : MonoBehaviour {
 			GameObject.DestroyImmediate(cells[i].gameObject);
 		}
 		cells.Clear();
+		listDia.Clear();
 
 		for (int i = hintEffectList.Count - 1; i >= 0; i--) {
 			Destroy(hintEffectList[i]._effectObject);

@@ -1042,6 +1042,7 @@ public class GameController : MonoBehaviour
 			DestroyImmediate(cells[i].gameObject);
 		}
 		cells.Clear();
+		listDia.Clear();
 
 		// Destroy Hint Effects
 		for (int i = hintEffectList.Count - 1; i >= 0; i--)

@@ -47,9 +47,9 @@ public class RoadMapTheme : MonoBehaviour
             imgLine.transform.GetChild(i).rotation = Quaternion.identity;
         }
 
-        // The blind is shown while the next playable stage is still below the theme's first index.
-        // With 30 stages per theme, theme 3 stays blinded until 59 stages are cleared.
-        if (DataController.Instance.GetLastClearedStage() + 1 < ((themeNumber - 1) * Define.STAGE_PER_THEME))
+        // The blind is shown while the next playable stage is still below the theme's first stage.
+        // With 30 stages per theme, theme 3 stays blinded until 60 stages are cleared.
+        if (DataController.Instance.GetLastClearedStage() + 1 <= ((themeNumber - 1) * Define.STAGE_PER_THEME))
         {
             imgBlind.gameObject.SetActive(true);
         }

@@ -35,7 +35,8 @@ namespace BlendModes
 			// "Bm" plus the enum name selects the blend variant, for example BmColorDodge.
 			bMaterial.EnableKeyword("Bm"+blendMode.ToString());
 			blendMataterial.Material = bMaterial;
-			cachedMaterials.Add(blendMataterial);
+			if (objectType != ObjectType.MeshDefault && objectType != ObjectType.ParticleDefault)
+				cachedMaterials.Add(blendMataterial);
 			return bMaterial;
 		}
 	}

@@ -185,7 +185,7 @@ public class BlackholeScene : MonoBehaviour {
 				AdmobBanner.Instance.ResetAd();
 				this.bannerHeight = AdmobBanner.Instance.GetBannerHeight();
 				float screenHeight = 0;
-				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft) {
+				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft || autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight) {
 					screenHeight = Mathf.Min(Screen.height, Screen.width);
 				}
 				else {
@@ -197,7 +197,7 @@ public class BlackholeScene : MonoBehaviour {
 				this.bannerHeight = Camera.main.ScreenToWorldPoint(new Vector3(0, screenHeight * .5f + this.bannerHeight, 0)).y;
 				this.adsBg.gameObject.SetActive(true);
 				this.adsBg.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, this.bannerHeight);
-				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft) {
+				if (autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeLeft || autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight) {
 					btnMenu.anchoredPosition = new Vector2(50f, 50f + this.bannerHeight * (2f / 3f));
 					btnHint.anchoredPosition = new Vector2(-50f, 50f + this.bannerHeight * (2f / 3f));
 				}
@@ -705,6 +705,7 @@ public class BlackholeScene : MonoBehaviour {
 			}
 			else if (moveCount <= 0) {
 				Debug.LogError("Die");
+				isGameFinish = true;
 				for (int i = 0; i < cells.Count; i++) {
 					Cell _cell = cells[i];
 					Rigidbody2D rigidbody2D = _cell.gameObject.AddComponent<Rigidbody2D>();
@@ -801,6 +802,7 @@ public class BlackholeScene : MonoBehaviour {
 			GameObject.DestroyImmediate(cells[i].gameObject);
 		}
 		cells.Clear();
+		listDia.Clear();
 
 		for (int i = hintEffectList.Count - 1; i >= 0; i--) {
 			Destroy(hintEffectList[i]._effectObject);

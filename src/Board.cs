@@ -907,7 +907,7 @@ public class Board : MonoBehaviour
 
             //Calc finger position
             List<List<int>> lines = new List<List<int>>(Static.Instance.stageData.lines);
-            bool breaked = false;
+            bool foundUnsolved = false;
             foreach (var line in lines)
             {
                 int pair = cells[line[0]].Pair;
@@ -932,11 +932,11 @@ public class Board : MonoBehaviour
                 // The finger points at the start of the first line in stage order that is not
                 // solved yet. When all lines are solved, the finger is destroyed.
                 tutorialFinger.localPosition = cells[line[0]].transform.localPosition;
-                breaked = true;
+                foundUnsolved = true;
                 break;
             }
 
-            if (!breaked)
+            if (!foundUnsolved)
             {
                 Destroy(tutorialFinger.gameObject);
             }

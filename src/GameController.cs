@@ -962,7 +962,7 @@ public class GameController : MonoBehaviour
 			// Stage 1 points at the first line the player has not yet finished; stage 2 watches
 			// only its second line.
 			var hints = new List<List<int>>(Static.Instance.stageData.lines);
-			bool isComplete = false;
+			bool foundUnsolved = false;
 			foreach (var line in hints)
 			{
 				int pairNum = cells[line[0]].Pair;
@@ -982,10 +982,10 @@ public class GameController : MonoBehaviour
 				}
 				tutorialFinger1.gameObject.SetActive(true);
 				tutorialFinger1.localPosition = cells[line[0]].transform.localPosition;
-				isComplete = true;
+				foundUnsolved = true;
 				break;
 			}
-			if (!isComplete)
+			if (!foundUnsolved)
 				tutorialFinger1.gameObject.SetActive(false);
 		}
 		else if (Static.Instance.stageData.stage == 2)

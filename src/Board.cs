@@ -480,7 +480,7 @@ public class Board : MonoBehaviour
                     {
                         // The order is ignored here. The hint is removed when the path has the
                         // solution's length and every cell is in the solution line.
-                        bool eql = true;
+                        bool isPathMatched = true;
                         List<int> line = Static.Instance.stageData.lines[pair[0].Pair - 1];
                         //Same length
                         if (pair.Count == line.Count)
@@ -491,12 +491,12 @@ public class Board : MonoBehaviour
                                 int cell = pair[j].index;
                                 if (!line.Contains(cell))
                                 {
-                                    eql = false;
+                                    isPathMatched = false;
                                     break;
                                 }
                             }
 
-                            if (eql)
+                            if (isPathMatched)
                             {
                                 for (int j = 0; j < hintEffectList.Count; j++)
                                 {

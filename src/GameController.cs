@@ -676,7 +676,7 @@ public class GameController : MonoBehaviour
 					// because a path never holds a cell twice.
 					if (this.pairList[i][0].showingHint)
 					{
-						bool check = true;
+						bool isPathMatched = true;
 						var hintline = Static.Instance.stageData.lines[this.pairList[i][0].Pair - 1];
 						if (this.pairList[i].Count == hintline.Count)
 						{
@@ -685,11 +685,11 @@ public class GameController : MonoBehaviour
 								int index = this.pairList[i][j].index;
 								if (!hintline.Contains(index))
 								{
-									check = false;
+									isPathMatched = false;
 									break;
 								}
 							}
-							if (check)
+							if (isPathMatched)
 							{
 								for (int j = 0; j < hintEffectList.Count; j++)
 								{

@@ -561,10 +561,10 @@ public class BlackholeScene : MonoBehaviour {
 						flowCount++;
 						if (pair == activePairList) {
 							//STAR EFFECT
-							GameObject lastparticleObj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Particle/Particle - Linked"));
-							lastparticleObj.transform.position = pair[pair.Count - 1].transform.position;
-							GameObject firstparticleObj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Particle/Particle - Linked"));
-							firstparticleObj.transform.position = pair[0].transform.position;
+							GameObject endParticle = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Particle/Particle - Linked"));
+							endParticle.transform.position = pair[pair.Count - 1].transform.position;
+							GameObject startParticle = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Particle/Particle - Linked"));
+							startParticle.transform.position = pair[0].transform.position;
 						}
 
 						if (pair[0].showingHint) {

@@ -471,8 +471,8 @@ public class Board : MonoBehaviour
                         GameObject endParticle = GameObject.Instantiate(DGSingleton<PrefabPool>.Instance.PREFAB_PARTICLE_LINKED);
                         endParticle.transform.position = pair[pair.Count - 1].transform.position;
                         
-                        GameObject particle = GameObject.Instantiate(DGSingleton<PrefabPool>.Instance.PREFAB_PARTICLE_LINKED);
-                        particle.transform.position = pair[0].transform.position;
+                        GameObject startParticle = GameObject.Instantiate(DGSingleton<PrefabPool>.Instance.PREFAB_PARTICLE_LINKED);
+                        startParticle.transform.position = pair[0].transform.position;
                     }
                     
                     //Hint show list remove

@@ -664,11 +664,11 @@ public class GameController : MonoBehaviour
 
 					if (this.pairList[i] == this.activePairList)
 					{
-						var particle = Instantiate(this.pfParticleLinked);
-						particle.transform.position = this.pairList[i][this.pairList[i].Count - 1].transform.position;
+						var endParticle = Instantiate(this.pfParticleLinked);
+						endParticle.transform.position = this.pairList[i][this.pairList[i].Count - 1].transform.position;
 
-						var particle2 = Instantiate(this.pfParticleLinked);
-						particle2.transform.position = this.pairList[i][0].transform.position;
+						var startParticle = Instantiate(this.pfParticleLinked);
+						startParticle.transform.position = this.pairList[i][0].transform.position;
 					}
 
 					// A hinted path disappears only once the player's path covers exactly the

@@ -83,16 +83,16 @@ public class Board : MonoBehaviour
         {
             for (int j = 0; j < boardSize; j++)
             {
-                GameObject cell = GameObject.Instantiate(DGSingleton<PrefabPool>.Instance.PREFAB_GAME_CELL);
-                cell.transform.SetParent(transform);
-                cell.name = string.Format("Cell {0}", i * boardSize + j);
+                GameObject cellObject = GameObject.Instantiate(DGSingleton<PrefabPool>.Instance.PREFAB_GAME_CELL);
+                cellObject.transform.SetParent(transform);
+                cellObject.name = string.Format("Cell {0}", i * boardSize + j);
                 // Row i grows downward and column j grows rightward, starting at the top-left
                 // corner (-270, 270). With cellSize 90, cell 0 is centred at (-225, 225).
-                cell.transform.localPosition = new Vector2(-270f + cellSize * 0.5f + cellSize * j, 270f - cellSize * 0.5f - cellSize * i);
-                cell.transform.localScale = new Vector3(scale, scale, 1);
-                cell.transform.localRotation = Quaternion.identity;
+                cellObject.transform.localPosition = new Vector2(-270f + cellSize * 0.5f + cellSize * j, 270f - cellSize * 0.5f - cellSize * i);
+                cellObject.transform.localScale = new Vector3(scale, scale, 1);
+                cellObject.transform.localRotation = Quaternion.identity;
 
-                Cell c = cell.GetComponent<Cell>();
+                Cell c = cellObject.GetComponent<Cell>();
                 // Row-major index, so cells[index] and c.index always agree, and the neighbour
                 // arithmetic below depends on this.
                 c.index = i * boardSize + j;

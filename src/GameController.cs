@@ -1072,14 +1072,14 @@ public class GameController : MonoBehaviour
 		{
 			for (int w = 0; w < size; w++)
 			{
-				var obj = Instantiate (pfCell);
-				obj.transform.SetParent (board.transform);
-				obj.name = string.Format("Cell {0}", h * size + w);
-				obj.transform.localPosition = new Vector2 (-250 + unitSize * 0.5f + unitSize * w, 250 - unitSize * 0.5f - unitSize * h);
-				obj.transform.localScale = new Vector3(scale, scale, 1f);
-				obj.transform.localRotation = Quaternion.identity;
+				var cellObject = Instantiate (pfCell);
+				cellObject.transform.SetParent (board.transform);
+				cellObject.name = string.Format("Cell {0}", h * size + w);
+				cellObject.transform.localPosition = new Vector2 (-250 + unitSize * 0.5f + unitSize * w, 250 - unitSize * 0.5f - unitSize * h);
+				cellObject.transform.localScale = new Vector3(scale, scale, 1f);
+				cellObject.transform.localRotation = Quaternion.identity;
 
-				var cell = obj.GetComponent<Cell>();
+				var cell = cellObject.GetComponent<Cell>();
 				cell.index = h * size + w;
 
 				Vector2 boxColliderSize = new Vector2(200f,200f);
@@ -1119,7 +1119,7 @@ public class GameController : MonoBehaviour
 						renderer.color = new Color(1, 1, 1, .120f);
 						listDia.Add(renderer);
 						var dorn = dia.transform;
-						dorn.SetParent(obj.transform);
+						dorn.SetParent(cellObject.transform);
 						renderer.sprite = spGridDia;
 						dorn.localPosition = new Vector3(unitSize/4f*i*(1/scale), 0f, 0f);
 						dorn.localScale = Vector3.one/scale;
@@ -1133,14 +1133,14 @@ public class GameController : MonoBehaviour
 						renderer.color = new Color(1, 1, 1, .120f);
 						listDia.Add(renderer);
 						var dorn = dia.transform;
-						dorn.SetParent(obj.transform);
+						dorn.SetParent(cellObject.transform);
 						renderer.sprite = spGridDia;
 						dorn.localPosition = new Vector3(0f, unitSize/4f*i*(1/scale), 0f);
 						dorn.localScale = Vector3.one/scale;
 					}
 				}
 
-				var boxCollider = obj.GetComponent<BoxCollider2D>();
+				var boxCollider = cellObject.GetComponent<BoxCollider2D>();
 				boxCollider.size = boxColliderSize;
 				boxCollider.offset = boxColliderOffset;
 

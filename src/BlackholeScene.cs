@@ -865,13 +865,13 @@ public class BlackholeScene : MonoBehaviour {
 						SpriteRenderer diaSpr = diaObj.AddComponent<SpriteRenderer>();
 						diaSpr.color = new Color(1, 1, 1, .12f);
 						this.listDia.Add(diaSpr);
-						Transform dia = diaObj.transform;
-						dia.SetParent(cellObject.transform);
+						Transform diaTransform = diaObj.transform;
+						diaTransform.SetParent(cellObject.transform);
 						diaSpr.sprite = spGridDia;
 						// Three dots between neighbours at quarter steps. Dividing by the cell
 						// scale cancels the parent's scaling.
-						dia.localPosition = new Vector3(cellSize / 4 * k * (1 / cellSpriteRatio), 0, 0);
-						dia.localScale = Vector3.one / cellSpriteRatio;
+						diaTransform.localPosition = new Vector3(cellSize / 4 * k * (1 / cellSpriteRatio), 0, 0);
+						diaTransform.localScale = Vector3.one / cellSpriteRatio;
 					}
 				}
 				if (j != 0) {
@@ -880,11 +880,11 @@ public class BlackholeScene : MonoBehaviour {
 						SpriteRenderer diaSpr = diaObj.AddComponent<SpriteRenderer>();
 						diaSpr.color = new Color(1, 1, 1, .12f);
 						this.listDia.Add(diaSpr);
-						Transform dia = diaObj.transform;
-						dia.SetParent(cellObject.transform);
+						Transform diaTransform = diaObj.transform;
+						diaTransform.SetParent(cellObject.transform);
 						diaSpr.sprite = spGridDia;
-						dia.localPosition = new Vector3(0, cellSize / 4 * k * (1 / cellSpriteRatio), 0);
-						dia.localScale = Vector3.one / cellSpriteRatio;
+						diaTransform.localPosition = new Vector3(0, cellSize / 4 * k * (1 / cellSpriteRatio), 0);
+						diaTransform.localScale = Vector3.one / cellSpriteRatio;
 					}
 				}
 				#endregion

@@ -1118,11 +1118,11 @@ public class GameController : MonoBehaviour
 						var renderer = dia.AddComponent<SpriteRenderer>();
 						renderer.color = new Color(1, 1, 1, .120f);
 						listDia.Add(renderer);
-						var dorn = dia.transform;
-						dorn.SetParent(cellObject.transform);
+						var diaTransform = dia.transform;
+						diaTransform.SetParent(cellObject.transform);
 						renderer.sprite = spGridDia;
-						dorn.localPosition = new Vector3(unitSize/4f*i*(1/scale), 0f, 0f);
-						dorn.localScale = Vector3.one/scale;
+						diaTransform.localPosition = new Vector3(unitSize/4f*i*(1/scale), 0f, 0f);
+						diaTransform.localScale = Vector3.one/scale;
 					}
 				}
 				if (h != 0)
@@ -1132,11 +1132,11 @@ public class GameController : MonoBehaviour
 						var renderer = dia.AddComponent<SpriteRenderer>();
 						renderer.color = new Color(1, 1, 1, .120f);
 						listDia.Add(renderer);
-						var dorn = dia.transform;
-						dorn.SetParent(cellObject.transform);
+						var diaTransform = dia.transform;
+						diaTransform.SetParent(cellObject.transform);
 						renderer.sprite = spGridDia;
-						dorn.localPosition = new Vector3(0f, unitSize/4f*i*(1/scale), 0f);
-						dorn.localScale = Vector3.one/scale;
+						diaTransform.localPosition = new Vector3(0f, unitSize/4f*i*(1/scale), 0f);
+						diaTransform.localScale = Vector3.one/scale;
 					}
 				}
 

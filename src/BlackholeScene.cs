@@ -836,25 +836,25 @@ public class BlackholeScene : MonoBehaviour {
 				cell.index = (j * size + i);
 
 				#region 박스 콜라이더
-				Vector2 size2 = new Vector2(200, 200);
+				Vector2 boxColliderSize = new Vector2(200, 200);
 				Vector2 offset = new Vector2(0, 0);
 				// Border cells get a collider doubled in size and pushed outward, so a drag that
 				// slips slightly off the board still hits the edge cell.
 				if (j == 0) {
-					size2 = new Vector2(size2.x, 400f);
+					boxColliderSize = new Vector2(boxColliderSize.x, 400f);
 					offset = new Vector2(offset.x, 100f);
 				}
 				else if (j == size - 1) {
-					size2 = new Vector2(size2.x, 400f);
+					boxColliderSize = new Vector2(boxColliderSize.x, 400f);
 					offset = new Vector2(offset.x, -100f);
 				}
 
 				if (i == 0) {
-					size2 = new Vector2(400f, size2.y);
+					boxColliderSize = new Vector2(400f, boxColliderSize.y);
 					offset = new Vector2(-100f, offset.y);
 				}
 				else if (i == size - 1) {
-					size2 = new Vector2(400f, size2.y);
+					boxColliderSize = new Vector2(400f, boxColliderSize.y);
 					offset = new Vector2(100f, offset.y);
 				}
 
@@ -890,7 +890,7 @@ public class BlackholeScene : MonoBehaviour {
 				#endregion
 
 				BoxCollider2D boxCollider = cellObject.GetComponent<BoxCollider2D>();
-				boxCollider.size = size2;
+				boxCollider.size = boxColliderSize;
 				boxCollider.offset = offset;
 				cells.Add(cell);
 				#endregion

@@ -766,14 +766,14 @@ public class BlackholeScene : MonoBehaviour {
 		this.flowCountMaxText.text = Static.Instance.stageData.lines.Count.ToString();
 		SetHintCountText(DataController.Instance.GetHintCount());
 
-		Sequence animStageClear = DOTween.Sequence();
-		animStageClear.AppendInterval(1.0f);
-		animStageClear.AppendCallback(() => {
+		Sequence timerStart = DOTween.Sequence();
+		timerStart.AppendInterval(1.0f);
+		timerStart.AppendCallback(() => {
 			isRecordingTime = true;
 			isIdle = true;
 			idleTime = 0f;
 		});
-		animStageClear.Play();
+		timerStart.Play();
 		board.transform.localRotation = Quaternion.identity;
 		Resources.UnloadUnusedAssets();
 		GC.Collect();

@@ -926,16 +926,16 @@ public class GameController : MonoBehaviour
 
 		// The timer and idle clock start one second after setup, so the stage popup plays before
 		// play time is counted.
-		var s = DOTween.Sequence();
-		s.AppendInterval(1f);
-		s.AppendCallback(delegate ()
+		var timerStart = DOTween.Sequence();
+		timerStart.AppendInterval(1f);
+		timerStart.AppendCallback(delegate ()
 		{
 			playtime = 0f;
 			isRecordingTime = true;
 			isIdle = true;
 			idleTime = 0f;
 		});
-		s.Play();
+		timerStart.Play();
 
 		board.transform.localRotation = Quaternion.identity;
 

@@ -822,8 +822,8 @@ public class GameController : MonoBehaviour
 			stage = Define.STAGE_MAX;
 		}
 		float myWidth = this.themeScroll.GetComponent<RectTransform>().rect.width;
-		float pos = this.themeScroll.GetComponent<StageButtonPosition>().newPos[stage % 30].x;
-		pos = (pos + 36.5f * 24f) + (stage / 30) * (36.5f * 24f * 2) - myWidth / 2;
+		float pos = this.themeScroll.GetComponent<StageButtonPosition>().newPos[stage % Define.STAGE_PER_THEME].x;
+		pos = (pos + 36.5f * 24f) + (stage / Define.STAGE_PER_THEME) * (36.5f * 24f * 2) - myWidth / 2;
 		pos = pos / ((36.5f * 24f * 4) - myWidth);
 		pos = Mathf.Max(pos, 0f);
 		pos = Mathf.Min(pos, 1f);

@@ -17,7 +17,7 @@ public class StageButtonGroup : MonoBehaviour
     {
         // The count of 30 must match both the per-group stride in SetGroupIndex and the length of
         // newPos, or indexing fails.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < Define.STAGE_PER_THEME; i++)
         {
             GameObject go = GameObject.Instantiate(pfButton);
 
@@ -43,7 +43,7 @@ public class StageButtonGroup : MonoBehaviour
 
             for (int i = 0; i < buttons.Count; ++i)
             {
-                buttons[i].SetStage(positionIndex * 30 + (i + 1));
+                buttons[i].SetStage(positionIndex * Define.STAGE_PER_THEME + (i + 1));
             }
         }
     }

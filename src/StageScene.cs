@@ -179,7 +179,7 @@ public class StageScene : MonoBehaviour {
 				// Button positions repeat every 30 stages, one 1750-unit page each, raised 46
 				// units. For example, stage 31 uses newPos[0] shifted by x + 1750, and stage 65
 				// uses newPos[4] shifted by x + 3500.
-				pp.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(lastStage - 1) % 30] + new Vector2 ((lastStage - 1) / 30 * 1750, 46f);
+				pp.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(lastStage - 1) % Define.STAGE_PER_THEME] + new Vector2 ((lastStage - 1) / Define.STAGE_PER_THEME * 1750, 46f);
 
 				pp.transform.GetChild (0).GetComponent<DGPicture> ().SetPicture (ImageType.UIImage, friend.pictureUrl);
 			}
@@ -256,7 +256,7 @@ public class StageScene : MonoBehaviour {
 
 		if (buttonPortrait != null) {
 			buttonPortrait.transform.localScale = new Vector3 (1.5f, 1.5f, 1);
-			buttonPortrait.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(myStage - 1) % 30] + new Vector2 ((myStage - 1) / 30 * 1750, 46f);
+			buttonPortrait.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(myStage - 1) % Define.STAGE_PER_THEME] + new Vector2 ((myStage - 1) / Define.STAGE_PER_THEME * 1750, 46f);
 		}
 	}
 
@@ -404,10 +404,10 @@ public class StageScene : MonoBehaviour {
 		var rect = stageScroll.GetComponent<RectTransform>().rect;
 		screenWidth = rect.width;
 
-		float scrollValue = stageScroll.GetComponent<StageButtonPosition> ().newPos [stage % 30].x;
+		float scrollValue = stageScroll.GetComponent<StageButtonPosition> ().newPos [stage % Define.STAGE_PER_THEME].x;
 		// For example, with stage index 45 and a width of 1000, the value is (newPos[15].x + 875 +
 		// 1750 - 500) / 51500, then clamped to 0..1.
-		scrollValue = scrollValue + 875f + ((stage/30) * 1750f) - screenWidth/2;
+		scrollValue = scrollValue + 875f + ((stage/Define.STAGE_PER_THEME) * 1750f) - screenWidth/2;
 		scrollValue = scrollValue / (52500f - screenWidth);
 		scrollValue = Mathf.Max (scrollValue, 0);
 		scrollValue = Mathf.Min (scrollValue, 1);

@@ -171,17 +171,17 @@ public class StageScene : MonoBehaviour {
 			// Each stage button shows at most three friend pictures. Friends beyond that still get
 			// a roadmap portrait but no button picture.
 			if (portraitContainer[lastStage].Count < 3) {
-				var pp = Instantiate (pfStageButtonPortrait);
-				pp.transform.SetParent (picturesGroup, false);
-				portraitContainer [lastStage].Add (pp);
-				pp.transform.localScale = new Vector3 (1.5f, 1.5f, 1);
+				var friendButtonPortrait = Instantiate (pfStageButtonPortrait);
+				friendButtonPortrait.transform.SetParent (picturesGroup, false);
+				portraitContainer [lastStage].Add (friendButtonPortrait);
+				friendButtonPortrait.transform.localScale = new Vector3 (1.5f, 1.5f, 1);
 
 				// Button positions repeat every 30 stages, one 1750-unit page each, raised 46
 				// units. For example, stage 31 uses newPos[0] shifted by x + 1750, and stage 65
 				// uses newPos[4] shifted by x + 3500.
-				pp.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(lastStage - 1) % Define.STAGE_PER_THEME] + new Vector2 ((lastStage - 1) / Define.STAGE_PER_THEME * 1750, 46f);
+				friendButtonPortrait.GetComponent<RectTransform> ().anchoredPosition = stageScroll.GetComponent<StageButtonPosition> ().newPos [(lastStage - 1) % Define.STAGE_PER_THEME] + new Vector2 ((lastStage - 1) / Define.STAGE_PER_THEME * 1750, 46f);
 
-				pp.transform.GetChild (0).GetComponent<DGPicture> ().SetPicture (ImageType.UIImage, friend.pictureUrl);
+				friendButtonPortrait.transform.GetChild (0).GetComponent<DGPicture> ().SetPicture (ImageType.UIImage, friend.pictureUrl);
 			}
 
 			friendPortrait.GetComponent<RoadMapFriend>().socialPicture.SetPicture (ImageType.UIImage, friend.pictureUrl);
@@ -401,8 +401,7 @@ public class StageScene : MonoBehaviour {
 		}
 
 		float screenWidth;
-		var rect = stageScroll.GetComponent<RectTransform>().rect;
-		screenWidth = rect.width;
+		screenWidth = stageScroll.GetComponent<RectTransform>().rect.width;
 
 		float scrollValue = stageScroll.GetComponent<StageButtonPosition> ().newPos [stage % Define.STAGE_PER_THEME].x;
 		// For example, with stage index 45 and a width of 1000, the value is (newPos[15].x + 875 +
@@ -440,9 +439,9 @@ public class StageScene : MonoBehaviour {
 		}
 
 		// The current page is the stage panel's x divided by the 1750-unit page width.
-		var lastX = (int)(stagePanel.transform.localPosition.x/1750);
+		var page = (int)(stagePanel.transform.localPosition.x/1750);
 
-		StartCoroutine (SetStageButtons (Mathf.Abs (lastX)));
+		StartCoroutine (SetStageButtons (Mathf.Abs (page)));
 		StartCoroutine (SetBackgroundColor (Mathf.Abs((int)(scrollValue/1536f))));
 	}
 

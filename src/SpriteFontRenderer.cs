@@ -52,9 +52,9 @@ public class SpriteFontRenderer : MonoBehaviour
         {
             for(int i = numberList.Count - 1; i >= charArray.Length; i--)
             {
-                GameObject obj = numberList[i];
+                GameObject digit = numberList[i];
                 numberList.RemoveAt(i);
-                Destroy(obj);
+                Destroy(digit);
             }
         }
         else if(numberList.Count < charArray.Length)
@@ -62,19 +62,19 @@ public class SpriteFontRenderer : MonoBehaviour
             int count = charArray.Length - numberList.Count;
             for(int i = 0; i < count; i++)
             {
-                GameObject obj = new GameObject("Number");
-                obj.transform.SetParent(transform);
+                GameObject digit = new GameObject("Number");
+                digit.transform.SetParent(transform);
                 if(mode == FontRenderMode.Sprite)
                 {
                     // sortingOrder is set only when a digit object is created, so reused digits
                     // keep the order they were first given.
-                    obj.AddComponent<SpriteRenderer>().sortingOrder = order;
+                    digit.AddComponent<SpriteRenderer>().sortingOrder = order;
                 }
                 else if(mode == FontRenderMode.UIImage)
                 {
-                    obj.AddComponent<UnityEngine.UI.Image>();
+                    digit.AddComponent<UnityEngine.UI.Image>();
                 }
-                numberList.Add(obj);
+                numberList.Add(digit);
             }
         }
 

@@ -75,9 +75,9 @@ public class SocialPopup : DGPopup
 			UnityEngine.Object.Destroy(this.contents.GetChild(i).gameObject);
 		}
 		this.friends.Clear();
-		bool flag = this._tab == SocialPopup.Tab.None;
+		bool firstShow = this._tab == SocialPopup.Tab.None;
 		this._tab = tab;
-		if (flag)
+		if (firstShow)
 		{
 			this.scrollRect.gameObject.SetActive(false);
 			this.indicator.SetActive(true);
@@ -184,21 +184,21 @@ public class SocialPopup : DGPopup
 			Friend friend = this.allFriends[i];
 			if (friend.isInvitable)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
-				gameObject.transform.SetParent(this.contents);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				SocialFriend component = gameObject.GetComponent<SocialFriend>();
-				component.index = i;
+				GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
+				go.transform.SetParent(this.contents);
+				go.transform.localScale = Vector3.one;
+				go.transform.localPosition = Vector3.zero;
+				SocialFriend row = go.GetComponent<SocialFriend>();
+				row.index = i;
 				// Rows are pre-checked only off the macOS editor, and only while the allFriends
 				// index is below 50, so skipped friends still count toward that limit.
 				if (Application.platform != RuntimePlatform.OSXEditor && i < 50)
 				{
-					component.SetChecked(true);
+					row.SetChecked(true);
 				}
-				this.friends.Add(component);
-				component.fbId = friend.fbId;
-				component.SetData(friend.name, friend.pictureUrl);
+				this.friends.Add(row);
+				row.fbId = friend.fbId;
+				row.SetData(friend.name, friend.pictureUrl);
 			}
 		}
 		this.indicator.SetActive(false);
@@ -222,7 +222,7 @@ public class SocialPopup : DGPopup
 				string fbId = "0";
 				bool invitable = false;
 				string pictureUrl = string.Empty;
-				string text = string.Empty;
+				string friendName = string.Empty;
 				if (json[i].HasField("id") && json[i]["id"].IsString)
 				{
 					fbId = json[i]["id"].str;
@@ -235,23 +235,23 @@ public class SocialPopup : DGPopup
 				}
 				if (json[i].HasField("name") && json[i]["name"].IsString)
 				{
-					text = json[i]["name"].str;
-					if (text.Contains("\\u"))
+					friendName = json[i]["name"].str;
+					if (friendName.Contains("\\u"))
 					{
-						text = DGMisc.DecodeEncodedNonAsciiCharacters(text);
+						friendName = DGMisc.DecodeEncodedNonAsciiCharacters(friendName);
 					}
 				}
-				Friend item = new Friend(fbId, 0, invitable, pictureUrl, text);
+				Friend item = new Friend(fbId, 0, invitable, pictureUrl, friendName);
 				this.allFriends.Add(item);
-				long num = 0L;
+				long inviteTicks = 0L;
 				// invite_time_ holds local DateTime ticks written after a successful invite; a
 				// missing or unparsable value reads as 0 and is ignored.
-				long.TryParse(PlayerPrefs.GetString(string.Format("invite_time_{0}", fbId), "0"), out num);
-				if (num > 0L)
+				long.TryParse(PlayerPrefs.GetString(string.Format("invite_time_{0}", fbId), "0"), out inviteTicks);
+				if (inviteTicks > 0L)
 				{
-					DateTime d = new DateTime(num);
+					DateTime invitedAt = new DateTime(inviteTicks);
 					// A friend invited less than 24 hours ago is hidden from the Invite tab.
-					if (d > DateTime.Now.AddDays(-1.0))
+					if (invitedAt > DateTime.Now.AddDays(-1.0))
 					{
 						item.isInvitable = false;
 					}
@@ -270,22 +270,22 @@ public class SocialPopup : DGPopup
 		this.indicator.SetActive(true);
 		if (this.allFriends.Count == 0)
 		{
-			bool flag = false;
+			bool isLoaded = false;
 			if (PlayerPrefs.HasKey(string.Format("InvitableFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId)))
 			{
-				long num = 0L;
-				long.TryParse(PlayerPrefs.GetString(string.Format("InvitableFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), "0"), out num);
+				long cacheTicks = 0L;
+				long.TryParse(PlayerPrefs.GetString(string.Format("InvitableFriendsTimestamp_{0}", AccessToken.CurrentAccessToken.UserId), "0"), out cacheTicks);
 				// The cache timestamp is UTC ticks, unlike the per-friend invite times, which are
 				// local ticks.
-				if (new DateTime(num) > DateTime.UtcNow.AddDays(-1.0))
+				if (new DateTime(cacheTicks) > DateTime.UtcNow.AddDays(-1.0))
 				{
-					flag = true;
+					isLoaded = true;
 					JSONObject json = new JSONObject(PlayerPrefs.GetString(string.Format("InvitableFriendsPacket_{0}", AccessToken.CurrentAccessToken.UserId)), -2, false, false);
 					this.ParseInvitableFriends(json);
 					UnityEngine.Debug.Log("local friends data loaded");
 				}
 			}
-			if (!flag)
+			if (!isLoaded)
 			{
 				FB.API("me/invitable_friends?fields=id,name,picture.type(square)&limit=200", HttpMethod.GET, delegate(IGraphResult result)
 				{
@@ -294,8 +294,8 @@ public class SocialPopup : DGPopup
 					if (this != null)
 					{
 						this.indicator.SetActive(false);
-						JSONObject json2 = new JSONObject(result.RawResult, -2, false, false);
-						this.ParseInvitableFriends(json2);
+						JSONObject json = new JSONObject(result.RawResult, -2, false, false);
+						this.ParseInvitableFriends(json);
 						// Only a response without error is cached, so a failed load is fetched again.
 						if (string.IsNullOrEmpty(result.Error))
 						{
@@ -322,19 +322,19 @@ public class SocialPopup : DGPopup
 			Friend friend = Static.Instance.friends[i];
 			if (friend.isAskable)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
-				gameObject.transform.SetParent(this.contents);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				SocialFriend component = gameObject.GetComponent<SocialFriend>();
-				component.index = i;
-				component.fbId = friend.fbId;
+				GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
+				go.transform.SetParent(this.contents);
+				go.transform.localScale = Vector3.one;
+				go.transform.localPosition = Vector3.zero;
+				SocialFriend row = go.GetComponent<SocialFriend>();
+				row.index = i;
+				row.fbId = friend.fbId;
 				if (i < 50)
 				{
-					component.SetChecked(true);
+					row.SetChecked(true);
 				}
-				this.friends.Add(component);
-				component.SetData(friend.name, friend.pictureUrl);
+				this.friends.Add(row);
+				row.SetData(friend.name, friend.pictureUrl);
 			}
 		}
 	}
@@ -346,19 +346,19 @@ public class SocialPopup : DGPopup
 			Friend friend = Static.Instance.friends[i];
 			if (friend.isSendable)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
-				gameObject.transform.SetParent(this.contents);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				SocialFriend component = gameObject.GetComponent<SocialFriend>();
-				component.index = i;
-				component.fbId = friend.fbId;
+				GameObject go = UnityEngine.Object.Instantiate<GameObject>(this.pfFriend);
+				go.transform.SetParent(this.contents);
+				go.transform.localScale = Vector3.one;
+				go.transform.localPosition = Vector3.zero;
+				SocialFriend row = go.GetComponent<SocialFriend>();
+				row.index = i;
+				row.fbId = friend.fbId;
 				if (i < 50)
 				{
-					component.SetChecked(true);
+					row.SetChecked(true);
 				}
-				this.friends.Add(component);
-				component.SetData(friend.name, friend.pictureUrl);
+				this.friends.Add(row);
+				row.SetData(friend.name, friend.pictureUrl);
 			}
 		}
 	}
@@ -371,17 +371,17 @@ public class SocialPopup : DGPopup
 	{
 		if (this._tab == SocialPopup.Tab.Invite)
 		{
-			List<string> list = new List<string>();
+			List<string> inviteIds = new List<string>();
 			for (int i = 0; i < this.friends.Count; i++)
 			{
 				SocialFriend socialFriend = this.friends[i];
 				if (socialFriend.IsChecked())
 				{
-					list.Add(socialFriend.fbId);
+					inviteIds.Add(socialFriend.fbId);
 				}
 			}
 			// 1000 is the request's max-recipient argument.
-			FB.AppRequest("Come to play Stars Link with me!", list, null, null, new int?(1000), string.Empty, "Invite Friends", delegate(IAppRequestResult result)
+			FB.AppRequest("Come to play Stars Link with me!", inviteIds, null, null, new int?(1000), string.Empty, "Invite Friends", delegate(IAppRequestResult result)
 			{
 				if (!result.Cancelled)
 				{
@@ -440,23 +440,23 @@ public class SocialPopup : DGPopup
 					{
 						if (Static.Instance.UserData != null)
 						{
-							JSONObject jsonobject = new JSONObject(JSONObject.Type.OBJECT);
-							jsonobject.AddField("userId", Static.Instance.UserData.userId);
-							jsonobject.AddField("fb_id", AccessToken.CurrentAccessToken.UserId);
+							JSONObject packet = new JSONObject(JSONObject.Type.OBJECT);
+							packet.AddField("userId", Static.Instance.UserData.userId);
+							packet.AddField("fb_id", AccessToken.CurrentAccessToken.UserId);
 							// Recipients go to the server as one comma-separated string of ids.
-							jsonobject.AddField("target_id", Utilities.ToCommaSeparateList(fbId));
-							jsonobject.AddField("type", requestType);
-							WWWForm wwwform = new WWWForm();
-							wwwform.AddField("social_packet", DGCipher.EncryptParam(jsonobject.Print(false)));
-							DGSingleton<DGWWW>.Instance.POST(Define.ServerUrl + "/social/send_app_request", wwwform, delegate(WWW response)
+							packet.AddField("target_id", Utilities.ToCommaSeparateList(fbId));
+							packet.AddField("type", requestType);
+							WWWForm form = new WWWForm();
+							form.AddField("social_packet", DGCipher.EncryptParam(packet.Print(false)));
+							DGSingleton<DGWWW>.Instance.POST(Define.ServerUrl + "/social/send_app_request", form, delegate(WWW response)
 							{
 								if (response != null)
 								{
 									JSONObject json = new JSONObject(response.text, -2, false, false);
 									if (json.HasField("result_packet"))
 									{
-										JSONObject jsonobject2 = json["result_packet"];
-										if (jsonobject2["status"].n == 0f)
+										JSONObject resultPacket = json["result_packet"];
+										if (resultPacket["status"].n == 0f)
 										{
 											// Marks the rows that were checked when the request
 											// was sent, for the tab it was sent from.

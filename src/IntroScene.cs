@@ -469,15 +469,15 @@ public class IntroScene : MonoBehaviour
                 // still loads the stage.
                 if (response != null)
                 {
-                    var each = new JSONObject(response.text);
-                    if (each.HasField("result_packet"))
+                    var loginResponse = new JSONObject(response.text);
+                    if (loginResponse.HasField("result_packet"))
                     {
-                        var subResult = JsonUtility.FromJson<ServerResult>(each["result_packet"].Print());
+                        var subResult = JsonUtility.FromJson<ServerResult>(loginResponse["result_packet"].Print());
                         if (subResult.status == 0)
                         {
-                            if (each.HasField("user_packet"))
+                            if (loginResponse.HasField("user_packet"))
                             {
-                                Static.Instance.UserData = JsonUtility.FromJson<User>(each["user_packet"].Print());
+                                Static.Instance.UserData = JsonUtility.FromJson<User>(loginResponse["user_packet"].Print());
                                 if (Static.Instance.UserData.isNoAds == 1)
                                 {
                                     // 課金状態を保存する
@@ -502,13 +502,13 @@ public class IntroScene : MonoBehaviour
                                 UnityEngine.Analytics.Analytics.SetUserId(Static.Instance.UserData.userId.ToString());
                             }
 
-                            ServerConnector.Instance.DoSyncUserScore(each);
+                            ServerConnector.Instance.DoSyncUserScore(loginResponse);
 
-                            if (each.HasField("game_friends_packet") && each["game_friends_packet"].IsArray)
+                            if (loginResponse.HasField("game_friends_packet") && loginResponse["game_friends_packet"].IsArray)
                             {
-                                for (int count = 0; count < each["game_friends_packet"].Count; ++count)
+                                for (int count = 0; count < loginResponse["game_friends_packet"].Count; ++count)
                                 {
-                                    string fbId = each["game_friends_packet"][count]["fb_id"].str;
+                                    string fbId = loginResponse["game_friends_packet"][count]["fb_id"].str;
                                     for (int count2 = 0; count2 < Static.Instance.friends.Count; ++count2)
                                     {
                                         if (Static.Instance.friends[count2].fbId.CompareTo(fbId) == 0)
@@ -516,16 +516,16 @@ public class IntroScene : MonoBehaviour
                                             // Game friends absent from the cached list are
                                             // ignored; last_stage must be a numeric string or
                                             // int.Parse throws.
-                                            Static.Instance.friends[count2].lastStage = int.Parse(each["game_friends_packet"][count]["last_stage"].str);
+                                            Static.Instance.friends[count2].lastStage = int.Parse(loginResponse["game_friends_packet"][count]["last_stage"].str);
                                             break;
                                         }
                                     }
                                 }
                             }
 
-                            if (each.HasField("inbox_count") && each["inbox_count"].IsNumber)
+                            if (loginResponse.HasField("inbox_count") && loginResponse["inbox_count"].IsNumber)
                             {
-                                Static.Instance.inboxCount = (int)each["inbox_count"].n;
+                                Static.Instance.inboxCount = (int)loginResponse["inbox_count"].n;
                             }
                         }
                     }

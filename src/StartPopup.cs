@@ -40,30 +40,30 @@ public class StartPopup : DGPopup
 		this.starBg.gameObject.SetActive(true);
 		for (int i = 0; i < this.stars.Length; i++)
 		{
-			GameObject gameObject = this.stars[i].gameObject;
-			gameObject.SetActive(i < stageStar);
+			GameObject star = this.stars[i].gameObject;
+			star.SetActive(i < stageStar);
 		}
 		this.txtStage.font = (LocalizationManager.FindAsset(LocalizationManager.GetTermTranslation("Quicksand-Bold")) as Font);
 		this.txtBoardSize.text = string.Format("{0}x{0}", Static.Instance.stageData.boardSize);
 		// Target position: 126 units in from the left in LandscapeRight, 126 up otherwise; the
 		// panel starts 1000 units off screen on the same axis.
-		Vector2 a = Vector2.zero;
+		Vector2 targetPos = Vector2.zero;
 		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
 		{
 			this.rtPopup.anchoredPosition = new Vector2(-1000f, 0f);
-			a = new Vector2(-126f, 0f);
+			targetPos = new Vector2(-126f, 0f);
 		}
 		else
 		{
 			this.rtPopup.anchoredPosition = new Vector2(0f, 1000f);
-			a = new Vector2(0f, 126f);
+			targetPos = new Vector2(0f, 126f);
 		}
 		// The ranking popup is created hidden and emptied, and shown only after the slide-in ends,
 		// so rows added before then stay hidden until it appears.
 		this.rankPopup = DGPopup.Create<RankPopup>(this.pfRankPopup, base.transform, false);
 		this.rankPopup.ClearRankUser();
 		this.rankPopup.gameObject.SetActive(false);
-        this.rtPopup.DOAnchorPos(a, 0.7f, false).SetEase(Ease.OutBack).OnComplete(delegate
+        this.rtPopup.DOAnchorPos(targetPos, 0.7f, false).SetEase(Ease.OutBack).OnComplete(delegate
         {
             this.rankPopup.Show(this.transform, Static.Instance.stageScene.autoScreenOrientation.lastOrientation, Facebook.Unity.FB.IsLoggedIn);
         });
@@ -71,42 +71,42 @@ public class StartPopup : DGPopup
         // as the reply comes in.
         if (Static.Instance.UserData != null && Facebook.Unity.FB.IsLoggedIn)
 		{
-			JSONObject jsonobject = new JSONObject(JSONObject.Type.OBJECT);
-			jsonobject.AddField("userId", Static.Instance.UserData.userId);
-			jsonobject.AddField("stageId", stage);
-			jsonobject.AddField("fb_token", AccessToken.CurrentAccessToken.TokenString);
-			jsonobject.AddField("fb_id", AccessToken.CurrentAccessToken.UserId);
-			WWWForm wwwform = new WWWForm();
-			wwwform.AddField("score_packet", DGCipher.EncryptParam(jsonobject.Print(false)));
+			JSONObject paramData = new JSONObject(JSONObject.Type.OBJECT);
+			paramData.AddField("userId", Static.Instance.UserData.userId);
+			paramData.AddField("stageId", stage);
+			paramData.AddField("fb_token", AccessToken.CurrentAccessToken.TokenString);
+			paramData.AddField("fb_id", AccessToken.CurrentAccessToken.UserId);
+			WWWForm form = new WWWForm();
+			form.AddField("score_packet", DGCipher.EncryptParam(paramData.Print(false)));
 			string url = Define.ServerUrl + "/social/get_stage_rank";
-			DGSingleton<DGWWW>.Instance.POST(url, wwwform, delegate(WWW response)
+			DGSingleton<DGWWW>.Instance.POST(url, form, delegate(WWW response)
 			{
 				if (response != null)
 				{
 					JSONObject json = new JSONObject(response.text, -2, false, false);
 					if (json.HasField("result_packet"))
 					{
-						JSONObject jsonobject2 = json["result_packet"];
-						if (jsonobject2["status"].n == 0f && json.HasField("rank_packet") && json["rank_packet"].IsArray)
+						JSONObject resultPacket = json["result_packet"];
+						if (resultPacket["status"].n == 0f && json.HasField("rank_packet") && json["rank_packet"].IsArray)
 						{
-							JSONObject jsonobject3 = json.GetField("rank_packet");
-							for (int i = 0; i < jsonobject3.Count; i++)
+							JSONObject rankList = json.GetField("rank_packet");
+							for (int i = 0; i < rankList.Count; i++)
 							{
-								JSONObject jsonobject4 = jsonobject3[i];
-								string str = jsonobject4["fb_name"].str;
-								string text = jsonobject4["fb_id"].str;
-								string text2 = jsonobject4["fbPicture"].str;
-								float num = 0f;
+								JSONObject row = rankList[i];
+								string userName = row["fb_name"].str;
+								string fbId = row["fb_id"].str;
+								string pictureUrl = row["fbPicture"].str;
+								float score = 0f;
 								// A score that fails to parse shows as 0. The server sends a dot
 								// as decimal separator, whatever the device's locale.
-								float.TryParse(jsonobject4["score"].str, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out num);
+								float.TryParse(row["score"].str, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out score);
 								// int.Parse throws on a missing or non-numeric rank, which stops
 								// adding the remaining rows.
-								int num2 = int.Parse(jsonobject4["rank"].str);
+								int rank = int.Parse(row["rank"].str);
 								// Marks the current player's own row by matching social ids
 								// exactly.
-								bool isMe = text.CompareTo(AccessToken.CurrentAccessToken.UserId) == 0;
-								this.rankPopup.AddRankUser(num2, str, text2, num, isMe, true, Static.Instance.stageScene.autoScreenOrientation.lastOrientation);
+								bool isMe = fbId.CompareTo(AccessToken.CurrentAccessToken.UserId) == 0;
+								this.rankPopup.AddRankUser(rank, userName, pictureUrl, score, isMe, true, Static.Instance.stageScene.autoScreenOrientation.lastOrientation);
 							}
 						}
 					}
@@ -121,18 +121,18 @@ public class StartPopup : DGPopup
 	/// </summary>
 	public override void Close()
 	{
-		Vector2 v = Vector2.zero;
+		Vector2 pos = Vector2.zero;
 		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
 		{
-			v = new Vector2(-1000f, 0f);
+			pos = new Vector2(-1000f, 0f);
 		}
 		else
 		{
-			v = new Vector2(0f, 1000f);
+			pos = new Vector2(0f, 1000f);
 		}
 		this.rankPopup.Close(delegate
 		{
-			this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+			this.rtPopup.DOAnchorPos(pos, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
 			{
 				base.Close();
 			});
@@ -141,18 +141,18 @@ public class StartPopup : DGPopup
 
     public void StartGame()
 	{
-		Vector2 v = Vector2.zero;
+		Vector2 pos = Vector2.zero;
 		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
 		{
-			v = new Vector2(-1000f, 0f);
+			pos = new Vector2(-1000f, 0f);
 		}
 		else
 		{
-			v = new Vector2(0f, 1000f);
+			pos = new Vector2(0f, 1000f);
 		}
 		this.rankPopup.Close(delegate
 		{
-			this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+			this.rtPopup.DOAnchorPos(pos, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
 			{
 				// The scene load starts before the base close; LoadScene takes effect on a later
 				// frame, so the close still runs.

@@ -53,19 +53,19 @@ public class StartPopupBlackhole : DGPopup
 	{
 		if (this.gridRank != null)
 		{
-			GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/Popup/Blackhole Rank User"), this.gridRank);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = Vector3.zero;
-			RankUserBlackhole component = gameObject.GetComponent<RankUserBlackhole>();
-			string text = scoreData.value.ToString("0000");
+			GameObject rankRowObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/Popup/Blackhole Rank User"), this.gridRank);
+			rankRowObject.transform.localScale = Vector3.one;
+			rankRowObject.transform.localPosition = Vector3.zero;
+			RankUserBlackhole rankRow = rankRowObject.GetComponent<RankUserBlackhole>();
+			string scoreWithFlag = scoreData.value.ToString("0000");
 			// Each leaderboard value packs a score and a three-digit flag: the last three digits
 			// are the flag and the rest is the score, e.g. 123045 gives score 123 and flag 45.
 			// Values under four digits are read as four, e.g. 7 gives score 0 and flag 7.
-			int score = int.Parse(text.Substring(0, text.Length - 3));
-			int flag = int.Parse(text.Substring(text.Length - 3, 3));
-			component.SetFlag(flag);
-			component.SetRank(scoreData.rank, score, true);
-			component.SetName(Social.localUser.userName);
+			int score = int.Parse(scoreWithFlag.Substring(0, scoreWithFlag.Length - 3));
+			int flag = int.Parse(scoreWithFlag.Substring(scoreWithFlag.Length - 3, 3));
+			rankRow.SetFlag(flag);
+			rankRow.SetRank(scoreData.rank, score, true);
+			rankRow.SetName(Social.localUser.userName);
 		}
 	}
 
@@ -81,21 +81,21 @@ public class StartPopupBlackhole : DGPopup
 			}
 			for (int i = 0; i < scores.Length; i++)
 			{
-				IScore score = scores[i];
-				GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/Popup/Blackhole Rank User"), this.gridRank);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				RankUserBlackhole rankRow = gameObject.GetComponent<RankUserBlackhole>();
-				string text = score.value.ToString("0000");
-				int score2 = int.Parse(text.Substring(0, text.Length - 3));
-				int flag = int.Parse(text.Substring(text.Length - 3, 3));
+				IScore scoreData = scores[i];
+				GameObject rankRowObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/Popup/Blackhole Rank User"), this.gridRank);
+				rankRowObject.transform.localScale = Vector3.one;
+				rankRowObject.transform.localPosition = Vector3.zero;
+				RankUserBlackhole rankRow = rankRowObject.GetComponent<RankUserBlackhole>();
+				string scoreWithFlag = scoreData.value.ToString("0000");
+				int score = int.Parse(scoreWithFlag.Substring(0, scoreWithFlag.Length - 3));
+				int flag = int.Parse(scoreWithFlag.Substring(scoreWithFlag.Length - 3, 3));
 				rankRow.SetFlag(flag);
-				rankRow.SetRank(score.rank, score2, score.userID.CompareTo(Social.localUser.id) == 0);
+				rankRow.SetRank(scoreData.rank, score, scoreData.userID.CompareTo(Social.localUser.id) == 0);
 				// Names arrive asynchronously; each row keeps its own captured rankRow and gets
 				// its name when the profile loads.
 				Social.LoadUsers(new string[]
 				{
-					score.userID
+					scoreData.userID
 				}, delegate(IUserProfile[] profiles)
 				{
 					if (profiles.Length > 0)
@@ -109,16 +109,16 @@ public class StartPopupBlackhole : DGPopup
 
 	public override void Close()
 	{
-		Vector2 v = Vector2.zero;
+		Vector2 pos = Vector2.zero;
 		if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
 		{
-			v = new Vector2(-1000f, 0f);
+			pos = new Vector2(-1000f, 0f);
 		}
 		else
 		{
-			v = new Vector2(0f, 1000f);
+			pos = new Vector2(0f, 1000f);
 		}
-		this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+		this.rtPopup.DOAnchorPos(pos, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
 		{
 			base.Close();
 		});
@@ -126,16 +126,16 @@ public class StartPopupBlackhole : DGPopup
 
     public void StartGame()
     {
-        Vector2 v = Vector2.zero;
+        Vector2 pos = Vector2.zero;
         if (Static.Instance.stageScene.autoScreenOrientation.lastOrientation == ScreenOrientation.LandscapeRight)
         {
-            v = new Vector2(-1000f, 0f);
+            pos = new Vector2(-1000f, 0f);
         }
         else
         {
-            v = new Vector2(0f, 1000f);
+            pos = new Vector2(0f, 1000f);
         }
-        this.rtPopup.DOAnchorPos(v, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
+        this.rtPopup.DOAnchorPos(pos, 0.5f, false).SetEase(Ease.InBack).OnComplete(delegate
         {
             SceneManager.LoadScene("Blackhole");
             base.Close();

@@ -81,7 +81,7 @@ public class SuccessPopup : DGPopup {
 				successStars[i].transform.localScale = new Vector3(2, 2, 1);
 				// Stars start at 1 second and follow each other 0.35 seconds apart, so the third
 				// one begins at 1.7 seconds.
-				successStars[i].transform.DOScale(1.0f, 0.8f).SetEase(Ease.OutBack).SetDelay( (float)i * 0.35f + 1f).OnStart( () => {
+				successStars[i].transform.DOScale(1.0f, 0.8f).SetEase(Ease.OutBack).SetDelay( i * 0.35f + 1f).OnStart( () => {
 					star.SetActive( true);
 				});
 			}

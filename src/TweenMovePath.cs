@@ -47,13 +47,11 @@ public class TweenMovePath : Tween
     public override void Apply(float percentage)
     {
         float t = Mathf.Lerp(0, 1, percentage);
-        Vector3 pos = Interp(path, Mathf.Clamp(t,0,1));
-        transform.position = pos;
+        transform.position = Interp(path, Mathf.Clamp(t,0,1));
         if(lookForward)
         {
             // Looks 0.01 of the path ahead. At the end both points clamp to the same place.
-            Vector3 pos2 = Interp(path, Mathf.Clamp(t + 0.01f, 0, 1));
-            transform.LookAt(pos2);
+            transform.LookAt(Interp(path, Mathf.Clamp(t + 0.01f, 0, 1)));
         }
     }
     #endregion
@@ -94,8 +92,8 @@ public class TweenMovePath : Tween
         // inside it. Four nodes give 6 points and 3 sections, so t = 0.5 means section 1 with u =
         // 0.5. The Min keeps t = 1 in the last section.
         int numSections = pts.Length - 3;
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+        float u = t * numSections - currPt;
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];
         Vector3 c = pts[currPt + 2];

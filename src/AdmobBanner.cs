@@ -56,15 +56,14 @@ public class AdmobBanner : MonoBehaviour {
         using (AndroidJavaClass c = new AndroidJavaClass("com.google.android.gms.ads.AdSize"))
         using (AndroidJavaObject smartBanner = c.GetStatic<AndroidJavaObject>("SMART_BANNER"))
         {
-            int height = smartBanner.Call<int>("getHeightInPixels", obj_Activity);
-            return height;
+            return smartBanner.Call<int>("getHeightInPixels", obj_Activity);
         }
     }
 
 	public static float DeviceDiagonalSizeInInches ()
 	{
-		float screenWidth = Screen.width / (float)Screen.dpi;
-		float screenHeight = Screen.height / (float)Screen.dpi;
+		float screenWidth = Screen.width / Screen.dpi;
+		float screenHeight = Screen.height / Screen.dpi;
 		float diagonalInches = Mathf.Sqrt (Mathf.Pow (screenWidth, 2) + Mathf.Pow (screenHeight, 2));
  
 		Debug.Log ("Getting device inches: " + diagonalInches);
@@ -74,7 +73,7 @@ public class AdmobBanner : MonoBehaviour {
 
 	public float	GetBannerSizeRate() {
 		// Screen dpi relative to the 160 dpi baseline; at 480 dpi this is 3.
-		return ((float)Screen.dpi)/160f;
+		return Screen.dpi/160f;
 	}
 
 	public void Show()

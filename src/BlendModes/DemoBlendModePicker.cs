@@ -22,10 +22,10 @@ namespace BlendModes
 		{
 			var buttons = new List<Button>(BlendModeCount);
 			// Direct children only, in hierarchy order. Button i maps to BlendMode value i.
-			foreach(Transform transform in this.transform)
+			foreach(Transform child in this.transform)
 			{
-				if (transform.GetComponent<Button>())
-					buttons.Add(transform.GetComponent<Button> ());
+				if (child.GetComponent<Button>())
+					buttons.Add(child.GetComponent<Button> ());
 			}
 
 			for (int i = 0; i < BlendModeCount; i++)

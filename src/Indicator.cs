@@ -65,8 +65,7 @@ public class Indicator : DGSingleton<Indicator>
         imgFade.gameObject.SetActive(true);
         imgFade.color = new Color32(0, 0, 0, 0);
 
-        DG.Tweening.Tweener t = imgFade.DOFade(1.0f, 0.5f);
-        yield return t.WaitForCompletion();
+        yield return imgFade.DOFade(1.0f, 0.5f).WaitForCompletion();
 
         SceneManager.LoadScene(sceneName);
 

@@ -30,7 +30,7 @@ namespace UnityEngine
                 {
                     return new Bounds(Vector3.zero);
                 }
-                Vector3 size = Vector3.Scale((Vector3)(sprite.rect.size / sprite.pixelsPerUnit), transform.lossyScale);
+                Vector3 size = Vector3.Scale(sprite.rect.size / sprite.pixelsPerUnit, transform.lossyScale);
                 size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0f);
                 return new Bounds(size);
             }

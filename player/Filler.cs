@@ -14,7 +14,7 @@ namespace Player
         /// <summary>Array lengths the scripts index, by "Type.field".</summary>
         private static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
         {
-            { "SoundPool.linkSounds", 35 },
+            { "SoundPool.linkSounds", Define.LINK_SOUND_MAX },
             { "StartPopup.stars", 3 },
             { "SuccessPopup.successStars", 3 },
             { "UIStageButton.stars", 3 },

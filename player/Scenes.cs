@@ -67,8 +67,8 @@ namespace Player
         private static StageButtonPosition Positions(GameObject owner)
         {
             StageButtonPosition positions = owner.AddComponent<StageButtonPosition>();
-            positions.newPos = new Vector2[30];
-            for (int i = 0; i < 30; i++)
+            positions.newPos = new Vector2[Define.STAGE_PER_THEME];
+            for (int i = 0; i < Define.STAGE_PER_THEME; i++)
             {
                 positions.newPos[i] = new Vector2(29f + i * 58f, i % 2 == 0 ? -300f : -500f);
             }

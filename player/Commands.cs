@@ -181,8 +181,7 @@ namespace Player
 
         private void Key(string name)
         {
-            KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
-            EngineHost.ReleaseKey(key);
+            EngineHost.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
             EngineHost.Step();
         }
 
